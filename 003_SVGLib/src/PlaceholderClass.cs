@@ -1,0 +1,12 @@
+using SVGLib;
+
+namespace SVGLib
+{
+    public class PlaceholderClass
+    {
+        public PlaceholderClass()
+        { 
+         
+        }
+    }
+}
