@@ -1,4 +1,5 @@
 namespace MSXML2 {
+using System.Runtime.InteropServices.ComTypes;
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.GuidAttribute("7474853E-20B3-437E-83F7-8E7F3064BE90")]
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4224)))]
