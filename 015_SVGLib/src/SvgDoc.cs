@@ -656,7 +656,8 @@ namespace SVGLib
             if (m_root == null)
                 return "";
             // The output is the root's open tag, up to three parts, and the root's close tag. Any
-            // other direct children of the root are not written.
+            // other direct children of the root are not written. Each part is written alone, as
+            // an element's GetXML would also write the siblings after it.
             String sXml = m_root.OpenXMLTag();
             try
             {
@@ -665,7 +666,7 @@ namespace SVGLib
                 // written.
                 if (m_bkColorRect != null && m_bkColorRect.Fill != Color.White)
                 {
-                    String sKidXML = m_bkColorRect.GetXML();
+                    String sKidXML = m_bkColorRect.GetTagXml();
                     sXml += sKidXML;
                 }
 
@@ -673,12 +674,12 @@ namespace SVGLib
                 // load, so round trips keep working.
                 if(m_bottomGroup != null && m_bottomGroup.getChild() != null)
                 {
-                    String sKidXML = m_bottomGroup.GetXML();
+                    String sKidXML = m_bottomGroup.OpenXMLTag() + m_bottomGroup.getChild().GetXML() + m_bottomGroup.CloseXMLTag();
                     sXml += sKidXML;
                 }
                 if (m_topGroup != null && m_topGroup.getChild() != null)
                 {
-                    String sKidXML = m_topGroup.GetXML();
+                    String sKidXML = m_topGroup.OpenXMLTag() + m_topGroup.getChild().GetXML() + m_topGroup.CloseXMLTag();
                     sXml += sKidXML;
                 }
             }

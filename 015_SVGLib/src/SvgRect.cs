@@ -604,7 +604,9 @@ namespace SVGLib
                 PointF p = TranslatePointToCenter(point);
                 if (pp == PointPosition.ppUndefined)
                 {
-                    if (Fill == Color.Transparent && (Math.Abs(p.X) > nWidth / 2 - 6 || Math.Abs(p.Y) > nHeight / 2 - 6))
+                    // An unfilled rectangle also answers within 6 of its outline, not anywhere beyond it.
+                    if (Fill == Color.Transparent && (Math.Abs(p.X) > nWidth / 2 - 6 || Math.Abs(p.Y) > nHeight / 2 - 6)
+                        && Math.Abs(p.X) < nWidth / 2 + 6 && Math.Abs(p.Y) < nHeight / 2 + 6)
                     {
                         return PointPosition.ppSelect;
                     }
