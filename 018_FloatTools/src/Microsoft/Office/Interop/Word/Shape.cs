@@ -8,7 +8,6 @@ namespace Microsoft.Office.Interop.Word {
     using CultureInfo = System.Globalization.CultureInfo;
     
     [Guid("0002099F-0000-0000-C000-000000000046")]
-    [TypeIdentifier()]
     [ComImport()]
     [DefaultMember("Item")]
     public interface Shapes : IEnumerable {
@@ -23,7 +22,6 @@ namespace Microsoft.Office.Interop.Word {
     using System.Runtime.InteropServices;
     using CultureInfo = System.Globalization.CultureInfo;
     
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdWrapType")]
     public enum WdWrapType {
         wdWrapSquare = 0,
         wdWrapTight = 1,
@@ -43,7 +41,6 @@ namespace Microsoft.Office.Interop.Word {
     using CultureInfo = System.Globalization.CultureInfo;
     
     [Guid("00020962-0000-0000-C000-000000000046")]
-    [TypeIdentifier()]
     [ComImport()]
     [DefaultMember("Caption")]
     public interface Window {
@@ -89,7 +86,6 @@ namespace Microsoft.Office.Interop.Word {
     using CultureInfo = System.Globalization.CultureInfo;
 
     [Guid("000209C3-0000-0000-C000-000000000046")]
-    [TypeIdentifier()]
     [ComImport()]
     public interface WrapFormat {
         [DispId(100)]
@@ -117,10 +113,9 @@ namespace Microsoft.Office.Interop.Word {
     using CultureInfo = System.Globalization.CultureInfo;
     
     [Guid("00020970-0000-0000-C000-000000000046")]
-    [TypeIdentifier()]
     [ComImport()]
     [DefaultMember("Name")]
-    public interface _Application {
+    public partial interface _Application {
         Document ActiveDocument {
             [DispId(3)]
             [return: MarshalAs(UnmanagedType.Interface)]

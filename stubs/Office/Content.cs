@@ -1,0 +1,222 @@
+// Stand-in for Microsoft Office: what the code inserts into a document, and how SaveAs/PrintOut/Export write it.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace Microsoft.Office.StandIn
+{
+    // A picture read when it is inserted (callers delete the file right after), with its place in points.
+    internal class Picture
+    {
+        public byte[] Data;
+        public string Mime;
+        public float Left, Top, Width, Height, OriginalWidth, OriginalHeight;
+
+        public static Picture Load(string fileName)
+        {
+            string path = Files.Local(fileName);
+            if (!File.Exists(path))
+                throw new COMException("The file \"" + fileName + "\" could not be found.", unchecked((int)0x800A13E9));
+            Picture picture = new Picture();
+            picture.Data = File.ReadAllBytes(path);
+            try
+            {
+                using (Image image = picture.ToImage())
+                {
+                    picture.Mime = MimeOf(image.RawFormat);
+                    picture.Width = image.Width * 72f / (image.HorizontalResolution > 0 ? image.HorizontalResolution : 96f);
+                    picture.Height = image.Height * 72f / (image.VerticalResolution > 0 ? image.VerticalResolution : 96f);
+                    picture.OriginalWidth = picture.Width;
+                    picture.OriginalHeight = picture.Height;
+                }
+            }
+            catch (ArgumentException)
+            {
+                throw new COMException("The picture \"" + fileName + "\" can't be read.", unchecked((int)0x80004005));
+            }
+            return picture;
+        }
+
+        public Image ToImage()
+        {
+            return Image.FromStream(new MemoryStream(Data));
+        }
+
+        private static string MimeOf(ImageFormat format)
+        {
+            if (format.Equals(ImageFormat.Jpeg)) return "image/jpeg";
+            if (format.Equals(ImageFormat.Png)) return "image/png";
+            if (format.Equals(ImageFormat.Gif)) return "image/gif";
+            if (format.Equals(ImageFormat.Bmp)) return "image/bmp";
+            if (format.Equals(ImageFormat.Emf)) return "image/x-emf";
+            if (format.Equals(ImageFormat.Wmf)) return "image/x-wmf";
+            return "application/octet-stream";
+        }
+
+        // Shape.ScaleWidth/ScaleHeight: relative to the picture's own size or to the current one, from the top left.
+        public void Scale(float factor, Microsoft.Office.Core.MsoTriState relativeToOriginalSize, bool width)
+        {
+            bool original = relativeToOriginalSize != Microsoft.Office.Core.MsoTriState.msoFalse;
+            if (width)
+                Width = (original ? OriginalWidth : Width) * factor;
+            else
+                Height = (original ? OriginalHeight : Height) * factor;
+        }
+    }
+
+    // Pages (slides, sheets) of pictures with their places in points; a picture with no place flows down the page.
+    internal class Pages
+    {
+        public readonly List<List<Picture>> List = new List<List<Picture>>();
+        public float PageWidth, PageHeight, Margin;
+
+        public Pages(float pageWidth, float pageHeight, float margin)
+        {
+            PageWidth = pageWidth;
+            PageHeight = pageHeight;
+            Margin = margin;
+        }
+
+        // Writes the pages as a single-file web page (MHTML): one HTML part and one part per picture.
+        public void SaveAs(string fileName, string title)
+        {
+            string boundary = "----=_NextPart_" + Guid.NewGuid().ToString("N");
+            StringBuilder html = new StringBuilder();
+            html.Append("<html><head><meta charset=\"utf-8\"><title>").Append(System.Security.SecurityElement.Escape(title)).Append("</title></head><body>\r\n");
+            List<Picture> parts = new List<Picture>();
+            foreach (List<Picture> page in List)
+            {
+                html.AppendFormat(System.Globalization.CultureInfo.InvariantCulture,
+                    "<div style=\"position:relative;width:{0}pt;min-height:{1}pt;page-break-after:always\">\r\n", PageWidth, PageHeight);
+                foreach (Picture picture in page)
+                {
+                    parts.Add(picture);
+                    html.AppendFormat(System.Globalization.CultureInfo.InvariantCulture,
+                        "<img src=\"image{0:000}\" style=\"{1}width:{2}pt;height:{3}pt\"><br>\r\n", parts.Count,
+                        float.IsNaN(picture.Left) ? "" : string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                            "position:absolute;left:{0}pt;top:{1}pt;", picture.Left, picture.Top),
+                        picture.Width, picture.Height);
+                }
+                html.Append("</div>\r\n");
+            }
+            html.Append("</body></html>\r\n");
+
+            using (StreamWriter writer = new StreamWriter(Files.Local(fileName), false, new UTF8Encoding(false)))
+            {
+                writer.NewLine = "\r\n";
+                writer.WriteLine("MIME-Version: 1.0");
+                writer.WriteLine("Content-Type: multipart/related; boundary=\"" + boundary + "\"; type=\"text/html\"");
+                writer.WriteLine();
+                writer.WriteLine("--" + boundary);
+                writer.WriteLine("Content-Type: text/html; charset=\"utf-8\"");
+                writer.WriteLine("Content-Transfer-Encoding: base64");
+                writer.WriteLine("Content-Location: index.htm");
+                writer.WriteLine();
+                WriteBase64(writer, Encoding.UTF8.GetBytes(html.ToString()));
+                for (int i = 0; i < parts.Count; i++)
+                {
+                    writer.WriteLine("--" + boundary);
+                    writer.WriteLine("Content-Type: " + parts[i].Mime);
+                    writer.WriteLine("Content-Transfer-Encoding: base64");
+                    writer.WriteLine("Content-Location: image" + (i + 1).ToString("000"));
+                    writer.WriteLine();
+                    WriteBase64(writer, parts[i].Data);
+                }
+                writer.WriteLine("--" + boundary + "--");
+            }
+        }
+
+        private static void WriteBase64(StreamWriter writer, byte[] data)
+        {
+            string text = Convert.ToBase64String(data);
+            for (int i = 0; i < text.Length; i += 76)
+                writer.WriteLine(text.Substring(i, Math.Min(76, text.Length - i)));
+        }
+
+        // Draws one page at the given pixel size.
+        public void Draw(Graphics g, int index, RectangleF bounds)
+        {
+            float scale = Math.Min(bounds.Width / PageWidth, bounds.Height / PageHeight);
+            float y = Margin;
+            foreach (Picture picture in List[index])
+            {
+                RectangleF place;
+                if (float.IsNaN(picture.Left))
+                {
+                    float fit = Math.Min(1f, (PageWidth - 2 * Margin) / picture.Width);
+                    place = new RectangleF(Margin, y, picture.Width * fit, picture.Height * fit);
+                    y += place.Height;
+                }
+                else
+                    place = new RectangleF(picture.Left, picture.Top, picture.Width, picture.Height);
+                using (Image image = picture.ToImage())
+                    g.DrawImage(image, bounds.X + place.X * scale, bounds.Y + place.Y * scale, place.Width * scale, place.Height * scale);
+            }
+        }
+
+        // Starts a new flow page when the next flowing picture doesn't fit on the last one.
+        public void Flow(Picture picture)
+        {
+            if (List.Count == 0)
+                List.Add(new List<Picture>());
+            float used = Margin;
+            foreach (Picture p in List[List.Count - 1])
+                if (float.IsNaN(p.Left))
+                    used += p.Height * Math.Min(1f, (PageWidth - 2 * Margin) / p.Width);
+            float need = picture.Height * Math.Min(1f, (PageWidth - 2 * Margin) / picture.Width);
+            if (used > Margin && used + need > PageHeight - Margin)
+                List.Add(new List<Picture>());
+            picture.Left = picture.Top = float.NaN;
+            List[List.Count - 1].Add(picture);
+        }
+
+        // Prints the pages on the named printer; an unknown printer fails as it does for Office.
+        public void PrintOut(string printer, string documentName, int copies)
+        {
+            bool installed = string.IsNullOrEmpty(printer) && PrinterSettings.InstalledPrinters.Count > 0;
+            foreach (string name in PrinterSettings.InstalledPrinters)
+                installed |= name == printer;
+            if (!installed)
+                throw new COMException("The printer \"" + printer + "\" is not available.", unchecked((int)0x800A1066));
+            PrintDocument document = new PrintDocument();
+            document.DocumentName = documentName;
+            if (!string.IsNullOrEmpty(printer))
+                document.PrinterSettings.PrinterName = printer;
+            document.PrinterSettings.Copies = (short)Math.Max(1, copies);
+            int page = 0;
+            document.PrintPage += delegate(object sender, PrintPageEventArgs e)
+            {
+                if (page < List.Count)
+                    Draw(e.Graphics, page, e.PageBounds);
+                page++;
+                e.HasMorePages = page < List.Count;
+            };
+            document.Print();
+        }
+    }
+
+    internal static class Files
+    {
+        // The callers build Windows paths; on this machine the separator is '/'.
+        public static string Local(string fileName)
+        {
+            return Path.DirectorySeparatorChar == '\\' ? fileName : fileName.Replace('\\', Path.DirectorySeparatorChar);
+        }
+
+        public static object Value(object arg)
+        {
+            return arg is System.Reflection.Missing ? null : arg;
+        }
+
+        public static string Text(object arg, string otherwise)
+        {
+            object value = Value(arg);
+            return value == null || value.ToString() == "" ? otherwise : value.ToString();
+        }
+    }
+}

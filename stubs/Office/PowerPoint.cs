@@ -1,0 +1,385 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint: an in-process "PowerPoint" whose presentations keep slides of
+// pictures; Slide.Export draws a slide to an image file and SaveAs writes a single-file web page. No slide show runs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+using Microsoft.Office.StandIn;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpSlideShowPointerType
+    {
+        ppSlideShowPointerNone = 0,
+        ppSlideShowPointerArrow = 1,
+        ppSlideShowPointerPen = 2,
+        ppSlideShowPointerAlwaysHidden = 3,
+        ppSlideShowPointerAutoArrow = 4,
+        ppSlideShowPointerEraser = 5
+    }
+
+    public enum PpSlideLayout
+    {
+        ppLayoutTitle = 1,
+        ppLayoutText = 2,
+        ppLayoutTitleOnly = 11,
+        ppLayoutBlank = 12
+    }
+
+    public enum PpSaveAsFileType
+    {
+        ppSaveAsPresentation = 1,
+        ppSaveAsHTML = 12,
+        ppSaveAsDefault = 11,
+        ppSaveAsOpenXMLPresentation = 24
+    }
+
+    public interface Application
+    {
+        Presentations Presentations { get; }
+        Presentation ActivePresentation { get; }
+        int HWND { get; }
+        MsoTriState Visible { get; set; }
+        void Quit();
+    }
+
+    public interface Presentations : IEnumerable
+    {
+        int Count { get; }
+        Presentation Add(MsoTriState WithWindow);
+        Presentation Open(string FileName, MsoTriState ReadOnly, MsoTriState Untitled, MsoTriState WithWindow);
+    }
+
+    public interface Presentation
+    {
+        Slides Slides { get; }
+        PageSetup PageSetup { get; }
+        SlideShowWindow SlideShowWindow { get; }
+        void SaveAs(string FileName, PpSaveAsFileType FileFormat, MsoTriState EmbedTrueTypeFonts);
+        void Close();
+    }
+
+    public interface PageSetup
+    {
+        float SlideWidth { get; set; }
+        float SlideHeight { get; set; }
+    }
+
+    public interface Slides : IEnumerable
+    {
+        int Count { get; }
+        Slide this[object Index] { get; }
+        Slide Add(int Index, PpSlideLayout Layout);
+    }
+
+    public interface Slide
+    {
+        int SlideIndex { get; }
+        Shapes Shapes { get; }
+        void Export(string FileName, string FilterName, int ScaleWidth, int ScaleHeight);
+    }
+
+    public interface Shapes
+    {
+        int Count { get; }
+        Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top,
+            float Width, float Height);
+    }
+
+    public interface Shape
+    {
+        float Left { get; set; }
+        float Top { get; set; }
+        float Width { get; set; }
+        float Height { get; set; }
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale);
+        void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale);
+    }
+
+    public interface ColorFormat
+    {
+        int RGB { get; set; }
+    }
+
+    public interface SlideShowView
+    {
+        Slide Slide { get; }
+        PpSlideShowPointerType PointerType { get; set; }
+        ColorFormat PointerColor { get; }
+        void Next();
+        void Previous();
+        void Exit();
+    }
+
+    public interface SlideShowWindow
+    {
+        SlideShowView View { get; }
+        int HWND { get; }
+        void Activate();
+    }
+
+    public class ApplicationClass : Application, Presentations
+    {
+        private readonly List<PowerPointPresentation> presentations = new List<PowerPointPresentation>();
+
+        public Presentations Presentations
+        {
+            get { return this; }
+        }
+
+        public Presentation ActivePresentation
+        {
+            get
+            {
+                if (presentations.Count == 0)
+                    throw new COMException("Application.ActivePresentation : Invalid request.  There is no active presentation.", unchecked((int)0x80048240));
+                return presentations[presentations.Count - 1];
+            }
+        }
+
+        // The stand-in has no window of its own.
+        public int HWND
+        {
+            get { return 0; }
+        }
+
+        public MsoTriState Visible { get; set; }
+
+        public int Count
+        {
+            get { return presentations.Count; }
+        }
+
+        public Presentation Add(MsoTriState WithWindow)
+        {
+            PowerPointPresentation presentation = new PowerPointPresentation(this);
+            presentations.Add(presentation);
+            return presentation;
+        }
+
+        // This stand-in reads no PowerPoint files: it says so as PowerPoint does for a file it can't read.
+        public Presentation Open(string FileName, MsoTriState ReadOnly, MsoTriState Untitled, MsoTriState WithWindow)
+        {
+            if (!File.Exists(Files.Local(FileName)))
+                throw new COMException("PowerPoint can't open the file \"" + FileName + "\": it was not found.", unchecked((int)0x80004005));
+            throw new COMException("PowerPoint can't read \"" + FileName + "\": this stand-in reads no PowerPoint files.", unchecked((int)0x80004005));
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return presentations.GetEnumerator();
+        }
+
+        public void Quit()
+        {
+            presentations.Clear();
+        }
+
+        internal void Close(PowerPointPresentation presentation)
+        {
+            presentations.Remove(presentation);
+        }
+    }
+
+    internal class PowerPointPresentation : Presentation, PageSetup, Slides
+    {
+        private readonly ApplicationClass application;
+        internal readonly Pages pages = new Pages(720f, 540f, 0f);
+        private readonly List<PowerPointSlide> slides = new List<PowerPointSlide>();
+
+        public PowerPointPresentation(ApplicationClass application)
+        {
+            this.application = application;
+        }
+
+        public Slides Slides
+        {
+            get { return this; }
+        }
+
+        public PageSetup PageSetup
+        {
+            get { return this; }
+        }
+
+        public float SlideWidth
+        {
+            get { return pages.PageWidth; }
+            set { pages.PageWidth = value; }
+        }
+
+        public float SlideHeight
+        {
+            get { return pages.PageHeight; }
+            set { pages.PageHeight = value; }
+        }
+
+        public SlideShowWindow SlideShowWindow
+        {
+            get { throw new COMException("Presentation.SlideShowWindow : Invalid request.  The presentation isn't in a slide show.", unchecked((int)0x80048240)); }
+        }
+
+        public int Count
+        {
+            get { return slides.Count; }
+        }
+
+        // Slides are numbered from 1.
+        public Slide this[object Index]
+        {
+            get
+            {
+                int index = Convert.ToInt32(Index);
+                if (index < 1 || index > slides.Count)
+                    throw new COMException("Slides.Item : Integer out of range. " + index + " is not in the valid range of 1 to " + slides.Count + ".", unchecked((int)0x80070057));
+                return slides[index - 1];
+            }
+        }
+
+        public Slide Add(int Index, PpSlideLayout Layout)
+        {
+            if (Index < 1 || Index > slides.Count + 1)
+                throw new COMException("Slides.Add : Index out of range.", unchecked((int)0x80070057));
+            List<Picture> page = new List<Picture>();
+            pages.List.Insert(Index - 1, page);
+            PowerPointSlide slide = new PowerPointSlide(this, page);
+            slides.Insert(Index - 1, slide);
+            return slide;
+        }
+
+        internal int IndexOf(PowerPointSlide slide)
+        {
+            return slides.IndexOf(slide) + 1;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return slides.GetEnumerator();
+        }
+
+        public void SaveAs(string FileName, PpSaveAsFileType FileFormat, MsoTriState EmbedTrueTypeFonts)
+        {
+            pages.SaveAs(FileName, Path.GetFileNameWithoutExtension(Files.Local(FileName)));
+        }
+
+        public void Close()
+        {
+            application.Close(this);
+        }
+    }
+
+    internal class PowerPointSlide : Slide, Shapes
+    {
+        private readonly PowerPointPresentation presentation;
+        private readonly List<Picture> page;
+
+        public PowerPointSlide(PowerPointPresentation presentation, List<Picture> page)
+        {
+            this.presentation = presentation;
+            this.page = page;
+        }
+
+        public int SlideIndex
+        {
+            get { return presentation.IndexOf(this); }
+        }
+
+        public Shapes Shapes
+        {
+            get { return this; }
+        }
+
+        public int Count
+        {
+            get { return page.Count; }
+        }
+
+        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top,
+            float Width, float Height)
+        {
+            Picture picture = Picture.Load(FileName);
+            picture.Left = Left;
+            picture.Top = Top;
+            if (Width > 0)
+                picture.Width = Width;
+            if (Height > 0)
+                picture.Height = Height;
+            page.Add(picture);
+            return new PowerPointShape(picture);
+        }
+
+        // Draws the slide on white at ScaleWidth x ScaleHeight pixels (the slide's size at 96 dpi when 0) in the
+        // graphic format the filter names (JPG, PNG, GIF, BMP).
+        public void Export(string FileName, string FilterName, int ScaleWidth, int ScaleHeight)
+        {
+            int width = ScaleWidth > 0 ? ScaleWidth : (int)(presentation.SlideWidth * 96f / 72f);
+            int height = ScaleHeight > 0 ? ScaleHeight : (int)(presentation.SlideHeight * 96f / 72f);
+            ImageFormat format;
+            switch ((FilterName ?? "").ToUpperInvariant())
+            {
+                case "JPG": case "JPEG": format = ImageFormat.Jpeg; break;
+                case "PNG": format = ImageFormat.Png; break;
+                case "GIF": format = ImageFormat.Gif; break;
+                case "BMP": format = ImageFormat.Bmp; break;
+                default: throw new COMException("Slide.Export : Invalid request. The filter \"" + FilterName + "\" is not available.", unchecked((int)0x80048240));
+            }
+            using (Bitmap bitmap = new Bitmap(width, height))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.White);
+                    presentation.pages.Draw(g, SlideIndex - 1, new RectangleF(0, 0, width, height));
+                }
+                bitmap.Save(Files.Local(FileName), format);
+            }
+        }
+    }
+
+    internal class PowerPointShape : Shape
+    {
+        private readonly Picture picture;
+
+        public PowerPointShape(Picture picture)
+        {
+            this.picture = picture;
+        }
+
+        public float Left
+        {
+            get { return picture.Left; }
+            set { picture.Left = value; }
+        }
+
+        public float Top
+        {
+            get { return picture.Top; }
+            set { picture.Top = value; }
+        }
+
+        public float Width
+        {
+            get { return picture.Width; }
+            set { picture.Width = value; }
+        }
+
+        public float Height
+        {
+            get { return picture.Height; }
+            set { picture.Height = value; }
+        }
+
+        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
+        {
+            picture.Scale(Factor, RelativeToOriginalSize, true);
+        }
+
+        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
+        {
+            picture.Scale(Factor, RelativeToOriginalSize, false);
+        }
+    }
+}
