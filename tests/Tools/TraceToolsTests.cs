@@ -1,0 +1,103 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using TraceTools;
+using Xunit;
+
+namespace Tests.Tools
+{
+    [Collection("Tools")]
+    public class TraceToolsTests
+    {
+        static FenmeNo_SpotLight Start(bool screenShade)
+        {
+            var tool = new FenmeNo_SpotLight(screenShade);
+            if (screenShade)
+                tool.m_nCountBoard = 1;
+            tool.Show();
+            return tool;
+        }
+
+        [Fact]
+        public void SpotlightCutsAHoleOfTheChosenShape()
+        {
+            using (var spot = Start(false))
+            {
+                Priv.Call(spot, "menuItem_Shape_Triangle_Click", null, EventArgs.Empty);
+                int left = Priv.Get<int>(spot, "nLeftSpotLight"), top = Priv.Get<int>(spot, "nTopSpotLight");
+                int len = Priv.Get<int>(spot, "nLenSpotLight");
+                Assert.False(spot.Region.IsVisible(left + len / 2, top + len - 10));   // inside the triangle: lit
+                Assert.True(spot.Region.IsVisible(left + 10, top + 10));               // beside its tip: shaded
+
+                Priv.Call(spot, "menuItem_Shape_Rect_Click", null, EventArgs.Empty);
+                Assert.False(spot.Region.IsVisible(left + 10, top + 10));
+                Assert.True(spot.Region.IsVisible(left + len + 10, top + len / 2));
+            }
+        }
+
+        [Fact]
+        public void HighlightZoomsTheSpotByTheChosenRate()
+        {
+            using (var spot = Start(false))
+            {
+                Priv.Call(spot, "menuItem_HighLight_Click", null, EventArgs.Empty);
+                int len = Priv.Get<int>(spot, "nLenSpotLight");
+                Assert.Equal(len * 3 / 2, Priv.Get<Bitmap>(spot, "highlightBitmap").Width);
+                Priv.Call(spot, "menuItem_HighRate_Click", null, EventArgs.Empty);
+                Assert.Equal(len * 2, Priv.Get<Bitmap>(spot, "highlightBitmap").Width);
+            }
+        }
+
+        // Mono shares one handle per registry key, and the code closes its own: each change opens the key anew.
+        static object RecorderFlags(object value)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Really"))
+            {
+                object old = key.GetValue("RecorderFlags");
+                if (value == null)
+                    key.DeleteValue("RecorderFlags", false);
+                else
+                    key.SetValue("RecorderFlags", value);
+                return old;
+            }
+        }
+
+        [Fact]
+        public void NotAuthorisedFlagDisablesPartialOpacity()
+        {
+            using (var spot = Start(false))
+            {
+                object saved = RecorderFlags(1);
+                try
+                {
+                    Priv.Call(spot, "contextMenu_SpotLight_Popup", null, EventArgs.Empty);
+                    Assert.False(Priv.Get<MenuItem>(spot, "menuItem_Opacity_50").Enabled);
+                    Assert.True(Priv.Get<MenuItem>(spot, "menuItem_Opacity_Opaque").Enabled);
+                    RecorderFlags(2);
+                    Priv.Call(spot, "contextMenu_SpotLight_Popup", null, EventArgs.Empty);
+                    Assert.True(Priv.Get<MenuItem>(spot, "menuItem_Opacity_50").Enabled);
+                }
+                finally
+                {
+                    RecorderFlags(saved);
+                }
+            }
+        }
+
+        [Fact]
+        public void ScreenShadeBottomEdgeDragsUp()
+        {
+            using (var shade = Start(true))
+            {
+                var knob = Priv.Get<PictureBox[]>(shade, "pictureBoxBottom")[0];
+                Assert.NotNull(knob.Image);
+                int height = shade.Height;
+                Priv.Call(shade, "pictureBox_Bottom_MouseDown", knob, new MouseEventArgs(MouseButtons.Left, 1, 100, 20, 0));
+                Priv.Call(shade, "pictureBox_Bottom_MouseMove", knob, new MouseEventArgs(MouseButtons.Left, 0, 100, -80, 0));
+                Priv.Call(shade, "pictureBox_Bottom_MouseUp", knob, new MouseEventArgs(MouseButtons.Left, 1, 100, -80, 0));
+                Assert.Equal(height - 100, shade.Height);
+            }
+        }
+    }
+}
