@@ -129,6 +129,17 @@ namespace OfficeTool
 			this.HandleCreated += new System.EventHandler(this.OfficeTools_HandleCreated);
 		}
 
+		public OfficeTools(Form owner) : this()
+		{
+			Owner = owner;
+		}
+
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new OfficeTools());
+		}
+
 		protected override CreateParams CreateParams
 		{
 			get 

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Nordevel.TRACEServer;
 using Microsoft.Win32;
 using System;
 using System.Text;
@@ -81,7 +80,7 @@ namespace FloatTools
                         strInfo = GetXmlAttribute("index", node1);
 
                         if (strInfo != ""){
-                            nIndex = (int)ParseFloat(strInfo, localFormatProvider);
+                            nIndex = (int)SVGLib.SvgDoc.ParseFloat(strInfo, localFormatProvider);
                             tbTemp = new ToolBarButton();
                             tsTemp = new ToolStripButton();
                             btnTemp = new Button();

@@ -81,8 +81,8 @@ namespace FloatTools
             String strColor = (String)p.GetByIndex(p.IndexOfKey("color"));
             String strWidth = (String)p.GetByIndex(p.IndexOfKey("width"));
 
-            int nRed = (int)ParseFloat(strColor, localFormatProvider);
-            int nWidth = (int)ParseFloat(strWidth, localFormatProvider);
+            int nRed = (int)SVGLib.SvgDoc.ParseFloat(strColor, localFormatProvider);
+            int nWidth = (int)SVGLib.SvgDoc.ParseFloat(strWidth, localFormatProvider);
 
             m_colorPen = Color.FromArgb(nRed);
             m_nWidthOfPen = nWidth;

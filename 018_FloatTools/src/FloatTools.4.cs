@@ -281,7 +281,7 @@ namespace FloatTools
                 if (hWndMediaPlayer.Count > 0)
                 {
                     for (int i = 0; i < hWndMediaPlayer.Count; i++)
-                        PostMessage((IntPtr)(int)hWndMediaPlayer[i], 1124, 0, 0);
+                        PostMessage((IntPtr)hWndMediaPlayer[i], 1124, 0, 0);
                 }
 
                 if (!m_bDrawScreenStarted)
@@ -393,8 +393,8 @@ namespace FloatTools
                         m_nWaitingVideoPlayer = 0;
                         for (int i = 0; i < hWndMediaPlayer.Count; i++)
                         {
-                            if (IsWindow((IntPtr)(Int32)hWndMediaPlayer[i]) &&
-                                SendMessage((IntPtr)(Int32)hWndMediaPlayer[i], 1124, 1, (uint)m_docFreeBoard.view.Handle.ToInt32()) == 0)
+                            if (IsWindow((IntPtr)hWndMediaPlayer[i]) &&
+                                SendMessage((IntPtr)hWndMediaPlayer[i], 1124, 1, (uint)m_docFreeBoard.view.Handle.ToInt32()) == 0)
                             {
                                 m_nWaitingVideoPlayer++;
                             }
@@ -705,7 +705,7 @@ namespace FloatTools
                 string lpPrameters = Handle.ToString() + " --screenshade " + nIndexBoard.ToString() + " " + nCoundBoard.ToString();
                 string lpDirectory = strFile;
                 uint ushowCmd = (uint)EnumShellExecuteShowCommands.SW_SHOWNA;
-                FloatTools.ShellExecute(opInt, op, lpFile, lpPrameters, lpDirectory, ushowCmd);
+                FloatTools.ShellExecute(opInt, op, lpFile, lpPrameters, lpDirectory, (int)ushowCmd);
                 m_bScreenShadeStarted = true;
             }
 
@@ -727,12 +727,12 @@ namespace FloatTools
 
                 PostMessage(hWndSpotLight, 18, 0, 0);
                 hWndSpotLight = IntPtr.Zero;
-                m_bScreenShadeStarted = false;
+                m_bSpotLightStarted = false;
             }
             else
             {
                 string strFile = Application.StartupPath + "\\" + ConfigurationSettings.AppSettings.Get("SpotLight");
-                FloatTools.ShellExecute(IntPtr.Zero, "open", strFile, " " + Handle.ToString() + " --spotlight", strFile, (uint)EnumShellExecuteShowCommands.SW_SHOWNA);
+                FloatTools.ShellExecute(IntPtr.Zero, "open", strFile, " " + Handle.ToString() + " --spotlight", strFile, (int)EnumShellExecuteShowCommands.SW_SHOWNA);
                 m_bSpotLightStarted = true;
             }
         }

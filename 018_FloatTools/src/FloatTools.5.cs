@@ -4,8 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using TRACETools;
-using WindowUtilities;
 
 namespace FloatTools
 {

@@ -122,7 +122,7 @@ namespace FloatTools
 					gImage = Graphics.FromImage(imga);
 					while (l_svgEle != null)
 					{
-						if (SVGLib.SvgElement._SvgElementType.kSvgAnnotation == l_svgEle.getElementType() &&
+						if (SVGLib.SvgElement.SvgElementType.typePolygline == l_svgEle.getElementType() &&
 							!l_svgEle.m_bLockFlag)
 						{
 							l_svgEle.DrawShape(gImage);
@@ -165,7 +165,7 @@ namespace FloatTools
 					{
 						fBookStarted = true;
 						int FSucceed;
-						FSucceed = ShellExecute(IntPtr.Zero, "open", strBookPath, @"null " + this.Handle.ToString(), Application.StartupPath, 1);
+						FSucceed = (int)ShellExecute(IntPtr.Zero, "open", strBookPath, @"null " + this.Handle.ToString(), Application.StartupPath, 1);
 					}
 				}
 				else

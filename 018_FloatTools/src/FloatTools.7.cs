@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Threading;
 using System.Drawing.Imaging;
-using Nordevel.TRACEServer;
 using WindowsUtilities;
 
 namespace FloatTools
@@ -40,7 +39,7 @@ namespace FloatTools
 				}
 
 				if( objOldHWND != null ) {
-					SendMessage( (System.IntPtr)(int)objOldHWND, (uint)1624, (uint)0, (uint)0 );
+					SendMessage( (System.IntPtr)(int)objOldHWND, 1624, (uint)0, (uint)0 );
 				}
 			}
 
@@ -131,7 +130,7 @@ namespace FloatTools
             }
 
 			if( nOfficeOption == 1 && objOldHWND != null ) {       // for MS PowerPoint
-				SendMessage( (IntPtr) (int)objOldHWND, (uint)1624, (uint)1, (uint) 0 );
+				SendMessage( (IntPtr) (int)objOldHWND, 1624, (uint)1, (uint) 0 );
 			}
 
             if (bmTemp == null)

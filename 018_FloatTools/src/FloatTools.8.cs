@@ -8,7 +8,6 @@ using System.Resources;
 using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
-using UF_SVG;
 using SVGLib;
 using System.Diagnostics;
 using POApp = Microsoft.Office.Interop.PowerPoint.Application;
@@ -19,14 +18,8 @@ using System.Reflection;
 using WindowsUtilities;
 using System.Windows.Forms.VisualStyles;
 using System.Threading;
-using ClassUF_VSRobot;
-using ClassRS232Port;
-using TouchCommonLib;
-using TRACETools_Main_Lib;
-using TRACETools;
 using System.Xml.Serialization;
 using Microsoft.Win32.SafeHandles;
-using ECapture;
 
 #pragma warning disable CA1416, CS0168, CS0219
 
@@ -289,7 +282,7 @@ namespace FloatTools
                 bool bDone = false;
                 while (pCurElement != null)
                 {
-                    if (pCurElement.getElementType() == SvgElement._SvgElementType.SVGT_GROUP)
+                    if (pCurElement.getElementType() == SvgElement.SvgElementType.typePolygline)
                     {
                         if (pCurElement.m_bLockFlag == false)
                         {

@@ -271,7 +271,7 @@ namespace FloatTools
 		public static extern uint SendMessage(IntPtr hWnd, int Msg, uint wParam, uint lParam);
 		[DllImport("user32.dll", ExactSpelling = true, SetLastError = true)]
 		internal static extern int GetClassName(IntPtr hWnd, string name, int len);
-		[DllImport("user32.dll", SetLastError=true)]public static extern bool
+		[DllImport("user32.dll", SetLastError=true)]public static extern int
 			ShowWindow(IntPtr hWnd, int nCmdShow);
 		[DllImport("user32.dll", ExactSpelling=true, SetLastError=true)]
 		public static extern bool IsWindowVisible(IntPtr hWnd);

@@ -216,7 +216,7 @@ namespace FloatTools {
             SvgPolyline poly = m_svgDoc.AddPolyline(pParentEle);
             if (poly != null) {
               if (m_bPolylineBrush[indexPen])
-                poly.Opacity = "0" + FloatTools.localFormatProvider.NumberDecimalSeparator + "5";
+                poly.StrokeOpacity = "125";
               poly.Points = szPoints;
               if (m_bPolylineBrush[indexPen]) {
                 poly.StrokeWidth = m_widthStroke[indexPen].ToString(FloatTools.localFormatProvider);
@@ -271,7 +271,7 @@ namespace FloatTools {
       if (pEle == null)
         return false;
 
-      SvgElement._SvgElementType eleType = pEle.getElementType();
+      SvgElement.SvgElementType eleType = pEle.getElementType();
       return false;
     }
 
@@ -328,7 +328,7 @@ namespace FloatTools {
       SvgElement pEle = m_svgDoc.GetSvgElement(nSvgId);
       if (pEle == null)
         return false;
-      return pEle.SvgRotate(ptPrev, ptCur);
+      return pEle.SvgPointRotate(ptPrev, ptCur);
     }
 
     public bool ProcessSvgEnd(int nSvgId) {
@@ -367,7 +367,7 @@ namespace FloatTools {
       nSvgId = -1;
       SvgElement pElement = pGroup.getChild();
       while (pElement != null) {
-        nPart = pElement.SearchPoint(point);
+        nPart = (int)pElement.SearchPoint(point);
         if (nPart >= 0) {
           nSvgId = pElement.getInternalId();
           return nPart;
@@ -386,12 +386,12 @@ namespace FloatTools {
       IDictionaryEnumerator pEnumerator = m_svgDoc.m_elements.GetEnumerator();
       while (pEnumerator.MoveNext()) {
         SvgElement pElement = (SvgElement)pEnumerator.Value;
-        SvgElement._SvgElementType eleType = pElement.getElementType();
-        if (eleType == SvgElement._SvgElementType.ELEMENT_CIRCLE ||
-          eleType == SvgElement._SvgElementType.ELEMENT_RECT ||
-          eleType == SvgElement._SvgElementType.ELEMENT_ELLIPSE ||
-          eleType == SvgElement._SvgElementType.ELEMENT_POLYGON ||
-          eleType == SvgElement._SvgElementType.ELEMENT_LINE) {
+        SvgElement.SvgElementType eleType = pElement.getElementType();
+        if (eleType == SvgElement.SvgElementType.typeCircle ||
+          eleType == SvgElement.SvgElementType.typeRect ||
+          eleType == SvgElement.SvgElementType.typeEllipse ||
+          eleType == SvgElement.SvgElementType.typePolygon ||
+          eleType == SvgElement.SvgElementType.typeLine) {
           ((SvgBasicShape)pElement).CheckPoint(point);
         }
 
@@ -484,8 +484,8 @@ namespace FloatTools {
       for (int i = 0; i < lstSvgID.Count; i++) {
         pEle = m_svgDoc.GetSvgElement((int)lstSvgID[i]);
         if (pEle == null) return false;
-        SvgElement._SvgElementType eleType = pEle.getElementType();
-        if (eleType == SvgElement._SvgElementType.ELEMENT_GROUP) {
+        SvgElement.SvgElementType eleType = pEle.getElementType();
+        if (eleType == SvgElement.SvgElementType.typeGroup) {
           SvgGroup pGroup = (SvgGroup)pEle;
           SvgElement pChild = pGroup.getChild();
           // The loop ends only when getChild returns null, so each ElementLevelUp call has to take
@@ -532,8 +532,8 @@ namespace FloatTools {
       while (pEnumerator.MoveNext()) { // 각객체들에 대한 루프
         rectGum = rect;
         SvgElement pElement = (SvgElement)pEnumerator.Value;
-        SvgElement._SvgElementType eleType = pElement.getElementType();
-        if (eleType == SvgElement._SvgElementType.ELEMENT_POLYLINE) {
+        SvgElement.SvgElementType eleType = pElement.getElementType();
+        if (eleType == SvgElement.SvgElementType.typePolygline) {
           SvgPolyline pPolyline = (SvgPolyline)pElement;
 
           // Polyline points are relative to (m_nXCenter, m_nYCenter), so the rectangle is shifted
@@ -578,8 +578,8 @@ namespace FloatTools {
       // deleting elements while enumerating m_elements would invalidate the enumerator.
       while (pEnumerator.MoveNext()) { // 첫번째 필요한 객체을 지우개로 이미 처리했는지
         SvgElement pElement = (SvgElement)pEnumerator.Value;
-        SvgElement._SvgElementType eleType = pElement.getElementType();
-        if (eleType == SvgElement._SvgElementType.ELEMENT_POLYLINE) {
+        SvgElement.SvgElementType eleType = pElement.getElementType();
+        if (eleType == SvgElement.SvgElementType.typePolygline) {
           SvgPolyline pPolyline = (SvgPolyline)pElement;
           if (pPolyline.bRubber == true) {
             lstPolyline.Add(pElement);
@@ -596,7 +596,7 @@ namespace FloatTools {
         SvgElement pEle = (SvgElement)lstPolyline[i];
         if (pEle != null) {
           SvgElement pObject = ((SvgElement)pEle);
-          if (((SvgElement)pEle).getElementType() == SvgElement._SvgElementType.ELEMENT_POLYLINE) {
+          if (((SvgElement)pEle).getElementType() == SvgElement.SvgElementType.typePolygline) {
             // 부모의 그룹객체 얻기
             pGroup = (SvgGroup)((SvgElement)pEle).getParent();
             if (pGroup != null) {
@@ -626,7 +626,7 @@ namespace FloatTools {
                         pPoly.Points = szPoints;
                         pPoly.Stroke = ((SvgPolyline)pObject).Stroke;
                         pPoly.StrokeWidth = ((SvgPolyline)pObject).StrokeWidth;
-                        pPoly.m_nAlpha = ((SvgPolyline)pObject).m_nAlpha;
+                        pPoly.StrokeOpacity = ((SvgPolyline)pObject).StrokeOpacity;
                         pPoly.FinishEleAttr();
                         created++;
                       }
@@ -653,7 +653,7 @@ namespace FloatTools {
                     pPoly.Points = szPoints;
                     pPoly.Stroke = ((SvgPolyline)pObject).Stroke;
                     pPoly.StrokeWidth = ((SvgPolyline)pObject).StrokeWidth;
-                    pPoly.m_nAlpha = ((SvgPolyline)pObject).m_nAlpha;
+                    pPoly.StrokeOpacity = ((SvgPolyline)pObject).StrokeOpacity;
                     pPoly.FinishEleAttr();
                     created++;
                   }
