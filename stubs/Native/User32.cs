@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace NativeStandIn
@@ -280,7 +281,16 @@ namespace NativeStandIn
             Control c = Window(hWnd);
             if (c == null)
                 return 0;
-            c.Region = hRgn == IntPtr.Zero ? null : Region.FromHrgn(hRgn);
+            Region region = hRgn == IntPtr.Zero ? null : Region.FromHrgn(hRgn);
+            // As under Windows, a region equal to the window's own changes nothing and exposes nothing to redraw.
+            if (region != null && c.Region != null)
+                using (Graphics g = c.CreateGraphics())
+                    if (region.Equals(c.Region, g))
+                    {
+                        region.Dispose();
+                        return 1;
+                    }
+            c.Region = region;
             if (redraw != 0)
                 c.Invalidate();
             return 1;
@@ -322,7 +332,7 @@ namespace NativeStandIn
             return cursor.Handle.ToInt64();
         }
 
-        // System-wide hot keys and hooks can't be installed here: the calls fail as they do when refused.
+        // System-wide hot keys can't be installed here: the calls fail as they do when refused.
         public static long RegisterHotKey(IntPtr hWnd, int id, int modifiers, int vk)
         {
             return 0;
@@ -333,9 +343,45 @@ namespace NativeStandIn
             return 0;
         }
 
+        // A WH_GETMESSAGE hook on the calling thread (libuser32.so refuses the others): a message filter hands the hook
+        // procedure each message the thread's message loop takes out of its queue.
         public static long SetWindowsHookEx(int idHook, IntPtr lpfn, IntPtr hMod, int threadId)
         {
-            return 0;
+            Application.AddMessageFilter(new GetMessageHook(lpfn));
+            return Interlocked.Increment(ref hooks);
+        }
+
+        private static int hooks;
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MSG
+        {
+            public IntPtr hwnd;
+            public int message;
+            public IntPtr wParam, lParam;
+            public int time, x, y;
+        }
+
+        [DllImport("libuser32.so")]
+        private static extern IntPtr StandInCallHook(IntPtr lpfn, int code, IntPtr wParam, ref MSG msg);
+
+        private class GetMessageHook : IMessageFilter
+        {
+            private readonly IntPtr proc;
+
+            public GetMessageHook(IntPtr proc)
+            {
+                this.proc = proc;
+            }
+
+            // HC_ACTION (0), PM_REMOVE (1): the message has been taken out of the queue.
+            public bool PreFilterMessage(ref Message m)
+            {
+                Point pt = Control.MousePosition;
+                MSG msg = new MSG { hwnd = m.HWnd, message = m.Msg, wParam = m.WParam, lParam = m.LParam, time = Environment.TickCount, x = pt.X, y = pt.Y };
+                StandInCallHook(proc, 0, (IntPtr)1, ref msg);
+                return false;
+            }
         }
 
         // The pointer buttons are never swapped here; returns whether they were swapped before.

@@ -2,6 +2,8 @@
    this process's windows through Windows Forms. */
 #include "bridge.h"
 #include "standin_dc.h"
+#include <unistd.h>
+#include <sys/syscall.h>
 
 #define U(name, ...) FORWARD("User32", name, __VA_ARGS__)
 
@@ -33,7 +35,14 @@ int ReleaseCapture(void) { return (int)FORWARD0("User32", "ReleaseCapture"); }
 intptr_t LoadCursorFromFile(const char *fileName) { return (intptr_t)U("LoadCursorFromFile", standin_string(fileName)); }
 int RegisterHotKey(intptr_t hWnd, int32_t id, int32_t modifiers, int32_t vk) { return (int)U("RegisterHotKey", &hWnd, &id, &modifiers, &vk); }
 int UnregisterHotKey(intptr_t hWnd, int32_t id) { return (int)U("UnregisterHotKey", &hWnd, &id); }
-intptr_t SetWindowsHookEx(int32_t idHook, intptr_t lpfn, intptr_t hMod, int32_t threadId) { return (intptr_t)U("SetWindowsHookEx", &idHook, &lpfn, &hMod, &threadId); }
+/* Only a WH_GETMESSAGE (3) hook on the calling thread can be had: NativeStandIn calls it through StandInCallHook. */
+intptr_t SetWindowsHookEx(int32_t idHook, intptr_t lpfn, intptr_t hMod, int32_t threadId)
+{
+    if (idHook != 3 || threadId != (int32_t)syscall(SYS_gettid))
+        return 0;
+    return (intptr_t)U("SetWindowsHookEx", &idHook, &lpfn, &hMod, &threadId);
+}
+intptr_t StandInCallHook(intptr_t lpfn, int32_t code, intptr_t wParam, void *msg) { return ((intptr_t (*)(int32_t, intptr_t, intptr_t))lpfn)(code, wParam, (intptr_t)msg); }
 int SwapMouseButton(int32_t swap) { return (int)U("SwapMouseButton", &swap); }
 int OpenClipboard(intptr_t hWnd) { return (int)U("OpenClipboard", &hWnd); }
 int CloseClipboard(void) { return (int)FORWARD0("User32", "CloseClipboard"); }
