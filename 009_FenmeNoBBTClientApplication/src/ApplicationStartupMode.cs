@@ -4,6 +4,10 @@ namespace FenmeNo.BBT.Client.Application
     {
         PrepareNew = 1,
         PrepareExist = 2,
-        Teach = 3
+        Teach = 3,
+        // The names the client parts use: Save edits an existing courseware (can cover it), Open teaches from it, full screen.
+        Save = PrepareExist,
+        Open = Teach,
+        EduTraceExplorer = Teach
     }
 }

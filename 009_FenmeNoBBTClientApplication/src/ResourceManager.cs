@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FenmeNo.BBT.Client.TBTAgent;
 
 namespace FenmeNo.BBT.Client.Application
@@ -12,7 +13,7 @@ namespace FenmeNo.BBT.Client.Application
             get
             {
                 List<TBTAgent.LinkedResource> result = new List<TBTAgent.LinkedResource>();
-                foreach (TBTAgent.ServiceLinkedResource file in ResourceList)
+                foreach (TBTAgent.ServiceLinkedResource file in ResourceList.OfType<TBTAgent.ServiceLinkedResource>())
                 {
                     if (!isFileExist(file.LocalPath, file.Size))
                     {

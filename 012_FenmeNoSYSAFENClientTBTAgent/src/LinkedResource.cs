@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace FenmeNo.SYSAFEN.Client.TBTAgent
+namespace FenmeNo.BBT.Client.TBTAgent
 {
     [System.Serializable]
     public abstract class LinkedResource

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
-namespace FenmeNo.SYSAFEN.Client.TBTAgent
+namespace FenmeNo.BBT.Client.TBTAgent
 {
     public class TBTFileFormatProvider
     {

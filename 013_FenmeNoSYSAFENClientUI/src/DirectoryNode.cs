@@ -2,7 +2,7 @@
  * Tree node that adds a DirectoryInfo to the shared error-tracking base; it stays null until
  * assigned.
  */
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     using System.IO;
 

@@ -2,7 +2,7 @@
  * Directory node that also carries a DriveInfo, null until assigned, next to the inherited
  * DirectoryInfo.
  */
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     using System.IO;
 

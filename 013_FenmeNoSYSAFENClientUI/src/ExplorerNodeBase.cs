@@ -6,7 +6,7 @@
  */
 using System.Windows.Forms;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     public class ExplorerNodeBase : TreeNode
     {

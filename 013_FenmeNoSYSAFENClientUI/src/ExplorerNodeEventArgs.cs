@@ -5,7 +5,7 @@
  */
 using System;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     /// <summary>
     /// Represents the data of an <see cref="ExplorerNodeBase"/> event.

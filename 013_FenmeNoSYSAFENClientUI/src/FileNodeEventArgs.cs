@@ -3,7 +3,7 @@
  */
 using System;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     public class FileNodeEventArgs : EventArgs
     {

@@ -8,7 +8,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     /// <summary>
     /// Represents the data for drawing a <see cref="ResourceNode"/>.

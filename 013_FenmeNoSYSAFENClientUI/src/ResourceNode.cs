@@ -2,9 +2,9 @@
  * Tree node that holds a Resource entity and inherits the error flag and ErrorChanged event from
  * ExplorerNodeBase.
  */
-using FenmeNo.SYSAFEN.API.Contract.Entity;
+using FenmeNo.BBT.API.Contract.Entity;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     public class ResourceNode : ExplorerNodeBase
     {

@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace FenmeNo.SYSAFEN.Client.UI
+namespace FenmeNo.BBT.Client.UI
 {
     /// <summary>
     /// Represents the data of a <see cref="ResourceNode"/> event.

@@ -231,7 +231,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public static Favorite CreateInstance(string strInfo)
         {
-            Favorite info = ToolBox.SerializableHelper.BinaryDeserialize<Favorite>(strInfo);
+            Favorite info = Utility.ToolBox.SerializableHelper.BinaryDeserialize<Favorite>(strInfo);
             return info;
         }
         #endregion
@@ -243,7 +243,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public override string ToString()
         {
-            return ToolBox.SerializableHelper.BinarySerialize(this);
+            return Utility.ToolBox.SerializableHelper.BinarySerialize(this);
         }
         #endregion
 

@@ -231,7 +231,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public static Local CreateInstance(string strInfo)
         {
-            Local info = ToolBox.SerializableHelper.BinaryDeserialize<Local>(strInfo);
+            Local info = Utility.ToolBox.SerializableHelper.BinaryDeserialize<Local>(strInfo);
             return info;
         }
         #endregion
@@ -243,7 +243,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public override string ToString()
         {
-            return ToolBox.SerializableHelper.BinarySerialize(this);
+            return Utility.ToolBox.SerializableHelper.BinarySerialize(this);
         }
         #endregion
 

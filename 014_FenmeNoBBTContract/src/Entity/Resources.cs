@@ -797,7 +797,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public static Resources CreateInstance(string strInfo)
         {
-            Resources info = ToolBox.SerializableHelper.BinaryDeserialize<Resources>(strInfo);
+            Resources info = Utility.ToolBox.SerializableHelper.BinaryDeserialize<Resources>(strInfo);
             return info;
         }
         #endregion
@@ -809,7 +809,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public override string ToString()
         {
-            return ToolBox.SerializableHelper.BinarySerialize(this);
+            return Utility.ToolBox.SerializableHelper.BinarySerialize(this);
         }
         #endregion
 

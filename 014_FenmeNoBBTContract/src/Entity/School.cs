@@ -483,7 +483,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public static School CreateInstance(string strInfo)
         {
-            School info = ToolBox.SerializableHelper.BinaryDeserialize<School>(strInfo);
+            School info = Utility.ToolBox.SerializableHelper.BinaryDeserialize<School>(strInfo);
             return info;
         }
         #endregion
@@ -495,7 +495,7 @@ namespace FenmeNo.BBT.Contract.Entity
         /// </summary>
         public override string ToString()
         {
-            return ToolBox.SerializableHelper.BinarySerialize(this);
+            return Utility.ToolBox.SerializableHelper.BinarySerialize(this);
         }
         #endregion
 

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ServiceModel;
-using FenmeNo.SYSAFEN.Contract.Entity;
-using FenmeNo.SYSAFEN.Contract.Enum;
+using FenmeNo.BBT.Contract.Entity;
+using FenmeNo.BBT.Contract.Enum;
 
 namespace FenmeNo.SYSAFEN.Contract.IService
 {

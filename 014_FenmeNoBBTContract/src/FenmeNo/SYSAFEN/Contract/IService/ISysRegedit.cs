@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.ServiceModel;
-using FenmeNo.SYSAFEN.Contract.Entity;
+using FenmeNo.BBT.Contract.Entity;
 
 namespace FenmeNo.SYSAFEN.Contract.IService
 {

@@ -1,6 +1,6 @@
 using EWS.Utility.Provider;
-using FenmeNo.SYSAFEN.Contract.Entity;
-using FenmeNo.SYSAFEN.Contract.Enum;
+using FenmeNo.BBT.Contract.Entity;
+using FenmeNo.BBT.Contract.Enum;
 
 namespace FenmeNo.SYSAFEN.Contract.Provider
 {

@@ -1,0 +1,18 @@
+// FenmeNo.BBT.Bll.EditionDic: the names of the editions (版本, level 3).
+namespace FenmeNo.BBT.Bll
+{
+    public class EditionDic : SimpleDic
+    {
+        protected override void InitParam()
+        {
+            level = 3;
+        }
+
+        public static EditionDic Instance
+        {
+            get { return instance; }
+        }
+
+        private static readonly EditionDic instance = new EditionDic();
+    }
+}

@@ -1,0 +1,18 @@
+// FenmeNo.BBT.Bll.SubjectDic: the names of the subjects (学科, level 1).
+namespace FenmeNo.BBT.Bll
+{
+    public class SubjectDic : SimpleDic
+    {
+        protected override void InitParam()
+        {
+            level = 1;
+        }
+
+        public static SubjectDic Instance
+        {
+            get { return instance; }
+        }
+
+        private static readonly SubjectDic instance = new SubjectDic();
+    }
+}

@@ -1,0 +1,18 @@
+// FenmeNo.BBT.Bll.UnitDic: the names of the units (单元, level 4).
+namespace FenmeNo.BBT.Bll
+{
+    public class UnitDic : SimpleDic
+    {
+        protected override void InitParam()
+        {
+            level = 4;
+        }
+
+        public static UnitDic Instance
+        {
+            get { return instance; }
+        }
+
+        private static readonly UnitDic instance = new UnitDic();
+    }
+}

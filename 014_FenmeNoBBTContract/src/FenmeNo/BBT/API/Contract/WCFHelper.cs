@@ -1,0 +1,40 @@
+// FenmeNo.BBT.API.Contract.WCFHelper: the one channel to the lesson/resource service, at the address in the program's config (APIServiceUrl, else this machine's BBTServer).
+using System.Configuration;
+using FenmeNo.BBT.Contract.Factory;
+
+namespace FenmeNo.BBT.API.Contract
+{
+    public sealed class WCFHelper
+    {
+        private static readonly object asyncObj = new object();
+        private static WCFHelper instance = null;
+
+        /// <summary>服务地址的配置项</summary>
+        public const string UrlKey = "APIServiceUrl";
+
+        /// <summary>未配置时的服务地址（本机的 BBTServer）</summary>
+        public const string DefaultUrl = "http://127.0.0.1:8731/BBTService";
+
+        public static WCFHelper Instance
+        {
+            get
+            {
+                lock (asyncObj)
+                {
+                    if (instance == null)
+                    {
+                        instance = new WCFHelper();
+                    }
+                    return instance;
+                }
+            }
+        }
+
+        public IAPIService APIService { get; private set; }
+
+        private WCFHelper()
+        {
+            APIService = WCFFactory.CreatePortalService<IAPIService>(ConfigurationManager.AppSettings[UrlKey] ?? DefaultUrl);
+        }
+    }
+}
