@@ -22,5 +22,8 @@ static intptr_t *Table(void)
     return table;
 }
 
+int MapShareMem(void) { return Table() != 0; }
+int StartShareMem(void) { return Table() != 0; }
+void RegisterHwndInfo(int32_t index, intptr_t hWnd) { if (index >= 0 && index < SLOTS && Table()) table[index] = hWnd; }
 void UnRegisterHwndInfo(int32_t index) { if (index >= 0 && index < SLOTS && Table()) table[index] = 0; }
 int CloseShareMem(void) { if (!table) return 0; munmap(table, SLOTS * sizeof(intptr_t)); table = 0; return 1; }

@@ -10,6 +10,13 @@ int detectHardWare(void) { return 0; }
 int detectLabWe(void) { return 0; }
 int detectHanvonTabletPanel(void) { return 0; }
 int detectNewDog(void) { return 0; }
+int detectWhiteBoard(void) { return 0; }
+int detectWinTab(void) { return 0; }
+int detectTabletPanel(void) { return 0; }
+
+/* Wintab tablet: absent, so no tablet message is registered (0) and there is nothing to stop. */
+uint32_t startWinTab(intptr_t hWnd) { return 0; }
+int stopWinTab(void) { return 0; }
 
 /* Pressure panel: absent. */
 int startPressurePanel(intptr_t hWnd) { return 0; }
@@ -24,6 +31,7 @@ int startMouseHook(intptr_t hWnd) { return 0; }
 int stopMouseHook(void) { return 0; }
 int startWindowMonitor(intptr_t hWnd) { return 0; }
 int stopWindowMonitor(void) { return 0; }
+int startCallWndProcHook(void) { return 0; }
 int stopCallWndProcHook(void) { return 0; }
 int startTraceBookMonitor(intptr_t hWnd) { return 0; }
 int stopTraceBookMonitor(intptr_t hWnd) { return 0; }

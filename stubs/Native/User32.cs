@@ -1,6 +1,6 @@
 // Stand-in for the user32.dll window calls Mono lacks: the C library libuser32.so forwards each call here, where it
-// acts on this process's own windows through Windows Forms. Windows of other processes are not reachable and answer
-// as a window that doesn't exist does.
+// acts on this process's own windows through Windows Forms. Windows of other processes are reached only by PostMessage
+// (through the X server); to the other calls they answer as a window that doesn't exist does.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -37,10 +37,41 @@ namespace NativeStandIn
             return c == null ? IntPtr.Zero : c.Handle;
         }
 
+        // Mono's X11 driver: its display connection, root window and the atom of its posted messages.
+        private static readonly Type x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+
+        private static object X11(string field)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(xplatUI.TypeHandle);
+            return x11.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        [DllImport("libX11")]
+        private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr eventMask, IntPtr[] xevent);
+
+        [DllImport("libX11")]
+        private static extern int XFlush(IntPtr display);
+
+        [DllImport("libX11")]
+        private static extern int XReparentWindow(IntPtr display, IntPtr window, IntPtr parent, int x, int y);
+
         public static long PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
         {
-            if (Window(hWnd) == null)
+            if (hWnd == IntPtr.Zero || hWnd == Desktop)
                 return 0;
+            // A window of another process is an X window there: Mono takes a ClientMessage of its post atom holding
+            // handle, message, wParam and lParam as a message posted to it.
+            if (Window(hWnd) == null)
+                lock (X11("XlibLock"))
+                {
+                    IntPtr display = (IntPtr)X11("DisplayHandle");
+                    // XClientMessageEvent: type ClientMessage (33), serial, send_event, display, window, message_type, format, data.
+                    IntPtr[] xevent = new IntPtr[24];
+                    new IntPtr[] { (IntPtr)33, IntPtr.Zero, (IntPtr)1, display, hWnd, (IntPtr)X11("PostAtom"), (IntPtr)32, hWnd, (IntPtr)msg, wParam, lParam }.CopyTo(xevent, 0);
+                    int sent = XSendEvent(display, hWnd, false, IntPtr.Zero, xevent);
+                    XFlush(display);
+                    return sent != 0 ? 1 : 0;
+                }
             return (bool)XplatUI("PostMessage", new Type[] { typeof(IntPtr), msgType, typeof(IntPtr), typeof(IntPtr) },
                 hWnd, Enum.ToObject(msgType, msg), wParam, lParam) ? 1 : 0;
         }
@@ -189,6 +220,13 @@ namespace NativeStandIn
                 return 0;
             IntPtr previous = HandleOf(c.Parent);
             XplatUI("SetParent", new Type[] { typeof(IntPtr), typeof(IntPtr) }, hWndChild, hWndParent);
+            // Mono keeps a window without parent under a hidden one; Windows puts it back on the desktop.
+            if (hWndParent == IntPtr.Zero)
+            {
+                object hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { hWndChild });
+                lock (X11("XlibLock"))
+                    XReparentWindow((IntPtr)X11("DisplayHandle"), (IntPtr)hwnd.GetType().GetField("whole_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hwnd), (IntPtr)X11("RootWindow"), c.Left, c.Top);
+            }
             return previous == IntPtr.Zero ? Desktop.ToInt64() : previous.ToInt64();
         }
 
