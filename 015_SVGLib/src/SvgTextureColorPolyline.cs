@@ -244,7 +244,7 @@ namespace SVGLib
 				m_nXRealCenter = pointsConvert[0].X;
 				m_nYRealCenter = pointsConvert[0].Y;
 
-				TextureBrush aTextureBrush = new TextureBrush(new Bitmap(System.Windows.Forms.Application.StartupPath + "\\Color.jpg"));
+				TextureBrush aTextureBrush = new TextureBrush(new Bitmap(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Color.jpg")));
 
 				Pen aPen = new Pen(aTextureBrush, 20);
 				aTextureBrush.Dispose();
