@@ -11,7 +11,6 @@ using FenmeNo.BBT.Client.UI;
 using SVGLib;
 using RichTextBoxExtended;
 using ToolBoxLib;
-using SQLiteDB;
 
 namespace TraceBook
 {

@@ -6,11 +6,7 @@ using Microsoft.Win32;
 using System.Collections;
 using System.IO;
 
-using Winista.Text.HtmlParser;
-using Winista.Text.HtmlParser.Lex;
-using Winista.Text.HtmlParser.Util;
 using System.Drawing.Printing;
-using OCR;
 using FenmeNo.BBT.Client.UI;
 
 namespace TraceBook

@@ -105,36 +105,12 @@ namespace TraceBook
 		#endregion Done
 
 		#region 未知变量
-		/// <summary>
-		///   客户端的工具箱是否需要放在屏幕的左侧
-		/// </summary>
-		public bool m_bDockLeft;
 		#endregion
 
-		/// <summary>
-		///   主窗体中的原始句柄
-		/// </summary>
-		private IntPtr hMainWnd;
 
-		/// <summary>
-		/// 是否需要检测设备
-		/// </summary>
-		private bool fDetectHardware = false;
 
-		/// <summary>
-		/// 指示是否是第一次窗体打开
-		/// </summary>
-		private bool fFirst;
 		#region 静态变量
-		/// <summary>
-		/// 是否支持 OCR 功能
-		/// </summary>
-		public static bool m_bHasOCR = false;
 
-		/// <summary>
-		/// 是否是印章客户端
-		/// </summary>
-		public static bool m_bMarking = false;
 		#endregion
 
 		private void MainForm_HandleCreated(object sender, EventArgs e)

@@ -7,22 +7,11 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Resources;
 using System.Globalization;
-using FenmeNo.BBT.Common;
-using FenmeNo.BBT.Client.TracePanel;
 using FenmeNo.BBT.Client.UI;
 using ToolBoxLib;
-using DocumentLib;
-using FenmeNo.BBT.Client.UI.TEDrawTools;
-using LogicLib;
 using FenmeNo.BBT.Client.Process;
-using FenmeNo.BBT.Client.FlashControl;
-using FenmeNo.BBT.Client.Business;
 using FenmeNo.BBT.Client.TBTAgent;
-using TbBoardCommon;
-using TbBoardHWDUDiskPlugin;
 using SVGLib;
-using FenmeNo.BBT.Client.Watermark;
-using Svg_MathLab;
 using Microsoft.Win32;
 
 namespace TraceBook
@@ -377,7 +366,7 @@ namespace TraceBook
         private void ExportAsWord(string filename) //导出为word
 
         {
-            string sSaveName = System.IO.Path.GetDirectoryName(filename) + "\\";
+            string sSaveName = System.IO.Path.GetDirectoryName(filename) + System.IO.Path.DirectorySeparatorChar;
 
             Object miss = System.Reflection.Missing.Value;
 
@@ -427,6 +416,86 @@ namespace TraceBook
 
 
 
+        private void ExportAsPPT(string filename) //导出为ppt，每页一张幻灯片
+
+        {
+            string sSaveName = System.IO.Path.GetDirectoryName(filename) + System.IO.Path.DirectorySeparatorChar;
+
+            Microsoft.Office.Interop.PowerPoint.Application pptApp = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
+
+            Microsoft.Office.Interop.PowerPoint.Presentation ppt = pptApp.Presentations.Add(Microsoft.Office.Core.MsoTriState.msoFalse);
+
+            int i;
+            Bitmap bitmap;
+            int x = tracePanel.ClientRectangle.Width;
+            int y = tracePanel.ClientRectangle.Height;
+            ppt.PageSetup.SlideWidth = x * 72f / 96f;
+            ppt.PageSetup.SlideHeight = y * 72f / 96f;
+            this.Cursor = Cursors.WaitCursor;
+            for (i = 0; i < traceBookDoc.m_SvgList.Count; i++)
+            {
+
+                bitmap = tracePanel.GetBitmap(x, y, i,false);
+
+                bitmap.Save(sSaveName + "Page" + i.ToString() + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+
+                ppt.Slides.Add(i + 1, Microsoft.Office.Interop.PowerPoint.PpSlideLayout.ppLayoutBlank).Shapes.AddPicture(sSaveName + "Page" + i.ToString() + ".jpg", Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, 0, 0, ppt.PageSetup.SlideWidth, ppt.PageSetup.SlideHeight);
+
+                bitmap.Dispose();
+
+                File.Delete(sSaveName + "Page" + i.ToString() + ".jpg"); //清除图片
+
+            }
+
+            ppt.SaveAs(filename, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsDefault, Microsoft.Office.Core.MsoTriState.msoFalse);
+            ppt.Close();
+            pptApp.Quit();
+            this.Cursor = Cursors.Default;
+        }
+
+
+
+        private void ExportAsExcel(string filename) //导出为excel，各页自上而下排列
+
+        {
+            string sSaveName = System.IO.Path.GetDirectoryName(filename) + System.IO.Path.DirectorySeparatorChar;
+
+            Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
+
+            excelApp.Visible = false;
+
+            Microsoft.Office.Interop.Excel.Workbook book = excelApp.Workbooks.Add();
+
+            Microsoft.Office.Interop.Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)book.Sheets[1];
+
+            int i;
+            Bitmap bitmap;
+            int x = tracePanel.ClientRectangle.Width;
+            int y = tracePanel.ClientRectangle.Height;
+            this.Cursor = Cursors.WaitCursor;
+            for (i = 0; i < traceBookDoc.m_SvgList.Count; i++)
+            {
+
+                bitmap = tracePanel.GetBitmap(x, y, i,false);
+
+                bitmap.Save(sSaveName + "Page" + i.ToString() + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+
+                sheet.Shapes.AddPicture(sSaveName + "Page" + i.ToString() + ".jpg", Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, 0, i * y * 72f / 96f, x * 72f / 96f, y * 72f / 96f);
+
+                bitmap.Dispose();
+
+                File.Delete(sSaveName + "Page" + i.ToString() + ".jpg"); //清除图片
+
+            }
+
+            book.SaveAs(filename);
+            book.Close();
+            excelApp.Quit();
+            this.Cursor = Cursors.Default;
+        }
+
+
+
         private bool ExportAsPDF(string filename) //导出成PDF
 
         {
@@ -435,15 +504,16 @@ namespace TraceBook
             this.Cursor = Cursors.WaitCursor;
             iTextSharp.text.Rectangle pageRect = new iTextSharp.text.Rectangle(x, y);
             iTextSharp.text.Document document = new iTextSharp.text.Document(pageRect, 0, 0, 0, 0);
-            iTextSharp.text.pdf.PdfWriter.getInstance(document, new FileStream(filename, FileMode.Create));
+            iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(filename, FileMode.Create));
             document.Open();
             Bitmap bitmap = null;
             for (int i = 0; i < traceBookDoc.m_SvgList.Count; i++)
             {
                 SvgDoc xDoc = (SvgDoc)traceBookDoc.m_SvgList[i];
-                document.PageSize.BackgroundColor = new iTextSharp.text.Color(((SvgBasicShape)xDoc.GetSvgBkColorRect()).Fill);
+                document.PageSize.BackgroundColor = new iTextSharp.text.BaseColor(((SvgBasicShape)xDoc.GetSvgBkColorRect()).Fill.ToArgb());
                 bitmap = tracePanel.GetBitmap(x, y, i,false);
-                iTextSharp.text.Image img = iTextSharp.text.Image.getInstance(bitmap, ImageFormat.Jpeg);
+                MemoryStream jpeg = new MemoryStream(); bitmap.Save(jpeg, ImageFormat.Jpeg);
+                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(jpeg.ToArray());
                 document.Add(img);
                 bitmap.Dispose();
             }

@@ -10,31 +10,17 @@ using System.Text;
 using System.Drawing.Drawing2D;
 using Microsoft.Ink;
 
-using FenmeNo.BBT.Client.App;
 using FenmeNo.BBT.Client.UI;
 using FenmeNo.BBT.Client.Process;
-using FenmeNo.BBT.Client.Remote;
-using FenmeNo.BBT.Client.File;
-using FenmeNo.BBT.Client.Vedio;
 using FenmeNo.BBT.Client.TBTAgent;
-using FenmeNo.TRACEBook;
 
 using SVGLib;
 
 using AxShockwaveFlashObjects;
-using WMPLib;
 
 using Microsoft.Ink;
 using System.Runtime.InteropServices.ComTypes;
 
-using TraceLib;
-using TraceLib.Entity;
-using TraceLib.Utils;
-using TraceLib.Process;
-using TraceLib._3D.Atom;
-using TraceLib._3D.Shape;
-using TraceLib._3D.SolidDGraph;
-using MathEnginLib;
 
 namespace TraceBook
 {

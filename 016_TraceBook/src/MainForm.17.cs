@@ -345,7 +345,7 @@ namespace TraceBook
             Point p1 = new Point(rect.Left + 27, e.ClipRectangle.Height / 2);
             Point p2 = new Point(p1.X + e.ClipRectangle.Width - 35, e.ClipRectangle.Height / 2);
             Point p3 = new Point(p1.X + (e.ClipRectangle.Width - 35) / 2, e.ClipRectangle.Height / 5);
-            TextureBrush textureBrush = new TextureBrush(new Bitmap(Application.StartupPath + "\\Color.jpg"));
+            TextureBrush textureBrush = new TextureBrush(new Bitmap(System.IO.Path.Combine(Application.StartupPath, "Color.jpg")));
             Pen myPen = new Pen(textureBrush, 15);//图片画笔
             textureBrush.Dispose();
             myPen.LineJoin = LineJoin.Round;

@@ -1,14 +1,12 @@
 using System;
 using System.Drawing;
 using System.Collections;
-using Winista.HtmlParser;
 using System.Drawing.Design;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;  
 using System.Drawing.Printing;
 using System.IO;
-using FenmeNo.TRACEShow;
 using System.Drawing.Imaging;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Timers;
@@ -247,7 +245,7 @@ namespace TraceBook
             Point pt2 = new Point(pt1.X + e.ClipRectangle.Width - 35, e.ClipRectangle.Height / 2);
             Point pt4 = new Point(pt1.X + (e.ClipRectangle.Width - 35) / 2, e.ClipRectangle.Height / 5);
 
-            TextureBrush aBrush = new TextureBrush(new Bitmap(Application.StartupPath + "\\Color.jpg"));
+            TextureBrush aBrush = new TextureBrush(new Bitmap(System.IO.Path.Combine(Application.StartupPath, "Color.jpg")));
             Pen aPen = new Pen(aBrush, 15);
             aBrush.Dispose();
 
@@ -737,19 +735,19 @@ namespace TraceBook
 
         private void toolStripMenuItem_Smile_Paint(object sender, PaintEventArgs e)
         {
-            Image image = Image.FromFile(Application.StartupPath + "\\Stamp\\Smile.gif");
+            Image image = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "Stamp", "Smile.gif"));
             e.Graphics.DrawImage(image, e.ClipRectangle.Width / 2, 0);
         }
 
         private void toolStripMenuItem_Lovely_Paint(object sender, PaintEventArgs e)
         {
-            Image image = Image.FromFile(Application.StartupPath + "\\Stamp\\Lovely.gif");
+            Image image = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "Stamp", "Lovely.gif"));
             e.Graphics.DrawImage(image, e.ClipRectangle.Width / 2, 0);
         }
 
         private void toolStripMenuItem_Laugh_Paint(object sender, PaintEventArgs e)
         {
-            Image image = Image.FromFile(Application.StartupPath + "\\Stamp\\Laugh.gif");
+            Image image = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "Stamp", "Laugh.gif"));
             e.Graphics.DrawImage(image, e.ClipRectangle.Width / 2, 0);
         }
 

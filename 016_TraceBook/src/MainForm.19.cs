@@ -7,19 +7,9 @@ using System.Diagnostics;
 using System.Management;
 using System.Globalization;
 using System.Security.Cryptography;
-using FenmeNoMiscLib;
-using FenmeNoMathFix;
-using HWP2SVG;
-using FenmeNo.BBT.Client.Voting;
-using FenmeNo.BBT.Client.AdvancedBoard;
-using FenmeNo.BBT.Client.Resource;
 using FenmeNo.BBT.Client.UI;
-using FenmeNo.BBT.Client.UI.TblArranger;
 using FenmeNo.BBT.Client.Application;
-using FenmeNo.BBT.Client.ResourceManager;
 using FenmeNo.BBT.Client.TBTAgent;
-using TBTU = FenmeNo.BBT.Client.Process.FenmeNoTools.Utils;
-using FileSaveMode = FenmeNo.BBT.Client.Application.Manager.SaveMode;
 using ToolBoxLib;
 
 
@@ -95,7 +85,12 @@ namespace TraceBook
         {
             PenType_Regular,
             PenType_Brush,
-            PenType_Line
+            PenType_Line,
+            MODE_DIRECT
+        }
+        public enum BOARD_TYPE
+        {
+            BOARD_ARGUS
         }
 
         private delegate void SetCircleDelegate();

@@ -15,19 +15,15 @@ using System.Drawing.Drawing2D;
 using System.Timers;
 using System.Threading;
 using System.Xml;
-using SvgMathLab;
-using Winista.Text.HtmlParser;
 using Microsoft.Win32;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Interop.Word;
 using WB = Microsoft.Office.Interop.Word;
-using SQLiteDB;
 using AxShockwaveFlashObjects;
 using office = Microsoft.Office.Core;
 using FenmeNo.BBT.Client.UI;
 using FenmeNo.BBT.Client.Application;
 using FenmeNo.BBT.Client.Process;
-using FenmeNoLib;
 using FenmeNo.BBT.Client.TBTAgent;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -168,6 +164,7 @@ namespace TraceBook
             // stops construction here.
             m_nInterval = int.Parse((string)setting.GetValue("INTERVAL", typeof(System.String)));
             m_nDistance = int.Parse((string)setting.GetValue("DISTANCE", typeof(System.String)));
+            m_bBBTflags = bool.Parse((string)setting.GetValue("BBT", typeof(System.String)));
 
             // Shows the busy-with-arrow cursor while the rest of construction runs.
             this.Cursor = System.Windows.Forms.Cursors.AppStarting;

@@ -881,7 +881,7 @@ namespace TraceBook
 
         public void OnTBCloseButtonClick()
         {
-            PostMessage(this.Handle, (uint)WM.CLOSE, 0, 0);
+            PostMessage(this.Handle, WM_CLOSE, 0, 0);
         }
 
         public void OnTBItemDragDrop(int nPanelType, int nDrag, int nDrop)

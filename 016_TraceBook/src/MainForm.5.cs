@@ -7,8 +7,6 @@ using Microsoft.Win32;
 using Microsoft.Ink;
 using System.Text;
 
-using FenmeNo.TRACEBook.Resources.ChnChar;
-using FenmeNo.TRACEBook.Resources.EngRes;
 using FenmeNo.BBT.Client.UI;
 using FenmeNo.BBT.Client.Application;
 using FenmeNo.BBT.Client.TBTAgent;

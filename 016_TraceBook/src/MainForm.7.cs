@@ -4,14 +4,11 @@ using System.Drawing.Drawing2D;
 using System.Collections;
 using System.Windows.Forms;
 using SVGLib;
-using TRACEShow;
 using ToolBoxLib;
 using System.Threading;
-using Winista.Mime;
  
 
 
-using FenmeNo.BBT.Client.Application.Export.WordPdf;
 using FenmeNo.BBT.Client.UI;
 using System.Diagnostics.CodeAnalysis;
 

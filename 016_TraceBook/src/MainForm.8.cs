@@ -13,7 +13,6 @@ using FenmeNo.BBT.Client.TBTAgent;
 using FenmeNo.BBT.Client.UI;
 using FenmeNo.BBT.Client.Application;
 using FenmeNo.BBT.Client.Process;
-using HtmlParser;
 using TraceBook.ImportPowerPoint;
 
 namespace TraceBook
@@ -672,7 +671,7 @@ namespace TraceBook
 							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.SVGELEMENT_GROUP))
 							{
 								// 最小包围盒
-								SvgRect pRect = ((SvgGroup)pEle).GetBoundingRect();
+								((SvgGroup)pEle).GetBoundingRect();
 							}
 							pChild = pChild.getNext();
 						}
@@ -685,7 +684,7 @@ namespace TraceBook
 							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.SVGELEMENT_GROUP))
 							{
 								// 最小包围盒
-								SvgRect pRect = ((SvgGroup)pEle).GetBoundingRect();
+								((SvgGroup)pEle).GetBoundingRect();
 							}
 							pChild = pChild.getNext();
 						}

@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.Threading;
 using Microsoft.Win32;
 using SVGLib;
-using FenmeNoLib;
 using System.Reflection;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop;
@@ -30,7 +29,7 @@ namespace TraceBook
 
             Bitmap bitmap = tracePanel.GetBitmap(nWidth, nHeight, m_nIndexSvg, false);
             SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Title = this.resource.GetString("book_saveasdlg_picture");
+            saveFileDialog.Title = resource.GetString("book_saveasdlg_picture");
             saveFileDialog.Filter = "BMP Files (*.bmp)|*.bmp|JPEG Files (*.jpg)|*.jpg|GIF Files (*.gif)|*.gif|PNG Files (*.png)|*.png|TIFF Files (*.tif)|*.tif|All files(*.*)|*.*";
             saveFileDialog.FileName = "";
             saveFileDialog.DefaultExt = ".jpg";
@@ -227,6 +226,31 @@ namespace TraceBook
             catch (Exception err)
             {
                 excelApp.Quit();
+                System.Windows.Forms.MessageBox.Show(err.Message);
+            }
+        }
+
+        private void Import_Ppt(string fileName)
+        {
+            int x = tracePanel.ClientRectangle.Width;
+            int y = tracePanel.ClientRectangle.Height;
+            Microsoft.Office.Interop.PowerPoint.Application pptApp = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
+            try
+            {
+                Presentation ppt = pptApp.Presentations.Open(fileName, MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse);
+
+                // 每张幻灯片导出为一张位图，与虚拟打印机的输出同名
+                m_szBmpSourcePath = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
+                m_nOfficePageCount = ppt.Slides.Count;
+                for (int i = 0; i < m_nOfficePageCount; i++)
+                    ppt.Slides[i + 1].Export(m_szBmpSourcePath + "\\TRACEPrint_Page" + i.ToString() + ".bmp", "BMP", x, y);
+                ppt.Close();
+                pptApp.Quit();
+            }
+
+            catch (Exception err)
+            {
+                pptApp.Quit();
                 System.Windows.Forms.MessageBox.Show(err.Message);
             }
         }

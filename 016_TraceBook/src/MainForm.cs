@@ -12,42 +12,19 @@ using System.Drawing.Drawing2D;
 using Microsoft.Ink;
 using Microsoft.Win32;
 using Word = Microsoft.Office.Interop.Word;
-using Winista.HtmlParser;
-using Winista.HtmlParser.Util;
-using Winista.HtmlParser.Visitors;
-using Winista.HtmlParser.Tags;
-using Winista.HtmlParser.Filters;
 using System.Web;
 using AxShockwaveFlashObjects;
 using System.IO.Compression;
 
-using TO;
 using ToolBoxLib;
 
-using IACSLib;
-using eDrawClickTracker;
-using TDrawLine;
-using AutoDetector;
-using ClassSortLib;
-using TraceBookDoc;
 
-using FenmeNo.BBT.Client.ImageViewer;
-using FenmeNo.BBT.Client.QuestionProcess;
 using FenmeNo.BBT.Client.UI;
-using FenmeNo.BBT.Client.ScreenCapture;
-using FenmeNo.BBT.Client.Draw;
 using FenmeNo.BBT.Client.TBTAgent;
 
-using FenmeNoLib;
-using TILDataTypeV2;
 
-using ToolBarLib.ThreadExecuteFormatSwitch;
 
-using WvTraceDesktopLib;
 
-using TraceNoteLib;
-using CommonUtilLib;
-using TraceNoteLib.Core;
 
 namespace TraceBook
 {
@@ -59,6 +36,7 @@ namespace TraceBook
 
         //-------------------------TBTAgent------------------------------------
         public const int WM_CLOSE = 0x0010;
+        public const int SW_SHOW = 5;
         //*****************传递带图片的PPT的路径***************************************
         public String m_sPPTFileName;
         //-------------------------TBTAgent------------------------------------
@@ -69,7 +47,6 @@ namespace TraceBook
         public bool m_bIsRegionRubber = false;
         public bool m_bIsPageRubber = false;
         public TraceNote traceNote;
-        public bool m_bBBTflags = false;
         public string m_szBmpSourcePath; //临时使用的BMP文件名带路径
         public int m_nOfficePageCount;
         public string m_sStampPath;
@@ -78,10 +55,8 @@ namespace TraceBook
         //-------------------当前书写状态--------------------
         private bool m_bIsMultiPen;
 
-        public int OpacityValue;
 
         //++++++++++++++++++流量监测++++++++++++++++++
-        public bool m_bTrafficVersion;
         public int m_nInterval;
         public int m_nDistance;
         //++++++++++++++++++流量监测+++++++++++++++
@@ -115,17 +90,13 @@ namespace TraceBook
         public TraceBookDoc._eDocPolygonSides m_nCurPolygonSides;
 
         //临时变量
-        public TracePanel tracePanel; //TracePanel实例
-        public TraceBookDoc traceBookDoc;       //TRACEBook实例
         public TraceBookTemple traceBookTemple; //模板表格实例
-        public ToolBoxLib.ToolBox toolBox;
 
         //save and open path
         public string m_strPathTBK;
         public string m_strPathTMK;
         public string m_strPathTGK;
 
-        public static System.Resources.ResourceManager resource = null;
 
         //*******************************************************
         //'TraceBookExchange数据交换支持
@@ -136,8 +107,6 @@ namespace TraceBook
 
         private System.Windows.Forms.ImageList imageListToolBarUp;
         private System.Windows.Forms.ImageList imageListToolBarDown;
-        public System.Windows.Forms.ImageList imageListToolBoxPic;
-        public System.Windows.Forms.ImageList imageListToolBoxThumbnail;
         //new art对笔型进行了重绘
         private System.Windows.Forms.ContextMenu cntMenuPenWidth;
         private System.Windows.Forms.ContextMenu cntMenuPolygonSides;
@@ -150,7 +119,6 @@ namespace TraceBook
         private System.Windows.Forms.MenuItem menuItemPolygon5;
         private System.Windows.Forms.MenuItem menuItemPolygon6;
         //---end
-        public System.Windows.Forms.ImageList imageListToolBoxTemple;
         public RichTextBoxExtended.RichTextBoxExtended richTextBoxEx;
         public System.Windows.Forms.ContextMenu contextMenu1;
         private System.Windows.Forms.MenuItem menuItemCntCut;
@@ -170,9 +138,6 @@ namespace TraceBook
         private System.Windows.Forms.MenuItem menuItemCntDel;
         private System.Windows.Forms.MenuItem menuItemCntClearPage;
         private System.Windows.Forms.MenuItem menuItemCntBkColor;
-        private System.Windows.Forms.ContextMenu contextMenuC;
-        private System.Windows.Forms.ContextMenu contextMenuP;
-        private System.Windows.Forms.ContextMenu contextMenuT;
         private System.Windows.Forms.MenuItem contextMenuTMK_DelPage;
         private System.Windows.Forms.MenuItem contextMenuTMK_ClearPage;
         private System.Windows.Forms.MenuItem menuItem34;
@@ -198,7 +163,6 @@ namespace TraceBook
         private MenuItem menuItemCntSetLinkTarget;
 
         public ImageList imageListMisc;
-        private System.Windows.Forms.Timer timerDeviceState;
         private MenuItem menuItemCntSetVoice;
         private MenuItem menuItemPixel6;
         private MenuItem menuItem_ImageSep;
@@ -376,21 +340,15 @@ namespace TraceBook
         private ToolStripButton tbUpScreenCapture_new;
         private ToolStripButton tbDownTriangle_new;
 
-        private bool fConnectedToHardWare;
-        private bool fConnectedHanvonTabletPanel;
-        private bool fConnectedNewDog;
         //*******************************************************
         //'Labwe物理实验台相关变量
         //*******************************************************
-        private bool m_bConnectedLabwe;            //组句是否已经连接Labwe
 
         //*******************************************************
         //客户端属性，是否注册过
         //*******************************************************
-        private bool fRegistered;
 
         //计数器
-        private int nLoopDeviceState;
 
         private bool bPendingAlign;
         public PenType m_penType;
@@ -453,7 +411,6 @@ namespace TraceBook
 
         public bool bFilledPage;
 
-        private MenuItem menuItemChineseStorke;
         private MenuItem menuItemEnglishsymbol;
 
         private ToolStripButton toolStripButton1;
@@ -478,7 +435,6 @@ namespace TraceBook
         private IDataObject m_dataClipboard;
 
         private ToolStripButton tbDownClever_new;
-        private ToolStripSplitButton tbDownSubject_new;
         private ToolStripMenuItem toolStripMenuItem_Gemostry;
         private ToolStripMenuItem toolStripMenuItem_Chinese;
         private ToolStripMenuItem toolStripMenuItem_Chemistry;
@@ -556,12 +512,6 @@ namespace TraceBook
         private int count = 0;
 
 
-        public struct HiKeyStruct
-        {
-            public String hi_key;
-            public int hi_keyVal;
-
-        };
 
         public static HiKeyStruct hiKeyStruct;
 
@@ -577,8 +527,6 @@ namespace TraceBook
         private Point m_ptPanelMouseUp;
         private bool bReadOnlyOpen;
 
-        [DllImport("User32.dll", EntryPoint = "PostMessage", CharSet = CharSet.Auto)]
-        public extern static bool PostMessage(IntPtr hWnd, int Msg, uint wParam, uint lParam);
 
         [DllImport("User32.dll", EntryPoint = "ScreenToClient", CharSet = CharSet.Auto)]
         public extern static bool ScreenToClient(IntPtr hWnd, ref System.Drawing.Point lpPoint);
@@ -594,14 +542,8 @@ namespace TraceBook
         public static extern void cleanupClipboard();
 
         //外网无法失败查询外设借口
-        [DllImport("TraceMiscTools.dll", EntryPoint = "detectLabWe", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        public static extern Boolean detectLabWe();
         //查询历史外设
-        [DllImport("TraceMiscTools.dll", EntryPoint = "detectHardWare", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        public static extern Boolean detectHardWare();
 
-        [DllImport("TraceMiscTools.dll", EntryPoint = "detectHanvonTabletPanel", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        public static extern bool detectHanvonTabletPanel();
 
         //註冊時獲取FenmeNo序列號
         [DllImport("TraceMiscTools.dll", EntryPoint = "getFenmeNoSN", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -649,8 +591,6 @@ namespace TraceBook
         [DllImport("TraceMiscTools.dll", EntryPoint = "GetTraceEduHwnd", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
         internal static extern IntPtr GetTraceEduHwnd();
    
-        [DllImport("TraceMiscTools.dll", EntryPoint = "detectNewDog", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        internal static extern bool detectNewDog();
 
         [DllImport("OfficeHelper.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int OfficeToBMP(string file, int width, int height);

@@ -261,14 +261,14 @@ namespace TraceBook
 
 		// 建立新的滤镜图和采样抓取器
 		private bool CreateGraphAndGrabber() {
-			Type comType = Type.GetTypeFromCLSID(Clsid.FilterGraph);
+			Type comType = Clsid.GetTypeFromCLSID(Clsid.FilterGraph);
 			if (comType == null) {
 				MessageBox.Show("No IFilterGraph");
 				return false;
 			}
 			m_graphBuilder = (IGraphBuilder)Activator.CreateInstance(comType);
 
-			comType = Type.GetTypeFromCLSID(Clsid.SampleGrabber);
+			comType = Clsid.GetTypeFromCLSID(Clsid.SampleGrabber);
 			if (comType == null) {
 				Marshal.ReleaseComObject(m_graphBuilder);
 				MessageBox.Show("No ISampleGrabber");
@@ -426,8 +426,10 @@ namespace TraceBook
 				m_objMediaControl = null;
 				m_objMediaEventEx = null;
 				m_objMediaPosition = null;
-				Marshal.ReleaseComObject(m_graphBuilder);
-				Marshal.ReleaseComObject(m_sampGrabber);
+				if (Marshal.IsComObject(m_graphBuilder)) {
+					Marshal.ReleaseComObject(m_graphBuilder);
+					Marshal.ReleaseComObject(m_sampGrabber);
+				}
 				CreateGraphAndGrabber();
 			}
 		}

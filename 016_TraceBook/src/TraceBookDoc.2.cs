@@ -21,6 +21,31 @@ namespace TraceBook
             STATE_RUBBER = 4,
             STATE_MODEPOLYLINE = 5,
             STATE_NUM = 6,
+            STATE_IDLE,
+            STATE_TRANSSHAPE,
+            STATE_LINE,
+            STATE_DOT_LINE,
+            STATE_ARROW_LINE,
+            STATE_BRUSH_LINE,
+            StATE_IMAGE,
+            STATE_RECT,
+            STATE_TRAPEZIA,
+            STATE_TRAPEZIA_EQUILATERAL,
+            STATE_PARALLELOGRAM,
+            STATE_RIGHT_ANGLED_TRIANGLE,
+            STATE_ELLIPSE,
+            STATE_POLYGON,
+            STATE_TRIANGLE,
+            STATA_MATHTOOLS_PROTRACTOR,
+        };
+
+        public enum _eDocPolygonSides
+        {
+            POLYGON_SIZE_0 = 0,
+            POLYGON_SIZE_3,
+            POLYGON_SIZE_4,
+            POLYGON_SIZE_5,
+            POLYGON_SIZE_6
         };
 
         public bool CreatePolylineElement(int indexPen)
@@ -203,7 +228,7 @@ namespace TraceBook
                             break;
 
                         case 3:
-                            TextureBrush textureBrush = new TextureBrush(new Bitmap(Application.StartupPath + "\\Color.jpg"));
+                            TextureBrush textureBrush = new TextureBrush(new Bitmap(System.IO.Path.Combine(Application.StartupPath, "Color.jpg")));
                             pen = new Pen(textureBrush, 20);
                             textureBrush.Dispose();
                             break;
@@ -516,6 +541,16 @@ namespace TraceBook
         public void SetDocState(OperationState eState, int indexPen)
         {
             m_eDocState[indexPen] = eState;
+        }
+
+        // 动画图像换帧时由ImageAnimator的线程调用，回到界面线程重画画板
+        public void OnFramedChanged()
+        {
+            TracePanel panel = m_mainForm.tracePanel;
+            if (panel != null && panel.IsHandleCreated)
+            {
+                panel.BeginInvoke(new MethodInvoker(panel.Invalidate));
+            }
         }
 
         public bool ClearSvg()

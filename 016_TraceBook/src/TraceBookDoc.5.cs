@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using AxShockwaveFlashObjects;
 
 
-using FenmeNo.TRACEBook.Event;
 
 using SVGLib;
 

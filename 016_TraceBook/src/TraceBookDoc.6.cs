@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using FenmeNo.BBT.Client.UI;
 using FenmeNo.BBT;
 using FenmeNo.BBT.Client;
-using FenmeNo.BBT.Communication;
 using FenmeNo.BBT.Client.TBTAgent;
 
-using TRACEShow;
 using System.Collections.Generic;
 using FenmeNo.BBT.Client.Process;
 

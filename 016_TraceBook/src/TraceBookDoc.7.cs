@@ -1003,5 +1003,63 @@ namespace TraceBook
 				}
 			}
 		}
+
+		// 组合选中的图素：新建一个组，把各图素克隆进组后删除原图素；
+		// 新组成为该笔唯一的选中项，调用方据此记录撤销
+		public bool MergeSvgOper(ArrayList lstSvgID, int indexPen)
+		{
+			if (m_svg == null || lstSvgID.Count <= 1)
+				return false;
+
+			SvgGroup pGroup = m_svg.AddGroup(m_parentSvgEle);
+			if (pGroup == null)
+				return false;
+			pGroup.Class = "Group";
+
+			for (int i = 0; i < lstSvgID.Count; i++)
+			{
+				SvgElement pEle = m_svg.GetSvgElement((int)lstSvgID[i]);
+				if (pEle != null && m_svg.DeleteElement(pEle))
+				{
+					pEle.m_bSelected = false;
+					SvgElement pChild = m_svg.CloneElement(pGroup, pEle);
+					if (pChild != null)
+						pChild.FinishEleAttr();
+				}
+			}
+			pGroup.GetBoundingRect();
+			pGroup.SvgEnd();
+			pGroup.m_bSelected = true;
+			m_mainForm.tracePanel.m_lstSelSvgID[indexPen].Clear();
+			m_mainForm.tracePanel.m_lstSelSvgID[indexPen].Add(pGroup.getInternalId());
+			m_bIsDirty = true;
+			return true;
+		}
+
+		// 取消组合：组内图素上移一层并选中，删除空组
+		public bool CancelMergeSvgOper(ArrayList lstSvgID)
+		{
+			if (m_svg == null || lstSvgID.Count <= 0)
+				return false;
+			for (int i = 0; i < lstSvgID.Count; i++)
+			{
+				SvgElement pEle = m_svg.GetSvgElement((int)lstSvgID[i]);
+				if (pEle == null)
+					return false;
+				if (pEle.getElementType() == SvgElement.SvgElementType.typeGroup)
+				{
+					SvgElement pChild = pEle.getChild();
+					while (pChild != null)
+					{
+						pChild.m_bSelected = true;
+						m_svg.ElementLevelUp(pChild);
+						pChild = pEle.getChild();
+					}
+					m_svg.DeleteElement(pEle);
+				}
+			}
+			m_bIsDirty = true;
+			return true;
+		}
 	}
 }

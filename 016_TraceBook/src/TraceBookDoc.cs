@@ -296,7 +296,7 @@ namespace TraceBook
 				{
 					doc = new SvgDoc();
                     doc.SetFrameChangedDelegate(new SvgDoc.OnFrameChangedDelegate( OnFramedChanged));
-                    doc.SetImageLinkTarge(m_mainForm.imageListMisc.Images[(int)MainForm.BmpImageArray.IDBT_NORMAL]);
+                    doc.SetImageLinkTarge(m_mainForm.imageListMisc.Images[0]);
 					if (doc.LoadFromXML(xmlReader) && doc.GetSvgRoot() != null)
 					{
 						m_SvgList.Add(doc);

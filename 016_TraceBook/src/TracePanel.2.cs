@@ -2,14 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Text;
-using System.Drawing.IconLib;
 using System.Drawing.Drawing2D;
-using Svg;
 using SVGLib;
-using FenmeNo.BBT.Client.CommonClass;
 using FenmeNo.BBT.Client.UI;
 using Microsoft.Ink;
-using WordList;
 using ToolBoxLib;
 
 namespace TraceBook

@@ -191,7 +191,7 @@ namespace TraceBook
             {
                 if (LangIdx == HWRECOG_LANUAGE.HWRECOG_LANUAGE_DEFAULT)
                     ocrRecog = recogAll.GetDefaultRecognizer(System.Globalization.CultureInfo.CurrentCulture.LCID);
-                else if (LangIdx == HWRECOG_LANUAGE.HWRECOG_LANUAGE_SIMPLIFED_CHINESE)
+                else if (LangIdx == HWRECOG_LANUAGE.HWRECOG_LANUAGE_SIMPLIFIED_CHINESE)
                     ocrRecog = recogAll.GetDefaultRecognizer(System.Globalization.CultureInfo.CurrentCulture.LCID);
                 else if (LangIdx == HWRECOG_LANUAGE.HWRECOG_LANUAGE_TRADITIONAL_CHINESE)
                     ocrRecog = recogAll.GetDefaultRecognizer(0x0404);
@@ -497,6 +497,35 @@ namespace TraceBook
                     svgEle.m_bSelected = false;
             }
             m_lstSelSvgID[indexPen].Clear();
+        }
+
+        // 全选：bFlag为true时连同背景层一起选中（选中整页），否则只选前景层图素
+        public void SetSelAllFlag(bool bFlag)
+        {
+            int indexPen = 0;
+            m_docTraceBook.ResetSvgSelectFlag(indexPen);
+            m_lstSelSvgID[indexPen].Clear();
+            m_docTraceBook.SetSvgRangeSelectAll(bFlag, ref m_lstSelSvgID[indexPen]);
+            m_bSelAllFlag = bFlag;
+            bool bSelected = m_lstSelSvgID[indexPen].Count > 0;
+            m_mainForm.tbUpCopy_new.Enabled = bSelected;
+            m_mainForm.tbUpCut_new.Enabled = bSelected;
+            m_mainForm.tbUpDel_new.Enabled = bSelected;
+            m_mainForm.menuItem_Edit_Copy.Enabled = bSelected;
+            m_mainForm.menuItem_Edit_Cut.Enabled = bSelected;
+            m_mainForm.menuItem_Edit_Delete.Enabled = bSelected;
+            this.Refresh();
+        }
+
+        // 翻页前清除各笔的选中状态
+        public void CancelSelFlags()
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                m_docTraceBook.ResetSvgSelectFlag(i);
+                ResetSelectObjects(i);
+            }
+            m_bSelAllFlag = false;
         }
     }
 }

@@ -565,6 +565,12 @@ namespace TraceBook
             }
 
         }
+
+        // 文字在指定字体下的显示宽度，与SvgTSpan绘制时的测量方式一致
+        private float GetTextLength(string str, Font font, Graphics graphics)
+        {
+            return graphics.MeasureString(str, font).Width;
+        }
         #endregion
     }
 }

@@ -12,7 +12,6 @@ namespace TraceBook
     #region Custom Library Reference
     using SVGLib;
     using TraceBook;
-    using FenmeNoLib;
     using FenmeNo.BBT.Client.UI;
     #endregion
 

@@ -7,12 +7,9 @@ using System.Resources;
 
 using SVGLib;
 using FenmeNo.BBT.Client.UI;
-using BBT.TBT.Note;
 using FenmeNo.BBT.Client;
 using System.Drawing.Imaging;
-using FenmeNo.BBT.Client.BOOKANIMATION;
 using FenmeNo.BBT.Client.Application;
-using FenmeNo.BBT.Client.Util;
 using System.Drawing.Printing;
 namespace TraceBook
 {
@@ -225,7 +222,7 @@ namespace TraceBook
                     }
 
                     m_bTransShape[indexPen] = true;
-                    Point ptInParent = this.Parent.PointToClient(p);
+                    Point ptInParent = this.Parent.PointToClient(this.PointToScreen(p));
 
                     if (m_mainForm.tbUpMultiPen_new.Checked)
                     {

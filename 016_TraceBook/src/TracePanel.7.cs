@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using TRACEShow;
 
 using FenmeNo.BBT.Client.UI;
 using Timer = System.Windows.Forms.Timer;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Resources; 
 using SVGLib;
-using TRACEWinFormsControls;
 using FenmeNo.BBT.Client.UI;
 using System.Globalization;
 using FenmeNo.BBT.Client.Application;

@@ -331,7 +331,7 @@ namespace TraceBook
 							{
 								System.Drawing.Color tempColor = System.Drawing.Color.FromArgb(125, 
 									(int)this.m_docTraceBook.m_colorStrokeBrush[i].R,(int)this.m_docTraceBook.m_colorStrokeBrush[i].G,(int)this.m_docTraceBook.m_colorStrokeBrush[i].B );
-								pen = new System.Drawing.Pen(tempColor,(float)m_docTraceBook.m_widthStroke[i]);
+								pen = new System.Drawing.Pen(tempColor,(float)m_docTraceBook.m_widthStrokeBrush[i]);
 							}
 							else
 							{

@@ -1,0 +1,155 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using SVGLib;
+using TraceBook;
+using Xunit;
+
+namespace Tests.TraceBook
+{
+    // Drawing on the board: a tool is chosen with its toolbar button, and mouse events sent to the canvas reach
+    // TracePanel's input dispatcher through MainForm's own mouse handlers.
+    [Collection("TraceBook MainForm")]
+    public class DrawTests : Board
+    {
+        // A pen stroke is kept as points until the pen's polyline timer commits it to the page.
+        SvgModePolyline Stroke(int x0, int y0, int x1, int y1)
+        {
+            int before = Elements().Count;
+            Drag(x0, y0, x1, y1);
+            Pump(3000, () => Elements().Count > before);
+            return (SvgModePolyline)Elements()[Elements().Count - 1];
+        }
+
+        static RectangleF Extent(SvgModePolyline line)
+        {
+            float l = float.MaxValue, t = float.MaxValue, r = float.MinValue, b = float.MinValue;
+            foreach (string pair in line.Points.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] xy = pair.Replace('$', '.').Split(',');
+                float x = float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture);
+                float y = float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture);
+                l = Math.Min(l, x); r = Math.Max(r, x);
+                t = Math.Min(t, y); b = Math.Max(b, y);
+            }
+            return RectangleF.FromLTRB(l, t, r, b);
+        }
+
+        [Fact]
+        public void FreehandStrokeBecomesAPolylineOnThePage()
+        {
+            Tool("tbDownPen_new");
+            SvgModePolyline line = Stroke(100, 100, 200, 150);
+
+            Assert.Single(Elements());
+            Assert.Equal(RectangleF.FromLTRB(100, 100, 200, 150), Extent(line));
+            Assert.Equal(doc.m_colorStroke[0], line.Stroke);
+        }
+
+        // Strokes written before the pen's timer runs out are committed together, as one group.
+        [Fact]
+        public void StrokesInARowBecomeOneGroup()
+        {
+            Tool("tbDownPen_new");
+            Drag(100, 100, 200, 100);
+            Drag(100, 130, 200, 130);
+            Pump(3000, () => Elements().Count > 0);
+
+            SvgGroup group = Assert.IsType<SvgGroup>(Assert.Single(Elements()));
+            Assert.IsType<SvgModePolyline>(group.getChild());
+            Assert.IsType<SvgModePolyline>(group.getChild().getNext());
+            Assert.Null(group.getChild().getNext().getNext());
+        }
+
+        [Fact]
+        public void HighlighterStrokeIsATranslucentPolylineOfItsWidth()
+        {
+            Tool("tbDownBrush_new");
+            Drag(100, 300, 300, 300);
+            Pump(3000, () => Elements().Count > 0);
+
+            SvgPolyline line = Assert.IsType<SvgPolyline>(Assert.Single(Elements()));
+            Assert.Equal(doc.m_widthStrokeBrush[0].ToString(), line.StrokeWidth);
+            Assert.Equal("125", line.StrokeOpacity);
+            Assert.Equal(doc.m_colorStrokeBrush[0], line.Stroke);
+        }
+
+        [Fact]
+        public void RectangleAndEllipseTakeTheDraggedSize()
+        {
+            Tool("tbDownRect_new");
+            Drag(300, 300, 400, 360);
+            Tool("tbDownEllipse_new");
+            Drag(500, 100, 580, 140);
+
+            ArrayList eles = Elements();
+            Assert.Equal(2, eles.Count);
+            SvgRect rect = Assert.IsType<SvgRect>(eles[0]);
+            Assert.Equal(new PointF(350, 330), new PointF(rect.m_nXCenter, rect.m_nYCenter));
+            Assert.Equal(new SizeF(100, 60), new SizeF(rect.nWidth, rect.nHeight));
+            SvgEllipse ellipse = Assert.IsType<SvgEllipse>(eles[1]);
+            Assert.Equal(new PointF(540, 120), new PointF(ellipse.m_nXCenter, ellipse.m_nYCenter));
+            Assert.Equal(new SizeF(80, 40), new SizeF(ellipse.nWidth, ellipse.nHeight));
+        }
+
+        [Fact]
+        public void ClickWithoutDragAddsNoShape()
+        {
+            Tool("tbDownRect_new");
+            Mouse("OnMouseDown", 300, 300);
+            Mouse("OnMouseMove", 300, 300);
+            Mouse("OnMouseUp", 300, 300);
+
+            Assert.Empty(Elements());
+        }
+
+        [Fact]
+        public void SelectedElementMovesWithTheDrag()
+        {
+            Tool("tbDownRect_new");
+            Drag(300, 300, 400, 360);
+            Tool("tbDownSelect_new");
+            Drag(350, 330, 450, 380);
+
+            SvgRect rect = (SvgRect)Elements()[0];
+            Assert.Equal(new PointF(450, 380), new PointF(rect.m_nXCenter, rect.m_nYCenter));
+            Assert.Equal(new SizeF(100, 60), new SizeF(rect.nWidth, rect.nHeight));
+        }
+
+        [Fact]
+        public void EraserCutsTheStrokeInTwo()
+        {
+            Tool("tbDownPen_new");
+            Stroke(100, 100, 200, 150);
+            Tool("tb_DownRubber_new");
+            Drag(150, 60, 150, 190);
+
+            ArrayList eles = Elements();
+            Assert.Equal(2, eles.Count);
+            RectangleF left = Extent((SvgModePolyline)eles[0]), right = Extent((SvgModePolyline)eles[1]);
+            Assert.Equal(100, left.Left);
+            Assert.True(left.Right < 150);
+            Assert.True(right.Left > 150);
+            Assert.Equal(200, right.Right);
+        }
+
+        [Fact]
+        public void TextTypedIntoTheOverlayBecomesASvgText()
+        {
+            Tool("tbDownText_new");
+            Mouse("OnMouseDown", 100, 400);
+            Mouse("OnMouseUp", 100, 400);
+            Assert.True(form.richTextBoxEx.Visible);
+
+            form.richTextBoxEx.richTextBox1.SelectedText = "Hello";
+            Mouse("OnMouseDown", 300, 500);
+            Mouse("OnMouseUp", 300, 500);
+
+            Assert.False(form.richTextBoxEx.Visible);
+            SvgText text = Assert.IsType<SvgText>(Assert.Single(Elements()));
+            Assert.Equal("Hello", text.getChild().getElementValue());
+        }
+    }
+}
