@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 
@@ -12,36 +11,8 @@ namespace SVGLib
     /// page file carries its images; FinishEleAttr decodes it into imgElement. An image with
     /// several frames (animated GIF) enlists itself in the document's animator.
     /// </summary>
-    public class SvgImage : SvgElement
+    public class SvgImage : SvgFrameElement
     {
-        [Category("(Specific)"), Browsable(false)]
-        public string X
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_X); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_X, value); }
-        }
-
-        [Category("(Specific)"), Browsable(false)]
-        public string Y
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Y); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Y, value); }
-        }
-
-        [Category("(Specific)"), Browsable(false)]
-        public string Width
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Width); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Width, value); }
-        }
-
-        [Category("(Specific)"), Browsable(false)]
-        public string Height
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Height); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Height, value); }
-        }
-
         /// <summary>
         /// Opacity as integer text, 0 to 255.
         /// </summary>
@@ -61,26 +32,14 @@ namespace SVGLib
             get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrXLink_HRef); }
         }
 
-        private string RX
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_RX); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_RX, value); }
-        }
-
-        private string RY
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_RY); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_RY, value); }
-        }
-
         public Image imgElement;
         public Image imgDraw;
         public bool fUseImgDraw = false;
         /// <summary>
-        /// Top-left corner and size; nX/nY set directly move the picture at the next SvgEnd.
+        /// Top-left corner (the size is the frame's nWidth x nHeight); nX/nY set directly move the
+        /// picture at the next SvgEnd.
         /// </summary>
         public float nX, nY;
-        public float nWidth, nHeight;
         public float nWidth0, nHeight0;
         public int nOpacity = 255;
         public bool m_bAnimator = false;
@@ -99,10 +58,7 @@ namespace SVGLib
             initLink();
             AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_X, null);
             AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Y, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Width, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Height, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_RX, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_RY, null);
+            AddFrameAttrs();
             AddAttr(SvgAttribute.SvgAttributeType.attrPaint_Opacity, "255");
             AddAttr(SvgAttribute.SvgAttributeType.attrXLink_HRef, null);
         }
@@ -186,23 +142,8 @@ namespace SVGLib
             bmp.Dispose();
         }
 
-        public override void DrawShape(Graphics g)
+        protected override void DrawContent(Graphics g)
         {
-            if (m_bRotated)
-            {
-                g.TranslateTransform(m_nXCenter - m_nXRotateCenter, m_nYCenter - m_nYRotateCenter, MatrixOrder.Append);
-                g.RotateTransform(m_nRotateAngle, MatrixOrder.Append);
-                g.TranslateTransform(m_nXRotateCenter, m_nYRotateCenter, MatrixOrder.Append);
-            }
-            else
-            {
-                g.TranslateTransform(m_nXCenter, m_nYCenter, MatrixOrder.Append);
-            }
-            if (m_bTranslated)
-            {
-                g.TranslateTransform(m_nXTranslateDist, m_nYTranslateDist, MatrixOrder.Append);
-            }
-
             if (imgElement != null)
             {
                 if (nOpacity >= 255)
@@ -220,30 +161,6 @@ namespace SVGLib
                     attributes.Dispose();
                 }
             }
-
-            PointF[] points = new PointF[1];
-            g.Transform.TransformPoints(points);
-            m_nXRealCenter = points[0].X;
-            m_nYRealCenter = points[0].Y;
-
-            if (m_bSelected)
-            {
-                DrawSelectedMark(g, false);
-            }
-            else
-            {
-                g.ResetTransform();
-            }
-        }
-
-        private void SetBounds()
-        {
-            m_rectBounding = new RectangleF(-nWidth / 2, -nHeight / 2, nWidth, nHeight);
-            m_rectMidtop = new RectangleF(-m_nRotateCircleRadius, -m_nRotateCircleHeight - 2 * m_nRotateCircleRadius - (nHeight + m_nSelPenWidth) / 2,
-                2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
-            m_rectRightbottom = new RectangleF((nWidth + m_nSelPenWidth) / 2, (nHeight + m_nSelPenWidth) / 2,
-                2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
-            m_rectLink = new RectangleF(-nWidth / 2, nHeight / 2 - m_nLinkRectangleLen, m_nLinkRectangleLen, m_nLinkRectangleLen);
         }
 
         /// <summary>
@@ -304,11 +221,6 @@ namespace SVGLib
                 m_nXRotateCenter += dx;
                 m_nYRotateCenter += dy;
             }
-            m_nXCenter0 = m_nXCenter;
-            m_nYCenter0 = m_nYCenter;
-            m_nXRotateCenter0 = m_nXRotateCenter;
-            m_nYRotateCenter0 = m_nYRotateCenter;
-            m_nRotateAngle0 = m_nRotateAngle;
             nWidth0 = nWidth;
             nHeight0 = nHeight;
             m_nXSaved = nX = m_nXCenter - nWidth / 2;
@@ -316,11 +228,7 @@ namespace SVGLib
 
             X = nX.ToString("f2", localFormatProvider);
             Y = nY.ToString("f2", localFormatProvider);
-            Width = nWidth.ToString("f2", localFormatProvider);
-            Height = nHeight.ToString("f2", localFormatProvider);
-            RX = m_nXRotateCenter.ToString("f2", localFormatProvider);
-            RY = m_nYRotateCenter.ToString("f2", localFormatProvider);
-            SetTransformData();
+            WriteFrame();
             SetBounds();
             return base.SvgEnd();
         }
@@ -354,41 +262,17 @@ namespace SVGLib
                 nOpacity = (int)SvgDoc.ParseFloat(Opacity, localFormatProvider);
             m_nXCenter = nX + nWidth / 2;
             m_nYCenter = nY + nHeight / 2;
-            if (RX.Length > 0 && RY.Length > 0)
+            if (ReadFrame())
             {
-                m_nXRotateCenter = SvgDoc.ParseFloat(RX, localFormatProvider);
-                m_nYRotateCenter = SvgDoc.ParseFloat(RY, localFormatProvider);
-            }
-            else
-            {
-                m_nXRotateCenter = m_nXCenter;
-                m_nYRotateCenter = m_nYCenter;
-            }
-            ParseTransformData(Transform);
-
-            if (m_doc.GetSvgRoot() != null && m_doc.GetSvgRoot().m_bConvert)
-            {
-                float nXRatio = m_doc.GetSvgRoot().m_nXRatio;
-                float nYRatio = m_doc.GetSvgRoot().m_nYRatio;
-                m_nXCenter = m_nXCenter * nXRatio + (m_nXDiff * nXRatio - m_nXDiff);
-                m_nYCenter = m_nYCenter * nYRatio;
-                m_nXRotateCenter = m_nXRotateCenter * nXRatio + (m_nXDiff * nXRatio - m_nXDiff);
-                m_nYRotateCenter = m_nYRotateCenter * nYRatio;
-                nWidth = nWidth * nXRatio;
-                nHeight = nHeight * nYRatio;
                 nX = m_nXCenter - nWidth / 2;
                 nY = m_nYCenter - nHeight / 2;
                 SvgEnd();
             }
             m_nXSaved = nX;
             m_nYSaved = nY;
-            m_nXCenter0 = m_nXCenter;
-            m_nYCenter0 = m_nYCenter;
-            m_nXRotateCenter0 = m_nXRotateCenter;
-            m_nYRotateCenter0 = m_nYRotateCenter;
             nWidth0 = nWidth;
             nHeight0 = nHeight;
-            SetBounds();
+            KeepFrame();
         }
 
         public override string GetMayModifyAttribute()

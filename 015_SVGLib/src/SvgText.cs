@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 
 namespace SVGLib
 {
@@ -10,22 +9,8 @@ namespace SVGLib
     /// place themselves from the frame's centre. The font attributes of a text element describe
     /// all its runs; null or an *Unknown value means the runs differ.
     /// </summary>
-    public class SvgText : SvgElement
+    public class SvgText : SvgFrameElement
     {
-        [Category("(Specific)"), Browsable(false)]
-        public string X
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_X); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_X, value); }
-        }
-
-        [Category("(Specific)"), Browsable(false)]
-        public string Y
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Y); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Y, value); }
-        }
-
         [Category("(Font)")]
         public string FontFamily
         {
@@ -94,35 +79,6 @@ namespace SVGLib
             set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_CY, value); }
         }
 
-        private string Width
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Width); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Width, value); }
-        }
-
-        private string Height
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_Height); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_Height, value); }
-        }
-
-        private string RX
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_RX); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_RX, value); }
-        }
-
-        private string RY
-        {
-            get { return GetAttributeStringValue(SvgAttribute.SvgAttributeType.attrSpecific_RY); }
-            set { SetAttributeValue(SvgAttribute.SvgAttributeType.attrSpecific_RY, value); }
-        }
-
-        /// <summary>
-        /// Size of the frame; the runs are placed from its top-left corner (-nWidth/2, -nHeight/2).
-        /// </summary>
-        public float nWidth;
-        public float nHeight;
         public bool fLockText = false;
 
         public SvgText(SvgDoc doc)
@@ -137,10 +93,7 @@ namespace SVGLib
             AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Y, null);
             AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_CX, null);
             AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_CY, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Width, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_Height, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_RX, null);
-            AddAttr(SvgAttribute.SvgAttributeType.attrSpecific_RY, null);
+            AddFrameAttrs();
             AddAttr(SvgAttribute.SvgAttributeType.attrFont_Family, null);
             AddAttr(SvgAttribute.SvgAttributeType.attrFont_Size, null);
             AddAttr(SvgAttribute.SvgAttributeType.attrFont_Style, SvgAttribute.SvgFontStyle.normal);
@@ -150,40 +103,11 @@ namespace SVGLib
             AddAttr(SvgAttribute.SvgAttributeType.attrPaint_Fill, Color.Black);
         }
 
-        public override void DrawShape(Graphics g)
+        protected override void DrawContent(Graphics g)
         {
-            if (m_bRotated)
-            {
-                g.TranslateTransform(m_nXCenter - m_nXRotateCenter, m_nYCenter - m_nYRotateCenter, MatrixOrder.Append);
-                g.RotateTransform(m_nRotateAngle, MatrixOrder.Append);
-                g.TranslateTransform(m_nXRotateCenter, m_nYRotateCenter, MatrixOrder.Append);
-            }
-            else
-            {
-                g.TranslateTransform(m_nXCenter, m_nYCenter, MatrixOrder.Append);
-            }
-            if (m_bTranslated)
-            {
-                g.TranslateTransform(m_nXTranslateDist, m_nYTranslateDist, MatrixOrder.Append);
-            }
-
             for (SvgElement child = getChild(); child != null; child = child.getNext())
             {
                 child.DrawShape(g);
-            }
-
-            PointF[] points = new PointF[1];
-            g.Transform.TransformPoints(points);
-            m_nXRealCenter = points[0].X;
-            m_nYRealCenter = points[0].Y;
-
-            if (m_bSelected)
-            {
-                DrawSelectedMark(g, false);
-            }
-            else
-            {
-                g.ResetTransform();
             }
         }
 
@@ -252,19 +176,9 @@ namespace SVGLib
             {
                 return base.SvgEnd();
             }
-            m_nXCenter0 = m_nXCenter;
-            m_nYCenter0 = m_nYCenter;
-            m_nXRotateCenter0 = m_nXRotateCenter;
-            m_nYRotateCenter0 = m_nYRotateCenter;
-            m_nRotateAngle0 = m_nRotateAngle;
-
             CX = m_nXCenter.ToString("f2", localFormatProvider);
             CY = m_nYCenter.ToString("f2", localFormatProvider);
-            Width = nWidth.ToString("f2", localFormatProvider);
-            Height = nHeight.ToString("f2", localFormatProvider);
-            RX = m_nXRotateCenter.ToString("f2", localFormatProvider);
-            RY = m_nYRotateCenter.ToString("f2", localFormatProvider);
-            SetTransformData();
+            WriteFrame();
 
             return base.SvgEnd();
         }
@@ -280,42 +194,11 @@ namespace SVGLib
                 nWidth = SvgDoc.ParseFloat(Width, localFormatProvider);
             if (Height.Length > 0)
                 nHeight = SvgDoc.ParseFloat(Height, localFormatProvider);
-            if (RX.Length > 0 && RY.Length > 0)
+            if (ReadFrame())
             {
-                m_nXRotateCenter = SvgDoc.ParseFloat(RX, localFormatProvider);
-                m_nYRotateCenter = SvgDoc.ParseFloat(RY, localFormatProvider);
-            }
-            else
-            {
-                m_nXRotateCenter = m_nXCenter;
-                m_nYRotateCenter = m_nYCenter;
-            }
-            ParseTransformData(Transform);
-
-            if (m_doc.GetSvgRoot() != null && m_doc.GetSvgRoot().m_bConvert)
-            {
-                float nXRatio = m_doc.GetSvgRoot().m_nXRatio;
-                float nYRatio = m_doc.GetSvgRoot().m_nYRatio;
-                m_nXCenter = m_nXCenter * nXRatio + (m_nXDiff * nXRatio - m_nXDiff);
-                m_nYCenter = m_nYCenter * nYRatio;
-                m_nXRotateCenter = m_nXRotateCenter * nXRatio + (m_nXDiff * nXRatio - m_nXDiff);
-                m_nYRotateCenter = m_nYRotateCenter * nYRatio;
-                nWidth = nWidth * nXRatio;
-                nHeight = nHeight * nYRatio;
                 SvgEnd();
             }
-
-            m_nXCenter0 = m_nXCenter;
-            m_nYCenter0 = m_nYCenter;
-            m_nXRotateCenter0 = m_nXRotateCenter;
-            m_nYRotateCenter0 = m_nYRotateCenter;
-
-            m_rectBounding = new RectangleF(-nWidth / 2, -nHeight / 2, nWidth, nHeight);
-            m_rectMidtop = new RectangleF(-m_nRotateCircleRadius, -m_nRotateCircleHeight - 2 * m_nRotateCircleRadius - (nHeight + m_nSelPenWidth) / 2,
-                2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
-            m_rectRightbottom = new RectangleF((nWidth + m_nSelPenWidth) / 2, (nHeight + m_nSelPenWidth) / 2,
-                2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
-            m_rectLink = new RectangleF(-nWidth / 2, nHeight / 2 - m_nLinkRectangleLen, m_nLinkRectangleLen, m_nLinkRectangleLen);
+            KeepFrame();
         }
 
         /// <summary>

@@ -317,7 +317,7 @@ namespace TraceBook
 
         {
 
-            string sSaveName = System.IO.Path.GetDirectoryName(filename) + "\\";
+            string sSaveName = System.IO.Path.GetDirectoryName(filename) + System.IO.Path.DirectorySeparatorChar;
 
             string title = "<html><head><title>TRACEBook</title></head><body>";
 
@@ -348,7 +348,7 @@ namespace TraceBook
             {
                 bitmap = tracePanel.GetBitmap(x, y, i,false);
 
-                bitmap.Save(sSaveName + "Images\\Page" + i.ToString() + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                bitmap.Save(System.IO.Path.Combine(sSaveName + "Images", "Page" + i.ToString() + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                 sw.Write(sImageHeader + "Images\\Page" + i.ToString() + ".jpg" + sImageTail);
 

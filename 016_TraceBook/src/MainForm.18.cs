@@ -451,7 +451,7 @@ namespace TraceBook
             {
                 try
                 {
-                    if (loadingC.InvokeRequired)
+                    if (this.InvokeRequired)
                     {
                         SetCircleDelegate et = new SetCircleDelegate(ShowCircle);
                         this.Invoke(et);
@@ -478,7 +478,7 @@ namespace TraceBook
             {
                 try
                 {
-                    if (loadingC.InvokeRequired)
+                    if (this.InvokeRequired)
                     {
                         SetCircleDelegate et = new SetCircleDelegate(HideCircle);
                         this.Invoke(et);

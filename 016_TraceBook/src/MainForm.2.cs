@@ -351,6 +351,8 @@ namespace TraceBook
 
         private void MainForm_Shown(object sender, EventArgs e)
         {
+            // Shown comes once; Mono raises it again for the Show inside SetFullScreenMode.
+            this.Shown -= new EventHandler(this.MainForm_Shown);
             // StartupParameter is non-null here because this handler is subscribed only in the
             // constructor branch that checks it.
             if (ApplicationCache.Instance.StartupParameter.Mode == ApplicationStartupMode.EduTraceExplorer)

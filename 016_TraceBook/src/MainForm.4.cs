@@ -634,6 +634,7 @@ namespace TraceBook
                 toolStripButton1.Visible = false;
             }
 
+            mMode1 = toolBox.mMode;
             if (!mMode1) //正常模式
             {
                 if (this.WindowState != FormWindowState.Maximized)

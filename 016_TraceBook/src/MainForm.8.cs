@@ -526,7 +526,7 @@ namespace TraceBook
 				return;			
 			this.Cursor = Cursors.WaitCursor;
 
-			if (traceBookDoc.m_sFileName.Contains("tmp"))
+			if (Path.GetFileName(traceBookDoc.m_sFileName).Contains("tmp"))
 			{
 				traceBookDoc.m_sFileName = "";
 			}

@@ -20,7 +20,7 @@ namespace TraceBook
         /// <returns></returns> 
         public bool AddCancelStruct(CancelOperStruct._CancelOperType type,Int32 nSvgIndex, ArrayList lstSvgElementId)
         {
-            if(nSvgIndex >= m_SvgList.Count || nSvgIndex < 0 || lstSvgElementId==null || lstSvgElementId.Count==0)
+            if(nSvgIndex >= m_SvgList.Count || nSvgIndex < 0 || (type != CancelOperStruct._CancelOperType._SvgDocDelete && (lstSvgElementId==null || lstSvgElementId.Count==0)))
                 return false;
             CancelOperStruct cancelOper = new CancelOperStruct();
             if (cancelOper == null)

@@ -1048,11 +1048,21 @@ namespace TraceBook
 					return false;
 				if (pEle.getElementType() == SvgElement.SvgElementType.typeGroup)
 				{
+					// 从最后一个子图素起逐个上移到组之后，保持原来的先后次序；选中列表中的组换成各子图素
+					int nSel = -1;
+					for (int k = 0; k < 4 && nSel < 0; k++)
+						nSel = m_mainForm.tracePanel.m_lstSelSvgID[k].Contains(pEle.getInternalId()) ? k : -1;
+					if (nSel >= 0)
+						m_mainForm.tracePanel.m_lstSelSvgID[nSel].Remove(pEle.getInternalId());
 					SvgElement pChild = pEle.getChild();
 					while (pChild != null)
 					{
+						while (pChild.getNext() != null)
+							pChild = pChild.getNext();
 						pChild.m_bSelected = true;
 						m_svg.ElementLevelUp(pChild);
+						if (nSel >= 0)
+							m_mainForm.tracePanel.m_lstSelSvgID[nSel].Add(pChild.getInternalId());
 						pChild = pEle.getChild();
 					}
 					m_svg.DeleteElement(pEle);

@@ -150,7 +150,7 @@ namespace TraceBook
             Point ptLocation = SetPointToClient(location);
             try
             {
-                string file = str_Path.Substring(str_Path.IndexOf("\\"));
+                string file = str_Path.Substring(str_Path.IndexOf(Path.DirectorySeparatorChar));
             }
             catch (System.Exception ex)
             {
@@ -235,8 +235,8 @@ namespace TraceBook
                 int svgIndex = this.m_docTraceBook.DocAddSvgEle(ptLocation, new Size(100,75), 1);
                 SvgElement svge = this.m_docTraceBook.m_svg.GetSvgElement(svgIndex);
                 SetVoice setVoiceLink = new SetVoice(str_Path, this.m_mainForm);
-                setVoiceLink.LinkAdded += d.Invoke;
-                setVoiceLink.LinkRemoved += f.Invoke;
+                setVoiceLink.LinkAdded += m_mainForm_LinkAdded;
+                setVoiceLink.LinkRemoved += m_mainForm_LinkRemoved;
                 setVoiceLink.m_MultiMediaPlayer.Cleanup();
                 setVoiceLink.m_MultiMediaPlayer.Setup(str_Path);
                 setVoiceLink.SetVoiceTarget(str_Path);

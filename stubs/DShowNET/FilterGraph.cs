@@ -175,8 +175,14 @@ namespace DShowNET
             IntPtr param;
             lock (sync)
             {
-                if (!running || Now() < stopTime)
+                if (!running)
                     return;
+                // The timer may fire a moment early: then it waits for the rest.
+                if (Now() < stopTime)
+                {
+                    ScheduleEnd();
+                    return;
+                }
                 events.Enqueue(DsEvCode.Complete);
                 hwnd = notifyWindow;
                 msg = notifyMessage;

@@ -42,6 +42,19 @@ namespace Microsoft.Office.StandIn
             return picture;
         }
 
+        // Shapes.AddPicture: placed at Left/Top; a Width or Height of 0 or less keeps the picture's own.
+        public static Picture Load(string fileName, float left, float top, float width, float height)
+        {
+            Picture picture = Load(fileName);
+            picture.Left = left;
+            picture.Top = top;
+            if (width > 0)
+                picture.Width = width;
+            if (height > 0)
+                picture.Height = height;
+            return picture;
+        }
+
         public Image ToImage()
         {
             return Image.FromStream(new MemoryStream(Data));
@@ -82,9 +95,11 @@ namespace Microsoft.Office.StandIn
             Margin = margin;
         }
 
-        // Writes the pages as a single-file web page (MHTML): one HTML part and one part per picture.
-        public void SaveAs(string fileName, string title)
+        // Writes the pages as a single-file web page (MHTML): one HTML part and one part per picture; the title is the
+        // file's name.
+        public void SaveAs(string fileName)
         {
+            string title = Path.GetFileNameWithoutExtension(Files.Local(fileName));
             string boundary = "----=_NextPart_" + Guid.NewGuid().ToString("N");
             StringBuilder html = new StringBuilder();
             html.Append("<html><head><meta charset=\"utf-8\"><title>").Append(System.Security.SecurityElement.Escape(title)).Append("</title></head><body>\r\n");
@@ -175,9 +190,11 @@ namespace Microsoft.Office.StandIn
             List[List.Count - 1].Add(picture);
         }
 
-        // Prints the pages on the named printer; an unknown printer fails as it does for Office.
-        public void PrintOut(string printer, string documentName, int copies)
+        // Prints the pages on the named printer; an unknown printer fails as it does for Office. Copies: one when missing.
+        public void PrintOut(string printer, string documentName, object copies)
         {
+            object value = Files.Value(copies);
+            int count = value == null ? 1 : Convert.ToInt32(value);
             bool installed = string.IsNullOrEmpty(printer) && PrinterSettings.InstalledPrinters.Count > 0;
             foreach (string name in PrinterSettings.InstalledPrinters)
                 installed |= name == printer;
@@ -187,7 +204,7 @@ namespace Microsoft.Office.StandIn
             document.DocumentName = documentName;
             if (!string.IsNullOrEmpty(printer))
                 document.PrinterSettings.PrinterName = printer;
-            document.PrinterSettings.Copies = (short)Math.Max(1, copies);
+            document.PrinterSettings.Copies = (short)Math.Max(1, count);
             int page = 0;
             document.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
@@ -197,6 +214,51 @@ namespace Microsoft.Office.StandIn
                 e.HasMorePages = page < List.Count;
             };
             document.Print();
+        }
+    }
+
+    // A picture as a shape of the document: its place and size in points, and scaling from the top left.
+    internal class PictureShape
+    {
+        protected readonly Picture picture;
+
+        public PictureShape(Picture picture)
+        {
+            this.picture = picture;
+        }
+
+        public float Left
+        {
+            get { return picture.Left; }
+            set { picture.Left = value; }
+        }
+
+        public float Top
+        {
+            get { return picture.Top; }
+            set { picture.Top = value; }
+        }
+
+        public float Width
+        {
+            get { return picture.Width; }
+            set { picture.Width = value; }
+        }
+
+        public float Height
+        {
+            get { return picture.Height; }
+            set { picture.Height = value; }
+        }
+
+        public void ScaleWidth(float Factor, Microsoft.Office.Core.MsoTriState RelativeToOriginalSize, Microsoft.Office.Core.MsoScaleFrom Scale)
+        {
+            picture.Scale(Factor, RelativeToOriginalSize, true);
+        }
+
+        public void ScaleHeight(float Factor, Microsoft.Office.Core.MsoTriState RelativeToOriginalSize, Microsoft.Office.Core.MsoScaleFrom Scale)
+        {
+            picture.Scale(Factor, RelativeToOriginalSize, false);
         }
     }
 

@@ -220,13 +220,7 @@ namespace Microsoft.Office.Interop.Excel
         public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top,
             float Width, float Height)
         {
-            Picture picture = Picture.Load(Filename);
-            picture.Left = Left;
-            picture.Top = Top;
-            if (Width > 0)
-                picture.Width = Width;
-            if (Height > 0)
-                picture.Height = Height;
+            Picture picture = Picture.Load(Filename, Left, Top, Width, Height);
             pages.List[0].Add(picture);
             return new ExcelShape(picture);
         }
@@ -234,8 +228,7 @@ namespace Microsoft.Office.Interop.Excel
         public void PrintOut(object From, object To, object Copies, object Preview, object ActivePrinter, object PrintToFile,
             object Collate, object PrToFileName)
         {
-            object copies = Files.Value(Copies);
-            pages.PrintOut(Files.Text(ActivePrinter, null), "Book1", copies == null ? 1 : Convert.ToInt32(copies));
+            pages.PrintOut(Files.Text(ActivePrinter, null), "Book1", Copies);
         }
 
         public void SaveAs(object Filename, object FileFormat = null, object Password = null, object WriteResPassword = null,
@@ -243,8 +236,7 @@ namespace Microsoft.Office.Interop.Excel
             object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null,
             object Local = null)
         {
-            string file = Files.Text(Filename, "Book1.xls");
-            pages.SaveAs(file, Path.GetFileNameWithoutExtension(Files.Local(file)));
+            pages.SaveAs(Files.Text(Filename, "Book1.xls"));
         }
 
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
@@ -253,23 +245,11 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    internal class ExcelShape : Shape
+    internal class ExcelShape : PictureShape, Shape
     {
-        private readonly Picture picture;
-
         public ExcelShape(Picture picture)
+            : base(picture)
         {
-            this.picture = picture;
-        }
-
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, true);
-        }
-
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, false);
         }
     }
 }

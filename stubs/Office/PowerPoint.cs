@@ -263,7 +263,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void SaveAs(string FileName, PpSaveAsFileType FileFormat, MsoTriState EmbedTrueTypeFonts)
         {
-            pages.SaveAs(FileName, Path.GetFileNameWithoutExtension(Files.Local(FileName)));
+            pages.SaveAs(FileName);
         }
 
         public void Close()
@@ -301,13 +301,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top,
             float Width, float Height)
         {
-            Picture picture = Picture.Load(FileName);
-            picture.Left = Left;
-            picture.Top = Top;
-            if (Width > 0)
-                picture.Width = Width;
-            if (Height > 0)
-                picture.Height = Height;
+            Picture picture = Picture.Load(FileName, Left, Top, Width, Height);
             page.Add(picture);
             return new PowerPointShape(picture);
         }
@@ -339,47 +333,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
     }
 
-    internal class PowerPointShape : Shape
+    internal class PowerPointShape : PictureShape, Shape
     {
-        private readonly Picture picture;
-
         public PowerPointShape(Picture picture)
+            : base(picture)
         {
-            this.picture = picture;
-        }
-
-        public float Left
-        {
-            get { return picture.Left; }
-            set { picture.Left = value; }
-        }
-
-        public float Top
-        {
-            get { return picture.Top; }
-            set { picture.Top = value; }
-        }
-
-        public float Width
-        {
-            get { return picture.Width; }
-            set { picture.Width = value; }
-        }
-
-        public float Height
-        {
-            get { return picture.Height; }
-            set { picture.Height = value; }
-        }
-
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, true);
-        }
-
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, false);
         }
     }
 }

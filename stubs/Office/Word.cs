@@ -327,8 +327,7 @@ namespace Microsoft.Office.Interop.Word
             ref object Collate, ref object ActivePrinterMacGX, ref object ManualDuplexPrint, ref object PrintZoomColumn,
             ref object PrintZoomRow, ref object PrintZoomPaperWidth, ref object PrintZoomPaperHeight)
         {
-            object copies = Files.Value(Copies);
-            pages.PrintOut(application.ActivePrinter, "Document", copies == null ? 1 : Convert.ToInt32(copies));
+            pages.PrintOut(application.ActivePrinter, "Document", Copies);
         }
 
         public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
@@ -336,20 +335,18 @@ namespace Microsoft.Office.Interop.Word
             ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
             ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
         {
-            string file = Files.Text(FileName, "Document.doc");
-            pages.SaveAs(file, Path.GetFileNameWithoutExtension(Files.Local(file)));
+            pages.SaveAs(Files.Text(FileName, "Document.doc"));
         }
     }
 
-    internal class WordShape : Shape, WrapFormat
+    internal class WordShape : PictureShape, Shape, WrapFormat
     {
         private readonly WordDocument document;
-        private readonly Picture picture;
 
         public WordShape(WordDocument document, Picture picture)
+            : base(picture)
         {
             this.document = document;
-            this.picture = picture;
         }
 
         public void Delete()
@@ -365,27 +362,5 @@ namespace Microsoft.Office.Interop.Word
         public WdWrapType Type { get; set; }
 
         public int AllowOverlap { get; set; }
-
-        public float Left
-        {
-            get { return picture.Left; }
-            set { picture.Left = value; }
-        }
-
-        public float Top
-        {
-            get { return picture.Top; }
-            set { picture.Top = value; }
-        }
-
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, true);
-        }
-
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
-        {
-            picture.Scale(Factor, RelativeToOriginalSize, false);
-        }
     }
 }

@@ -1,12 +1,15 @@
 // Tests of classroom mode: TraceBook started with `bbt <mode> <user> <password> <lessonID> <lessonName> [<courseware>]`
 // against the stand-in server BBTServer, which runs in-process on a port of its own.
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Drawing;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FenmeNo.BBT.Client.Application;
+using FenmeNo.BBT.Client.Process;
 using FenmeNo.BBT.Client.UI;
 using SVGLib;
 using TraceBook;
@@ -34,8 +37,8 @@ namespace Tests.TraceBook
             }
             server = BBTServer.Server.Start(Port, DataDir);
             Config = Path.Combine(DataDir, "TraceBook.exe.config");
-            File.WriteAllText(Config, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TraceBook.exe.config"))
-                .Replace("127.0.0.1:" + BBTServer.Server.DefaultPort + "/", "127.0.0.1:" + Port + "/"));
+            File.WriteAllText(Config, Regex.Replace(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TraceBook.exe.config")),
+                "key=\"APIServiceUrl\" value=\"[^\"]*\"", "key=\"APIServiceUrl\" value=\"" + server.ServiceUrl + "\""));
         }
 
         public void Dispose()
@@ -52,21 +55,31 @@ namespace Tests.TraceBook
     public class ClassroomTests : IClassFixture<ClassroomServer>, IDisposable
     {
         private readonly ClassroomServer server;
-        private readonly AppDomain domain;
+
+        private readonly System.Collections.Generic.List<AppDomain> domains = new System.Collections.Generic.List<AppDomain>();
+        private readonly System.Collections.Generic.List<Classroom> programs = new System.Collections.Generic.List<Classroom>();
         private readonly Classroom program;
 
         public ClassroomTests(ClassroomServer server)
         {
             this.server = server;
+            program = Launch();
+        }
+
+        private Classroom Launch()
+        {
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = server.Config };
-            domain = AppDomain.CreateDomain("classroom", null, setup);
-            program = (Classroom)domain.CreateInstanceAndUnwrap(typeof(Classroom).Assembly.FullName, typeof(Classroom).FullName);
+            domains.Add(AppDomain.CreateDomain("classroom", null, setup));
+            programs.Add((Classroom)domains[domains.Count - 1].CreateInstanceAndUnwrap(typeof(Classroom).Assembly.FullName, typeof(Classroom).FullName));
+            return programs[programs.Count - 1];
         }
 
         public void Dispose()
         {
-            program.Close();
-            AppDomain.Unload(domain);
+            foreach (Classroom p in programs)
+                p.Close();
+            foreach (AppDomain d in domains)
+                AppDomain.Unload(d);
         }
 
         [Fact]
@@ -75,7 +88,7 @@ namespace Tests.TraceBook
             program.Start("bbt", "1", "teacher", "pw", "1001", "春");
 
             Assert.Equal("当前课程（春）", program.LessonCaption());
-            Assert.Equal(new[] { "春 白板课件", "春 教学设计", "春景图" }, program.CurrentLesson().OrderBy(s => s));
+            Assert.Equal(new[] { "春 教学设计", "春 白板课件", "春景图" }, program.CurrentLesson().OrderBy(s => s, StringComparer.Ordinal));
         }
 
         [Fact]
@@ -89,6 +102,25 @@ namespace Tests.TraceBook
 
             Assert.Equal(File.ReadAllBytes(Path.Combine(server.DataDir, "files", "spring.png")), File.ReadAllBytes(Path.Combine(Application.StartupPath, "BBT_Resources", "spring.png")));
             Assert.Equal(new[] { "SvgImage" }, drawn);
+        }
+
+        [Fact]
+        public void CoursewareChangedAndUploadedIsOpenedFromTheServerAtTheNextStart()
+        {
+            program.Start("bbt", "2", "teacher", "pw", "1001", "春", "5005");
+            Assert.Equal(2, program.Pages());
+            program.CurrentLesson();
+            program.AddPage();
+
+            // Opening a courseware over the changed board offers to upload it first; in Save mode it covers the original.
+            program.LoadByMenu("春 白板课件");
+            Assert.Contains("是否上传当前课件？", program.Answer("Yes", null));
+            Assert.Equal("上传课件", program.Answer("上传", null));
+            Assert.Contains("spring.tbt上传完成", program.Answer("OK", null));
+
+            Classroom next = Launch();
+            next.Start("bbt", "3", "teacher", "pw", "1001", "春", "5005");
+            Assert.Equal(3, next.Pages());
         }
 
         [Fact]
@@ -121,14 +153,16 @@ namespace Tests.TraceBook
             form.Show();
         }
 
+        // Ends the program once its workers have done what they were handing to the window.
         public void Close()
         {
+            Pump(() => false, 2);
             form.Dispose();
         }
 
-        private static bool Pump(Func<bool> done)
+        private static bool Pump(Func<bool> done, int seconds = 30)
         {
-            DateTime end = DateTime.Now.AddSeconds(30);
+            DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done())
             {
                 if (DateTime.Now > end)
@@ -146,10 +180,36 @@ namespace Tests.TraceBook
             return explorer.CurrentLessonNode.Text;
         }
 
+        // The pages of the board once start-up has ended.
+        public int Pages()
+        {
+            LessonCaption();
+            return form.traceBookDoc.m_SvgList.Count;
+        }
+
+        public void AddPage()
+        {
+            form.ToolBarUpInsertPage();
+        }
+
+        // The explorer's menu item that puts the selected resource on the board.
+        public void LoadByMenu(string name)
+        {
+            explorer.SelectedNode = Resources(explorer.CurrentLessonNode).First(n => n.Text == name);
+            typeof(Explorer).GetMethod("loadResource_Click", All).Invoke(explorer, new object[] { explorer, EventArgs.Empty });
+        }
+
         // A click on a node, as the tree raises it.
         private static void Click(TreeNode node, MouseButtons button)
         {
             typeof(Explorer).GetMethod("Explorer_NodeMouseClick", All).Invoke(explorer, new object[] { explorer, new TreeNodeMouseClickEventArgs(node, button, 1, 0, 0) });
+        }
+
+        // The explorer takes a request only while its worker is idle, as its busy circle shows a user.
+        private static void Idle()
+        {
+            BackgroundWorker worker = (BackgroundWorker)typeof(WorkingHandler).GetField("worker", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Pump(() => !worker.IsBusy);
         }
 
         private static ResourceNode[] Resources(TreeNode root)
@@ -161,6 +221,7 @@ namespace Tests.TraceBook
         {
             Click(explorer.CurrentLessonNode, MouseButtons.Left);
             Pump(() => Resources(explorer.CurrentLessonNode).Length > 0);
+            Idle();
             return Resources(explorer.CurrentLessonNode).Select(n => n.Text).ToArray();
         }
 

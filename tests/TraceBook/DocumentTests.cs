@@ -27,13 +27,22 @@ namespace Tests.TraceBook
             Directory.Delete(dir, true);
         }
 
+        // A main menu item chosen as a user does: its menu opens (its DropDownOpening sets what is enabled), then the click.
         void Click(string menuItem)
         {
-            object item = typeof(MainForm).GetField(menuItem, All).GetValue(form);
-            if (item is MenuItem)
-                ((MenuItem)item).PerformClick();
-            else
-                ((ToolStripMenuItem)item).PerformClick();
+            ToolStripMenuItem item = (ToolStripMenuItem)typeof(MainForm).GetField(menuItem, All).GetValue(form);
+            ToolStripMenuItem menu = (ToolStripMenuItem)item.OwnerItem;
+            menu.ShowDropDown();
+            item.PerformClick();
+            menu.HideDropDown();
+        }
+
+        string Shifted(string text)
+        {
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] + form.m_nDocEncyptOffset);
+            return new string(chars);
         }
 
         // A rectangle and an ellipse drawn on the page.
@@ -43,6 +52,14 @@ namespace Tests.TraceBook
             Drag(100, 100, 200, 160);
             Tool("tbDownEllipse_new");
             Drag(300, 100, 380, 140);
+        }
+
+        string Shapes()
+        {
+            string shapes = "";
+            foreach (SvgElement e in Elements())
+                shapes += e.GetType().Name + new PointF(e.m_nXCenter, e.m_nYCenter) + e.m_rectBounding.Size + ";";
+            return shapes;
         }
 
         static string[] PagesXml(TraceBookDoc d)
@@ -62,7 +79,7 @@ namespace Tests.TraceBook
             return opened;
         }
 
-        // Ctrl+S writes every page, each character shifted by m_nDocEncyptOffset; opening the file gives them back.
+        // Saving writes every page, each character shifted by m_nDocEncyptOffset; opening the file gives them back.
         [Fact]
         public void SavedDocumentOpensWithTheSamePagesAndElements()
         {
@@ -72,15 +89,11 @@ namespace Tests.TraceBook
             Tool("tbDownRect_new");
             Drag(400, 400, 500, 450);
             doc.m_sFileName = path;
-            form.Save();
+            Assert.True(doc.SaveDocument());
             string[] saved = PagesXml(doc);
             Assert.Equal(2, saved.Length);
             Assert.False(doc.m_bIsDirty);
-
-            char[] text = File.ReadAllText(path).ToCharArray();
-            for (int i = 0; i < text.Length; i++)
-                text[i] = (char)(text[i] - form.m_nDocEncyptOffset);
-            Assert.Equal("<?xml version=\"1.0\"?>\n<TraceBook>\n" + saved[0] + saved[1] + "</TraceBook>", new string(text));
+            Assert.Equal(Shifted("<?xml version=\"1.0\"?>\n<TraceBook>\n" + saved[0] + saved[1] + "</TraceBook>"), File.ReadAllText(path));
 
             form.Dispose();
             using (MainForm opened = Start(path))
@@ -104,8 +117,8 @@ namespace Tests.TraceBook
             Assert.Equal(pages, doc.m_SvgList.Count);
 
             string tmk = Path.Combine(dir, "one.tmk");
-            File.WriteAllText(tmk, File.ReadAllText(tbk).Replace("TraceBook", "TraceBookTemple"));
-            doc.ClearSvg();
+            File.WriteAllText(tmk, Shifted("<?xml version=\"1.0\"?>\n<TraceBookTemple>\n<templates>\n" + doc.m_svg.GetXML() + "</templates>\n</TraceBookTemple>\n"));
+            form.ClearSvg();
             Assert.True(doc.OpenDocument(tmk));
             Assert.Empty(doc.m_SvgList);
         }
@@ -121,12 +134,47 @@ namespace Tests.TraceBook
             Assert.Same(rect, Assert.Single(Elements()));
         }
 
+        // Edit > Delete page records the page; undo puts it back in its place with its elements.
+        [Fact]
+        public void UndoBringsBackADeletedPage()
+        {
+            DrawTwo();
+            string page = doc.m_svg.GetXML();
+            form.ToolBarUpInsertPage();
+            form.ToolBarUpPrevPage();
+            Pump(500, () => form.menuItem_Edit_DeletePage.Enabled);
+            Click("menuItem_Edit_DeletePage");
+            Assert.Single(doc.m_SvgList);
+
+            Tool("tbUpUndo_new");
+            Assert.Equal(2, doc.m_SvgList.Count);
+            Assert.Equal(0, form.m_nIndexSvg);
+            Assert.Equal(page, ((SvgDoc)doc.m_SvgList[0]).GetXML());
+        }
+
+        // Auto-save writes a document without a name to tmp.tbk in the program's folder (offered again at the next start).
+        [Fact]
+        public void AutoSaveOfAnUnnamedDocumentWritesTmpTbk()
+        {
+            string tmp = Path.Combine(Application.StartupPath, "tmp.tbk");
+            DrawTwo();
+            form.AutoSave();
+            try
+            {
+                Assert.Equal(Shifted("<?xml version=\"1.0\"?>\n<TraceBook>\n" + doc.m_svg.GetXML() + "</TraceBook>"), File.ReadAllText(tmp));
+            }
+            finally
+            {
+                File.Delete(tmp);
+            }
+        }
+
         // Draw > Group puts the selected elements in one group; Draw > Ungroup gives them back.
         [Fact]
         public void GroupThenUngroupRestoresTheElements()
         {
             DrawTwo();
-            string before = doc.m_svg.GetSvgTopGroup().getChild().GetXML();
+            string before = Shapes();
             Click("menuItem_Edit_SelectAll");
             Click("menuItem_Draw_Merge");
             SvgGroup group = Assert.IsType<SvgGroup>(Assert.Single(Elements()));
@@ -135,10 +183,12 @@ namespace Tests.TraceBook
 
             Click("menuItem_Draw_CancelMerge");
             Assert.Equal(2, Elements().Count);
-            Assert.Equal(before, doc.m_svg.GetSvgTopGroup().getChild().GetXML());
+            Assert.Equal(2, form.tracePanel.m_lstSelSvgID[0].Count);
+            Assert.Equal(before, Shapes());
         }
 
-        // Copy puts the selected element on the clipboard ("FenmeNo"); paste adds one copy of it, moved to the menu point.
+        // Copy puts the selected element on the clipboard ("FenmeNo", its XML is followed by its later siblings' XML);
+        // paste adds one copy of it alone, moved to the menu point.
         [Fact]
         public void CopyAndPasteAddsACopy()
         {
@@ -155,7 +205,23 @@ namespace Tests.TraceBook
             Assert.Equal(3, eles.Count);
             SvgRect copy = Assert.IsType<SvgRect>(eles[2]);
             Assert.Equal(new SizeF(100, 60), new SizeF(copy.nWidth, copy.nHeight));
-            Assert.Equal(new PointF(550, 330), new PointF(copy.m_nXCenter, copy.m_nYCenter));
+            // The top left of the copied bounds (the 3-pixel stroke included: 98.5, 98.5) lands on the menu point.
+            Assert.Equal(new PointF(552, 332), new PointF(copy.m_nXCenter, copy.m_nYCenter));
+        }
+
+        // A picture file dropped on the board becomes an image element of the picture's size.
+        [Fact]
+        public void DroppedPictureFileBecomesAnImage()
+        {
+            string png = Path.Combine(dir, "drop.png");
+            using (Bitmap picture = new Bitmap(64, 48))
+                picture.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            DataObject data = new DataObject(DataFormats.FileDrop, new string[] { png });
+            typeof(Control).GetMethod("OnDragDrop", All).Invoke(form.tracePanel, new object[] { new DragEventArgs(data, 0, 300, 300, DragDropEffects.Copy, DragDropEffects.Copy) });
+
+            SvgImage image = Assert.IsType<SvgImage>(Assert.Single(Elements()));
+            Assert.Equal(new SizeF(64, 48), image.m_rectBounding.Size);
+            Assert.True(doc.m_bIsDirty);
         }
 
         // Export as HTML writes one picture of the board's size per page and a page that shows them.

@@ -1,59 +1,86 @@
 using System;
+using System.Drawing;
 using System.IO;
 using SVGLib;
+using ToolBoxLib;
 using TraceBook;
 using Xunit;
 
 namespace Tests.TraceBook
 {
-    public class TempleTests
+    // The gallery of the tool box: templates and pictures (TraceBookTemple).
+    [Collection("TraceBook MainForm")]
+    public class TempleTests : Board, IDisposable
     {
-        // A page dropped on the template tab, saved by the gallery, then inserted with File > page template:
-        // TraceBookDoc reads what TraceBookTemple writes (same <TraceBookTemple> form and character shift).
-        [Fact]
-        public void TemplateSavedAsTmkInsertsItsPage()
+        readonly string path = Path.Combine(Path.GetTempPath(), "TempleTests_" + Guid.NewGuid().ToString("N"));
+
+        public new void Dispose()
         {
-            string path = Path.Combine(Path.GetTempPath(), "TempleTests_" + Guid.NewGuid().ToString("N") + ".tmk");
-            MainForm form = new MainForm();
-            try
-            {
-                TraceBookDoc doc = form.traceBookDoc;
-                Assert.True(doc.CreateSvg(0));
-                SvgRect rect = doc.m_svg.AddRect(doc.m_parentSvgEle);
-                rect.X = "10";
-                rect.Y = "20";
-                rect.Width = "100";
-                rect.Height = "50";
-                rect.FinishEleAttr();
-
-                TraceBookTemple temple = form.traceBookTemple;
-                Assert.True(temple.CreateTempSvg(0));
-                temple.m_sFileName = path;
-                temple.m_bTempleIsDirty = true;
-                Assert.True(temple.SaveDocument());
-                Assert.False(temple.m_bTempleIsDirty);
-                Assert.Equal('<' + form.m_nDocEncyptOffset, File.ReadAllText(path)[0]);
-
-                int nPages = doc.m_SvgList.Count;
-                Assert.True(doc.OpenPageTempleDocument(path));
-                Assert.Equal(nPages + 1, doc.m_SvgList.Count);
-                SvgElement copy = ((SvgDoc)doc.m_SvgList[nPages]).GetSvgTopGroup().getChild();
-                Assert.IsType<SvgRect>(copy);
-                Assert.Null(copy.getNext());
-
-                TraceBookTemple gallery = new TraceBookTemple(form);
-                Assert.True(gallery.InsertDocument(path));
-                Assert.Single(gallery.m_templeSvgList);
-            }
-            finally
-            {
-                form.Dispose();
-                File.Delete(path);
-            }
+            base.Dispose();
+            File.Delete(path + ".tmk");
+            File.Delete(path + ".tgk");
         }
 
+        // A red rectangle on the page, dropped from the canvas onto a tab of the tool box.
+        void DropPageOn(PanelIndex tab)
+        {
+            if (doc.m_svg.GetSvgTopGroup().getChild() == null)
+            {
+                SvgRect rect = doc.m_svg.AddRect(doc.m_parentSvgEle);
+                rect.X = "100";
+                rect.Y = "100";
+                rect.Width = "200";
+                rect.Height = "100";
+                rect.Fill = Color.Red;
+                rect.FinishEleAttr();
+                rect.SvgEnd();
+            }
+            form.OnTBPanelToTabDrop(0, (int)tab, -1, Rectangle.Empty, Point.Empty, 0);
+        }
+
+        // A page kept as template and saved by the gallery is inserted by File > page template: TraceBookDoc reads
+        // what TraceBookTemple writes (the <TraceBookTemple> form, every character shifted).
         [Fact]
-        public void CalculatorKeepsPrecedenceAndParentheses()
+        public void TemplateSavedByTheGalleryInsertsItsPage()
+        {
+            DropPageOn(PanelIndex.TAB_TEMPLE);
+            Assert.Equal(1, form.toolBox.GetTab((int)PanelIndex.TAB_TEMPLE).ListV.Items.Count);
+
+            form.traceBookTemple.m_sFileName = path + ".tmk";
+            Assert.True(form.traceBookTemple.SaveDocument());
+            Assert.False(form.traceBookTemple.m_bTempleIsDirty);
+            Assert.Equal('<' + form.m_nDocEncyptOffset, File.ReadAllText(path + ".tmk")[0]);
+
+            Assert.True(doc.OpenPageTempleDocument(path + ".tmk"));
+            Assert.Equal(2, doc.m_SvgList.Count);
+            SvgElement copy = ((SvgDoc)doc.m_SvgList[1]).GetSvgTopGroup().getChild();
+            Assert.IsType<SvgRect>(copy);
+            Assert.Null(copy.getNext());
+        }
+
+        // A saved .tgk opens again with its templates and pictures, the pictures listed in their tab.
+        [Fact]
+        public void GalleryOpensWithItsTemplatesAndPictures()
+        {
+            DropPageOn(PanelIndex.TAB_TEMPLE);
+            DropPageOn(PanelIndex.TAB_PIC_INFO);
+            form.traceBookTemple.m_sFileName = path + ".tgk";
+            Assert.True(form.traceBookTemple.SaveDocument());
+
+            form.ClearTemplePicSvg();
+            Assert.Equal(0, form.toolBox.GetTab((int)PanelIndex.TAB_PIC_INFO).ListV.Items.Count);
+            Assert.True(form.traceBookTemple.OpenDocument(path + ".tgk"));
+            Assert.Single(form.traceBookTemple.m_templeSvgList);
+            Assert.Single(form.traceBookTemple.m_picElementList);
+            Assert.Equal(1, form.toolBox.GetTab((int)PanelIndex.TAB_PIC_INFO).ListV.Items.Count);
+            Assert.Equal(1, form.m_nPicTotalSvg);
+        }
+    }
+
+    public class CalculatorTests
+    {
+        [Fact]
+        public void CalculateKeepsPrecedenceAndParentheses()
         {
             Assert.Equal(14f, Calculator.Calculate("2+3*4"));
             Assert.Equal(20f, Calculator.Calculate("(2 + 3) x 4"));

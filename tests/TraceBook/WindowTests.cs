@@ -86,9 +86,12 @@ namespace Tests.TraceBook
             Assert.NotNull(form.traceNote.m_docTraceBook.m_svg.GetSvgTopGroup().getChild());
         }
 
+        // The clock's process, found by TraceBook's own ProcessMatch (FloatTools.exe holds the same class).
         static Process Clock()
         {
-            return new ProcessMatch(new string[] { "TRACEClock" }).GetMatchedProcess(Process.GetProcesses());
+            Type match = typeof(MainForm).Assembly.GetType("ProcessMatch");
+            object matcher = Activator.CreateInstance(match, new object[] { new string[] { "TRACEClock" } });
+            return (Process)match.GetMethod("GetMatchedProcess").Invoke(matcher, new object[] { Process.GetProcesses() });
         }
 
         // The clock button starts TRACEClock; a second press stops it.
