@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.TraceBook
 {
-    // Document jobs of the main window: save and open .tbk, undo, group, clipboard, export, save as picture.
+    // Document jobs of the main window: save and open .tbk, auto-save, undo, pages, group, clipboard, drop, export, page picture.
     [Collection("TraceBook MainForm")]
     public class DocumentTests : Board, IDisposable
     {
