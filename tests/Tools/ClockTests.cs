@@ -16,6 +16,13 @@ namespace Tests.Tools
             return match(face.GetPixel(face.Width / 2 + (int)Math.Round(r * Math.Sin(a)), face.Height / 2 - (int)Math.Round(r * Math.Cos(a))));
         }
 
+        // The second hand lies under the minute or hour hand for a few seconds: a drawing then can't show it.
+        static bool Covered(DateTime t)
+        {
+            Func<double, bool> near = deg => Math.Abs(Math.IEEERemainder(t.Second * 6 - deg, 360)) < 15;
+            return near(t.Minute * 6) || near(t.Hour % 12 * 30 + t.Minute * 0.5);
+        }
+
         [Fact]
         public void HandsPointAtTheTimeDrawn()
         {
@@ -27,7 +34,7 @@ namespace Tests.Tools
                     before = DateTime.Now;
                     clock.Draw();
                     after = DateTime.Now;
-                } while (before.Second != after.Second);
+                } while (before.Second != after.Second || Covered(before));
                 var face = (Bitmap)clock.BackgroundImage;
                 Func<Color, bool> red = c => c.R > 150 && c.G < 80 && c.B < 80;
                 double second = before.Second * 6, minute = before.Minute * 6;

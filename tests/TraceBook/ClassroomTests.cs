@@ -52,17 +52,17 @@ namespace Tests.TraceBook
     // workers (ApplicationCache, WorkingHandler) for the life of its domain, so every test starts TraceBook in a fresh
     // AppDomain configured by the program's config.
     [Collection("TraceBook MainForm")]
-    public class ClassroomTests : IClassFixture<ClassroomServer>, IDisposable
+    public class ClassroomTests : IDisposable
     {
-        private readonly ClassroomServer server;
+        // A server of its own per test: an upload covers the lesson's courseware in the server's data.
+        private readonly ClassroomServer server = new ClassroomServer();
 
         private readonly System.Collections.Generic.List<AppDomain> domains = new System.Collections.Generic.List<AppDomain>();
         private readonly System.Collections.Generic.List<Classroom> programs = new System.Collections.Generic.List<Classroom>();
         private readonly Classroom program;
 
-        public ClassroomTests(ClassroomServer server)
+        public ClassroomTests()
         {
-            this.server = server;
             program = Launch();
         }
 
@@ -80,6 +80,7 @@ namespace Tests.TraceBook
                 p.Close();
             foreach (AppDomain d in domains)
                 AppDomain.Unload(d);
+            server.Dispose();
         }
 
         [Fact]
