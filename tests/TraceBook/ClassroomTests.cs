@@ -57,7 +57,6 @@ namespace Tests.TraceBook
         // A server of its own per test: an upload covers the lesson's courseware in the server's data.
         private readonly ClassroomServer server = new ClassroomServer();
 
-        private readonly System.Collections.Generic.List<AppDomain> domains = new System.Collections.Generic.List<AppDomain>();
         private readonly System.Collections.Generic.List<Classroom> programs = new System.Collections.Generic.List<Classroom>();
         private readonly Classroom program;
 
@@ -69,8 +68,8 @@ namespace Tests.TraceBook
         private Classroom Launch()
         {
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = server.Config };
-            domains.Add(AppDomain.CreateDomain("classroom", null, setup));
-            programs.Add((Classroom)domains[domains.Count - 1].CreateInstanceAndUnwrap(typeof(Classroom).Assembly.FullName, typeof(Classroom).FullName));
+            AppDomain domain = AppDomain.CreateDomain("classroom", null, setup);
+            programs.Add((Classroom)domain.CreateInstanceAndUnwrap(typeof(Classroom).Assembly.FullName, typeof(Classroom).FullName));
             return programs[programs.Count - 1];
         }
 
@@ -78,8 +77,7 @@ namespace Tests.TraceBook
         {
             foreach (Classroom p in programs)
                 p.Close();
-            foreach (AppDomain d in domains)
-                AppDomain.Unload(d);
+            // The domains are not unloaded: Mono's domain unload can free its tables twice and abort the process.
             server.Dispose();
         }
 
