@@ -30,7 +30,7 @@ namespace SVGLib
         {
             m_strElementName = "Svg_MathTools_Protractor";
             m_strElementFriendName = "量角器";
-            m_ElementType = SvgElementType.PHYSICSTOOL_PROTRACTOR;
+            m_ElementType = SvgElementType.type_MathTool_Protractor;
         }
 
 
@@ -660,7 +660,7 @@ namespace SVGLib
         }
         public override SvgElement.PointPosition SearchPoint(System.Drawing.PointF point)
         {
-            SvgElement.PointPosition nos = SvgElement.PointPosition.POS_UNKNOWN;
+            SvgElement.PointPosition nos = SvgElement.PointPosition.ppUndefined;
             PointF p = TranslatePointToCenter(point);
             p.X = p.X > 0 ? p.X - 3 : p.X + 3;
             p.Y = p.Y > 0 ? p.Y - 3 : p.Y + 3;
@@ -670,21 +670,21 @@ namespace SVGLib
             {
                 if (IsPointInRegion(p))
                 {
-                    nos = SvgElement.PointPosition.POS_INSADEMATH; //内部可移动的点
+                    nos = SvgElement.PointPosition.ppHotRegions; //内部可移动的点
                 }
                 else
-                    nos = SvgElement.PointPosition.POS_INSIDE;
+                    nos = SvgElement.PointPosition.ppSelect;
             }
             if (m_bLockFlag)
             {
                 RectangleF rectLock = new RectangleF(m_rectRightbottom.Left - 4, -m_rectBounding.Height / 2 - 8, 18, 20);
                 if (rectLock.Contains(p))
                 {
-                    nos = SvgElement.PointPosition.POS_LOCK;
+                    nos = SvgElement.PointPosition.ppContextMenu;
                 }
                 if (m_rectLink.Contains(p) && GetLinkTarget().Length > 0)
                 {
-                    nos = SvgElement.PointPosition.POS_LINK;
+                    nos = SvgElement.PointPosition.ppTargetLink;
                 }
                 return nos;
             }
@@ -726,24 +726,24 @@ namespace SVGLib
 
                 if (rectMid.Contains(p))
                 {
-                    nos = SvgElement.PointPosition.POS_MIDTOP;
+                    nos = SvgElement.PointPosition.ppRotate;
                 }
                 else if (rectRight.Contains(p))
                 {
-                    nos = SvgElement.PointPosition.POS_RIGHTBOTTOM;
+                    nos = SvgElement.PointPosition.ppScale;
                 }
                 else if (rect.Contains(p)
                     && GetLinkTarget().Length > 0)
                 {
-                    nos = SvgElement.PointPosition.POS_LINK;
+                    nos = SvgElement.PointPosition.ppTargetLink;
                 }
                 else if (rectRotate.Contains(p))
                 {
-                    nos = SvgElement.PointPosition.POS_LOCK;
+                    nos = SvgElement.PointPosition.ppContextMenu;
                 }
                 else if ((Math.Abs(point.X - m_nXRotateCenter) < 8) && (Math.Abs(point.Y - m_nYRotateCenter) < 8))
                 {
-                    nos = PointPosition.POS_ROTATECENTER;
+                    nos = PointPosition.ppRotateCenter;
                 }
             }
 

@@ -655,7 +655,7 @@ namespace SVGLib
         public override SvgOperation GetOperation(SvgOperation.OperationType type)
         {
             SvgOperation op = base.GetOperation(type);
-            if (type == SvgOperation.OperationType.OperationType_Undefined)
+            if (type == SvgOperation.OperationType.OperationType_None)
             {
                 return op;
             }

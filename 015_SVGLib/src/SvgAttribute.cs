@@ -94,32 +94,29 @@ namespace SVGLib
             datatypeColor
         }
 
-        // Value enums: each value is the index of its XML text in AttributeEnumValues, so the
-        // members below the library names are aliases of existing values (the names callers use).
+        // Value enums: each value is the index of its XML text in AttributeEnumValues.
         public enum SvgPenDashStyle { solid, dash, dot, dashdot, dashdotdot }
 
         public enum SvgPenLineCap { flat, square, round, triangle, noAnchor, squareAnchor, roundAnchor, diamondAnchor, arrowAnchor, anchorMask }
 
-        public enum SvgLineStyle { solid, dot, arrow, LINE_STYLE_DOT = dot, LINE_STYLE_ARROW = arrow, LINE_STYLE_BRUSH = solid }
+        public enum SvgLineStyle { solid, dot, arrow }
 
-        public enum SvgLineArrowType { attribute_not_set, normal, SVG_LINEARROW_TYPE_NONE = attribute_not_set, SVG_LINEARROW_TYPE_ARROW = normal }
+        public enum SvgLineArrowType { attribute_not_set, normal }
 
         public enum SvgLineMode { attribute_not_set }
 
         public enum SvgTrapeziaType
         {
-            attribute_not_set, left, equilateral, parallelogram, right_angled_triangle_left, right_angled_triangle_right,
-            TRAP_TYPE_NORMAL = attribute_not_set, TRAP_TYPE_EQUILATERAL = equilateral, TRAP_TYPE_PARALLELOGRAM = parallelogram,
-            TRAP_TYPE_RIGHT_ANGLED_TRIANGLE = right_angled_triangle_right
+            attribute_not_set, left, equilateral, parallelogram, right_angled_triangle_left, right_angled_triangle_right
         }
 
-        public enum SvgFontStyle { normal, italic, FontUnknown, Normal = normal, Italic = italic }
+        public enum SvgFontStyle { normal, italic, FontUnknown }
 
-        public enum SvgFontWeight { normal, bold, FontWeightUnknown, W_400 = normal, W_700 = bold }
+        public enum SvgFontWeight { normal, bold, FontWeightUnknown }
 
-        public enum SvgFontUnderline { none, underline, FALSE = none, TRUE = underline }
+        public enum SvgFontUnderline { none, underline }
 
-        public enum SvgFontStrikeout { none, strikeout, FALSE = none, TRUE = strikeout }
+        public enum SvgFontStrikeout { none, strikeout }
 
         private SvgAttributeType m_type;
         private SvgAttributeGroup m_group;

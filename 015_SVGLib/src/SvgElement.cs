@@ -425,8 +425,7 @@ namespace SVGLib
             /// <summary>
             /// Hit results of SearchPoint; the base SearchPoint returns ppUndefined, ppSelect,
             /// ppRotate, ppScale, ppTargetLink, ppContextMenu, ppRotateCenter, ppRightBorder (7, a
-            /// WE stretch for the callers) and ppBottomBorder (8, an NS stretch). The names after
-            /// the last value are the callers' spellings of the same values.
+            /// WE stretch for the callers) and ppBottomBorder (8, an NS stretch).
             /// </summary>
             ppUndefined = -1,
             ppSelect = 0,
@@ -442,15 +441,7 @@ namespace SVGLib
             ppArcRadius = 10,
             ppHotPoints = 11,
             ppHotRegions = 12,
-            ppHotOtherRegions = 13,
-            ppInner = ppSelect, POS_INSIDE = ppSelect, POINT_POSITION_INSIDE = ppSelect,
-            POS_UNKNOWN = ppUndefined, PP_NO = ppUndefined, None = ppUndefined, Error = ppUndefined, INVALIDPOINT = ppUndefined,
-            POS_MIDTOP = ppRotate, POINT_POSITION_ROTATE = ppRotate, POS_RIGHTBOTTOM = ppScale, POINT_POSITION_RESIZE = ppScale,
-            POS_LINK = ppTargetLink, maskInsideShape = ppTargetLink, POS_LOCK = ppContextMenu, POINT_POSITION_LOCK = ppContextMenu,
-            POINT_POSITION_DELETE = ppContextMenu, POS_ROTATECENTER = ppRotateCenter, POINT_POSITION_ROTATECENTER = ppRotateCenter,
-            CENTER = ppRotateCenter, Center = ppRotateCenter, POINT_POSITION_CORRELATION = ppRightBorder,
-            POINT_POSITION_RELATEDCORRELATION = ppBottomBorder, POS_INSADEMATH = ppHotRegions,
-            POINT_POSITION_MINISTRETCH = ppHotRegions, POINT_POSITION_LARGESTRETCH = ppHotOtherRegions
+            ppHotOtherRegions = 13
         }
 
         /// <summary>
@@ -465,8 +456,7 @@ namespace SVGLib
             Normal = 0,
             Rotate = 1,
             FlyIn = 2,
-            SlowShow = 3,
-            SHOWMODE_NONE = Normal, SHOWMODE_ROTATE = Rotate, SHOWMODE_PAN = FlyIn, SHOWMODE_SLOW_SHOW = SlowShow, Fade = SlowShow
+            SlowShow = 3
         }
 
         /// <summary>
@@ -508,31 +498,7 @@ namespace SVGLib
             // Types no element of this library has; their callers' branches wait for such elements.
             typeFlash = 27, typeMerge = 28, typeMovie = 29, typeWB = 30, typeLaserPointer = 31, typeHighlightPen = 32,
             typeEquation = 33, typeAceText = 34, typeAnnotation = 35, typeShapeCircle = 36, typeShapePolygon = 37,
-            typePenLine = 38, typeBrushLine = 39, typePicture = 40,
-            // The callers' spellings of the types above.
-            SVGELEMENT_TEXT = typeText, SVGTYPE_TEXT = typeText, SVG_TEXT = typeText, svgText = typeText, TEXT = typeText,
-            TEXT_ELE = typeText, SVG_TEXT_ELE = typeText, OBJTEXT = typeText, OBJEDITTEXT = typeText, OBJSTATICTEXT = typeText,
-            TYPE_TSPAN = typeTSpan, SVG_TSPAN = typeTSpan,
-            SVGELEMENT_IMAGE = typeImage, svgImage = typeImage, SVGTYPE_IMAGE = typeImage, IMAGE_ELE = typeImage,
-            SVGELEMENT_GROUP = typeGroup, SVGTYPE_GROUP = typeGroup, svgG = typeGroup, TYPE_GROUP = typeGroup, SET_GROUP = typeGroup,
-            SVGT_GROUP = typeGroup, ELEMENT_GROUP = typeGroup, SVG_TABLE = typeTable, SVG_CELL = typeCell,
-            svgRect = typeRect, TYPE_RECT = typeRect, ELEMENT_RECT = typeRect, OBJRECT = typeRect,
-            svgCircle = typeCircle, TYPE_CIRCLE = typeCircle, ELEMENT_CIRCLE = typeCircle,
-            svgEllipse = typeEllipse, TYPE_ELLIPSE = typeEllipse, ELEMENT_ELLIPSE = typeEllipse,
-            TYPE_LINE = typeLine, ELEMENT_LINE = typeLine, OBJPOLYLINE = typeLine, svgPath = typePath, TYPE_PATH = typePath,
-            svgPolygon = typePolygon, TYPE_POLYGON = typePolygon, ELEMENT_POLYGON = typePolygon,
-            typePolyline = typePolygline, svgPolyline = typePolygline, TYPE_POLYLINE = typePolygline, SET_POLYLINE = typePolygline,
-            SvgElementType_Polyline = typePolygline, ELEMENT_POLYLINE = typePolygline,
-            SET_MODE_POLYLINE = typeModePolyline, SvgElementType_ModelPolyline = typeModePolyline,
-            SET_SOLIDPOLYLINE = typeSolidPolyline, SvgElementType_SolidPolyline = typeSolidPolyline,
-            SET_LINEARGRADIENT_POLYLINE = typeLinearGradientPolyline, SvgElementType_LinearGradientPolyline = typeLinearGradientPolyline,
-            SET_TEXTURECOLOR_POLYLINE = typeTextureColorPolyline, SvgElementType_TextureColorPolyline = typeTextureColorPolyline,
-            SET_REDYELLOWBLUE_POLYLINE = typeRedYellowBluePolyline, SvgElementType_RedYellowBluePolyline = typeRedYellowBluePolyline,
-            PHYSICSTOOL_PROTRACTOR = type_MathTool_Protractor,
-            FLASH_ELE = typeFlash, OBJFLASHRECT = typeFlash, MERGE_ELE = typeMerge, OBJMOVIERECT = typeMovie, SVGELEMENT_WB = typeWB,
-            SVGELEMENT_LASERPOINTER = typeLaserPointer, svgTextElement = typeLaserPointer, SVGTYPE_HIGHLIGHTPEN = typeHighlightPen,
-            TYPE_EQUATION = typeEquation, SVG_ACETEXT = typeAceText, kSvgAnnotation = typeAnnotation,
-            svgShapeCircle = typeShapeCircle, svgShapePolygon = typeShapePolygon, TYPE_PICTURE = typePicture
+            typePenLine = 38, typeBrushLine = 39, typePicture = 40
         }
 
         #endregion

@@ -802,7 +802,7 @@ namespace SVGLib
 		public override SvgOperation GetOperation(SvgOperation.OperationType type)
 		{
 			SvgOperation oper = base.GetOperation(type);
-			if (type == SvgOperation.OperationType.OperationType_Null) 
+			if (type == SvgOperation.OperationType.OperationType_None) 
 			{
 				return oper;
 			}

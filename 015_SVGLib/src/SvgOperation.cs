@@ -18,13 +18,8 @@ namespace SVGLib
             OperationType_Create,
             OperationType_ModifyAttribute,
             OperationType_Delete,
-            // "No operation": the guard value the GetOperation overrides test, under each spelling.
+            // "No operation": the guard value the GetOperation overrides test.
             OperationType_None,
-            OperationType_NULL = OperationType_None,
-            OperationType_Null = OperationType_None,
-            OperationType_Unkonwn = OperationType_None,
-            OperationType_Undefined = OperationType_None,
-            Modify = OperationType_ModifyAttribute,
         }
         public static IList m_lstOperations = new ArrayList();
         public SvgOperation.OperationType operationtype;

@@ -1055,7 +1055,7 @@ namespace SVGLib
             // in a 16 by 16 box around the point, that is, within 8 units on each axis. Otherwise
             // ppUndefined lets clicks through the empty area pass. realpoint is compared with
             // pointArray0, which holds center-relative points.
-            if (pos == PointPosition.ppInner && Fill == Color.Transparent)
+            if (pos == PointPosition.ppSelect && Fill == Color.Transparent)
             {
                 RectangleF rect = new RectangleF(realpoint.X - 8, realpoint.Y - 8, 16, 16);
                 for (int i = 0; i < pointArray0.Length; i++)

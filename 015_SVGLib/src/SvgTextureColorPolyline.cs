@@ -886,7 +886,7 @@ namespace SVGLib
 			public override SvgOperation GetOperation(SvgOperation.OperationType type)
 			{
 				SvgOperation operation = base.GetOperation(type);
-				if (type == SvgOperation.OperationType.OperationType_Undefined)
+				if (type == SvgOperation.OperationType.OperationType_None)
 					return operation;
 
 				switch (type)

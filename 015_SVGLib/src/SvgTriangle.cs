@@ -408,7 +408,7 @@ namespace SVGLib
 		public override SvgOperation GetOperation(SvgOperation.OperationType type)
 		{
 			SvgOperation opeRet = base.GetOperation(type);
-			if (type == SvgOperation.OperationType.OperationType_Unkonwn)
+			if (type == SvgOperation.OperationType.OperationType_None)
 				return (opeRet);
 
 			switch (type)

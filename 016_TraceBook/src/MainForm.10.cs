@@ -515,7 +515,7 @@ namespace TraceBook
                                     traceBookDoc.m_svg.DeleteElement(eA);
                                     if (eB != null)
                                     {
-                                        if (eB.getElementType() == SvgElement.SvgElementType.svgImage)
+                                        if (eB.getElementType() == SvgElement.SvgElementType.typeImage)
                                             traceBookDoc.m_svg.DelImageFromAnimator((SvgImage)eB);
                                         eB.m_bSelected = false;
                                     }

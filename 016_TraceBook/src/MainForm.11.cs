@@ -166,7 +166,7 @@ namespace TraceBook
                 for (int j=0; j<tracePanel.m_lstSelSvgID[i].Count; j++)
                 {
                     SvgElement element=traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][j]);
-                    if (element.getElementType() == SvgElement.SvgElementType.SVGELEMENT_IMAGE)
+                    if (element.getElementType() == SvgElement.SvgElementType.typeImage)
                     {
                         ((SvgImage)element).PermanentModify();
                         traceBookDoc.m_bIsDirty = true;
@@ -343,7 +343,7 @@ namespace TraceBook
 			if (tracePanel.m_lstSelSvgID[i].Count == 1)
 			{
 				SvgElement element=traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][0]);
-				if (element.getElementType() ==SvgElement.SvgElementType.SVGELEMENT_IMAGE)
+				if (element.getElementType() ==SvgElement.SvgElementType.typeImage)
 				{
 					int nOpacity = ((SvgImage)element).nOpacity;
 					PropertyDialog dlgProperty = new PropertyDialog(traceBookDoc.m_svg, element,nOpacity, 0);
@@ -361,7 +361,7 @@ namespace TraceBook
 					}
 					return;
 				}
-				else if (element.getElementType() ==SvgElement.SvgElementType.SVGELEMENT_TEXT)
+				else if (element.getElementType() ==SvgElement.SvgElementType.typeText)
 				{					
 					SvgTSpan tspan=(SvgTSpan)((SvgText)element).getChild();
 					int nOpacity=((SvgText)tspan).Fill.A;
@@ -391,7 +391,7 @@ namespace TraceBook
 
 					return;
 				}
-				else if (element.getElementType()==SvgElement.SvgElementType.SVGELEMENT_WB)
+				else if (element.getElementType()==SvgElement.SvgElementType.typeWB)
 				{
 					PropertyDialog dlgProperty = new PropertyDialog(traceBookDoc.m_svg, element, 255, 255);
 					if (dlgProperty.ShowDialog() == DialogResult.OK)
@@ -451,7 +451,7 @@ namespace TraceBook
 							}
 
 							if (element.getElementType() ==
-								SvgElement.SvgElementType.SVGELEMENT_IMAGE)
+								SvgElement.SvgElementType.typeImage)
 							{
 								((SvgImage)element).Opacity = dlgProperty.GetFillOpacity().ToString(localFormatProvider);
 								((SvgImage)element).nOpacity = dlgProperty.GetFillOpacity();
@@ -799,7 +799,7 @@ namespace TraceBook
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)
                     {
                         SvgElement element = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][index]);
-                        if (element.getElementType() == SvgElement.SvgElementType.SVGELEMENT_TEXT)
+                        if (element.getElementType() == SvgElement.SvgElementType.typeText)
                         {
                             lstSelSvgID.Add(element.getInternalId());
                         }
@@ -816,7 +816,7 @@ namespace TraceBook
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)
                     {
                         SvgElement element = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][index]);
-                        if (element.getElementType() == SvgElement.SvgElementType.SVGELEMENT_TEXT)
+                        if (element.getElementType() == SvgElement.SvgElementType.typeText)
                         {
                             if (traceBookDoc.m_FontFamily.Name.StartsWith("Aharoni"))
                             {
@@ -908,7 +908,7 @@ namespace TraceBook
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)
                     {
                         SvgElement element = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][index]);
-                        if (element.getElementType() == SvgElement.SvgElementType.SVGELEMENT_TEXT)
+                        if (element.getElementType() == SvgElement.SvgElementType.typeText)
                         {
                             lstSelSvgID.Add(element.getInternalId());
                         }
@@ -925,7 +925,7 @@ namespace TraceBook
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)
                     {
                         SvgElement element = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][index]);
-                        if (element.getElementType() == SvgElement.SvgElementType.SVGELEMENT_TEXT)
+                        if (element.getElementType() == SvgElement.SvgElementType.typeText)
                         {
                             ((SvgText)element).updateFontAttr(
                                 null,

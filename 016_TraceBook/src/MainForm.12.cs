@@ -289,9 +289,9 @@ namespace TraceBook
                     {
                         menuItemCntDragCopy.Checked = svgElement.m_bSvgDragCopy;
                         m_bDragCopy = svgElement.m_bSvgDragCopy;
-                        if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.FLASH_ELE ||
-                            svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.TEXT_ELE ||
-                            svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.SVG_TEXT_ELE)
+                        if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeFlash ||
+                            svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeText ||
+                            svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeText)
                         {
                             menuItem7.Visible = false;
                             menuItem_CurrentColor.Visible = false;
@@ -445,7 +445,7 @@ namespace TraceBook
                 {
                     SVGLib.SvgElement svgElement = traceBookDoc.m_svg.GetSvgElement(
                         (int)tracePanel.m_lstSelSvgID[nTemp][i]);
-                    if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.IMAGE_ELE)
+                    if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeImage)
                     {
                         menuItemCntImagePermanetModify.Visible = true;
                         menuItem_ImageSep.Visible = true;
@@ -498,7 +498,7 @@ namespace TraceBook
                 {
                     SVGLib.SvgElement svgElement = traceBookDoc.m_svg.GetSvgElement(
                         (int)tracePanel.m_lstSelSvgID[nTemp][i]);
-                    if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.MERGE_ELE)
+                    if (svgElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeMerge)
                     {
                         menuItemCntCancelMerge.Enabled = true;
                         menuItem_Draw_CancelMerge.Enabled = true;

@@ -506,7 +506,7 @@ namespace TraceBook
             {
                 for (SVGLib.SvgElement p = ((SVGLib.SvgElement)group).getChild(); p != null; p = p.getNext())
                 {
-                    if (p.getElementType() == SVGLib.SvgElement.SvgElementType.svgTextElement)
+                    if (p.getElementType() == SVGLib.SvgElement.SvgElementType.typeLaserPointer)
                     {
                         SVGLib.SvgSolidPolyline s = (SVGLib.SvgSolidPolyline)p;
                         OpacityValue += 25;

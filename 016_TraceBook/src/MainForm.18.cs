@@ -35,7 +35,7 @@ namespace TraceBook
                 toolBox.traceProperty1.propertyGrid1.SelectedObject =  element ;
                 // 显示属性对话框
                 element_2 = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[nIndex][0] );
-                if (element_2.getElementType()  ==  SvgElement.SvgElementType.svgImage)
+                if (element_2.getElementType()  ==  SvgElement.SvgElementType.typeImage)
                 {
                     int opacity = ((SvgImage)element_2).nOpacity;
                     PropertyDialog dlg = new PropertyDialog(traceBookDoc.m_svg,
@@ -54,7 +54,7 @@ namespace TraceBook
                     }
                     return;
                 }
-                else if (element_2.getElementType() == SvgElement.SvgElementType.svgText)
+                else if (element_2.getElementType() == SvgElement.SvgElementType.typeText)
                 {
                     SvgTSpan child_element = (SvgTSpan)(((SvgText)element_2).getChild());
                     int opacity = ((SvgText)child_element).Fill.A;
@@ -81,7 +81,7 @@ namespace TraceBook
                     }
                     return;
                 }
-                else if (element_2.getElementType() == SvgElement.SvgElementType.svgCircle)
+                else if (element_2.getElementType() == SvgElement.SvgElementType.typeCircle)
                 {
 
                     PropertyDialog dlg = new PropertyDialog(traceBookDoc.m_svg, element_2, 255, 255);
@@ -146,7 +146,7 @@ namespace TraceBook
                                 ee.m_nSpecialShowMode = dlg.GetSpecialShowMode();
                             }
 
-                            if (ee.getElementType() == SvgElement.SvgElementType.svgImage)
+                            if (ee.getElementType() == SvgElement.SvgElementType.typeImage)
                             {
                                 ((SvgImage)ee).Opacity = dlg.GetFillOpacity().ToString(localFormatProvider);
                                 ((SvgImage)ee).nOpacity = dlg.GetFillOpacity();
@@ -796,7 +796,7 @@ namespace TraceBook
                     for (child = topGroup.getChild(); child != null; child = child.getNext())
                     {
                         nID = child.getInternalId();
-                        if (child.getElementType() == SvgElement.SvgElementType.svgImage)
+                        if (child.getElementType() == SvgElement.SvgElementType.typeImage)
                         {
                             arrayId.Add(nID);
                         }

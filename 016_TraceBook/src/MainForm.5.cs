@@ -238,7 +238,7 @@ namespace TraceBook
                     SVGLib.SvgElement pElement = pTopGroup.getChild();
                     while (pElement != null)
                     {
-                        if (pElement.getElementType() == SVGLib.SvgElement.SvgElementType.SVGTYPE_HIGHLIGHTPEN)
+                        if (pElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeHighlightPen)
                         {
                             traceBookDoc.m_svg.DeleteElement(pElement);
                             tracePanel.Invalidate();
@@ -422,12 +422,12 @@ namespace TraceBook
         private void SlowShow(SVGLib.SvgElement svgEle, int step)
         {
             SVGLib.SvgElement.SvgElementType type = svgEle.getElementType();
-            if (type == SVGLib.SvgElement.SvgElementType.SVGTYPE_IMAGE)
+            if (type == SVGLib.SvgElement.SvgElementType.typeImage)
             {
                 int nOpacity = int.Parse(((SVGLib.SvgImage)svgEle).Opacity) / 10;
                 ((SVGLib.SvgImage)svgEle).nOpacity = step * nOpacity;
             }
-            else if (type == SVGLib.SvgElement.SvgElementType.SVGTYPE_TEXT)
+            else if (type == SVGLib.SvgElement.SvgElementType.typeText)
             {
                 int nOpacity = ((SVGLib.SvgText)svgEle).Fill.A / 10;
 
@@ -437,7 +437,7 @@ namespace TraceBook
                     ((SVGLib.SvgText)pSpan).Fill = Color.FromArgb(step * nOpacity, crText.R, crText.G, crText.B);
                 }
             }
-            else if (type == SVGLib.SvgElement.SvgElementType.SVGTYPE_GROUP)
+            else if (type == SVGLib.SvgElement.SvgElementType.typeGroup)
             {
                 for (SVGLib.SvgElement pSubSvg = svgEle.getChild(); pSubSvg != null; pSubSvg = pSubSvg.getNext())
                 {
@@ -470,7 +470,7 @@ namespace TraceBook
                     SVGLib.SvgElement pElement = pTopGroup.getChild();
                     while (pElement != null)
                     {
-                        if (pElement.getElementType() == SVGLib.SvgElement.SvgElementType.SVGTYPE_HIGHLIGHTPEN)
+                        if (pElement.getElementType() == SVGLib.SvgElement.SvgElementType.typeHighlightPen)
                         {
                             traceBookDoc.m_svg.DeleteElement(pElement);
                             tracePanel.Invalidate();
@@ -514,7 +514,7 @@ namespace TraceBook
                     {
                         SVGLib.SvgElement pSvg = traceBookDoc.m_svg.getSvgTopGroup().getChild();
                         ArrayList arrSvg = new ArrayList();
-                        SVGLib.SvgElement.SpecialShowMode eShowMode = SVGLib.SvgElement.SpecialShowMode.SHOWMODE_NONE;
+                        SVGLib.SvgElement.SpecialShowMode eShowMode = SVGLib.SvgElement.SpecialShowMode.Normal;
                         tracePanel.m_nCurrentOrderOfShow++;
                         toolBox.EnableButton(0, true);
                         traceBookDoc.m_svg.StopAnimatorImage();
@@ -528,7 +528,7 @@ namespace TraceBook
                             }
                             pSvg = pSvg.getNext();
                         }
-                        if (eShowMode == SVGLib.SvgElement.SpecialShowMode.SHOWMODE_ROTATE)
+                        if (eShowMode == SVGLib.SvgElement.SpecialShowMode.Rotate)
                         {
                             //旋转
                             float angle = 18;
@@ -543,7 +543,7 @@ namespace TraceBook
                                 Thread.Sleep(10);
                             }
                         }
-                        else if (eShowMode == SVGLib.SvgElement.SpecialShowMode.SHOWMODE_PAN)
+                        else if (eShowMode == SVGLib.SvgElement.SpecialShowMode.FlyIn)
                         {
                             //漂移
                             float fXAbs = 200, fYAbs = 100;
@@ -560,7 +560,7 @@ namespace TraceBook
                                 Thread.Sleep(10);
                             }
                         }
-                        else if (eShowMode == SVGLib.SvgElement.SpecialShowMode.SHOWMODE_SLOW_SHOW)
+                        else if (eShowMode == SVGLib.SvgElement.SpecialShowMode.SlowShow)
                         {
                             //缓出 step 0 ~ 10
                             for (int k = 0; k < 11; k++)

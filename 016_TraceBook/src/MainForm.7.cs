@@ -21,24 +21,24 @@ namespace TraceBook
         void SetElementShapeColor(SvgElement eleSvg, Color c)
         {
             SvgElement.SvgElementType type = eleSvg.getElementType();
-            if (type == SvgElement.SvgElementType.TYPE_RECT
-                || type == SvgElement.SvgElementType.TYPE_CIRCLE
-                || type == SvgElement.SvgElementType.TYPE_ELLIPSE
-                || type == SvgElement.SvgElementType.TYPE_LINE
-               || type == SvgElement.SvgElementType.TYPE_PATH
-               || type == SvgElement.SvgElementType.TYPE_POLYGON
-               || type == SvgElement.SvgElementType.TYPE_POLYLINE
-               || type == SvgElement.SvgElementType.TYPE_EQUATION
-               || type == SvgElement.SvgElementType.TYPE_PICTURE)
+            if (type == SvgElement.SvgElementType.typeRect
+                || type == SvgElement.SvgElementType.typeCircle
+                || type == SvgElement.SvgElementType.typeEllipse
+                || type == SvgElement.SvgElementType.typeLine
+               || type == SvgElement.SvgElementType.typePath
+               || type == SvgElement.SvgElementType.typePolygon
+               || type == SvgElement.SvgElementType.typePolygline
+               || type == SvgElement.SvgElementType.typeEquation
+               || type == SvgElement.SvgElementType.typePicture)
             {
                 SvgBasicShape eleShape = (SvgBasicShape)eleSvg;
                 eleShape.Stroke = c;
             }
-            else if (type == SvgElement.SvgElementType.TYPE_GROUP)
+            else if (type == SvgElement.SvgElementType.typeGroup)
             {
                 for (SvgElement eleChild = eleSvg.getChild(); eleChild != null; eleChild = eleChild.getNext())
                 {
-                    if (eleChild.getElementType() == SvgElement.SvgElementType.TYPE_TSPAN)
+                    if (eleChild.getElementType() == SvgElement.SvgElementType.typeTSpan)
                     {
                         SvgText eleText = (SvgText)eleChild;
                         for (SvgTSpan eleTSpan = eleText.getChild() as SvgTSpan; eleTSpan != null; eleTSpan = eleTSpan.getNext() as SvgTSpan)
@@ -52,7 +52,7 @@ namespace TraceBook
                     }
                 }
             }
-            else if (type == SvgElement.SvgElementType.TYPE_TSPAN)
+            else if (type == SvgElement.SvgElementType.typeTSpan)
             {
                 SvgText eleText = (SvgText)eleSvg;
                 eleText.updateFontAttr(null, -1, -1, -1, -1, -1, c, -1, null);
@@ -300,20 +300,20 @@ namespace TraceBook
         void SetElementStrokeWidth(SvgElement eleSvg, int nPenWidth)
         {
             SvgElement.SvgElementType type = eleSvg.getElementType();
-            if (type == SvgElement.SvgElementType.TYPE_RECT
-                || type == SvgElement.SvgElementType.TYPE_CIRCLE
-                || type == SvgElement.SvgElementType.TYPE_ELLIPSE
-                || type == SvgElement.SvgElementType.TYPE_LINE
-                || type == SvgElement.SvgElementType.TYPE_PATH
-                || type == SvgElement.SvgElementType.TYPE_POLYGON
-                || type == SvgElement.SvgElementType.TYPE_POLYLINE
-                || type == SvgElement.SvgElementType.TYPE_PICTURE)
+            if (type == SvgElement.SvgElementType.typeRect
+                || type == SvgElement.SvgElementType.typeCircle
+                || type == SvgElement.SvgElementType.typeEllipse
+                || type == SvgElement.SvgElementType.typeLine
+                || type == SvgElement.SvgElementType.typePath
+                || type == SvgElement.SvgElementType.typePolygon
+                || type == SvgElement.SvgElementType.typePolygline
+                || type == SvgElement.SvgElementType.typePicture)
             {
                 SvgBasicShape eleShape = (SvgBasicShape)eleSvg;
                 eleShape.StrokeWidth = nPenWidth.ToString(localFormatProvider );
                 eleShape.FinishEleAttr();
             }
-            else if (type == SvgElement.SvgElementType.TYPE_GROUP)
+            else if (type == SvgElement.SvgElementType.typeGroup)
             {
                 for (SvgElement eleChild = eleSvg.getChild(); eleChild != null; eleChild = eleChild.getNext())
                 {
@@ -490,18 +490,18 @@ namespace TraceBook
         void SetElementFillColor(SvgElement eleSvg, Color c)
         {
             SvgElement.SvgElementType type = eleSvg.getElementType();
-            if (type == SvgElement.SvgElementType.TYPE_RECT
-                || type == SvgElement.SvgElementType.TYPE_CIRCLE
-                || type == SvgElement.SvgElementType.TYPE_ELLIPSE
-                || type == SvgElement.SvgElementType.TYPE_PATH
-                || type == SvgElement.SvgElementType.TYPE_POLYGON
-                || type == SvgElement.SvgElementType.TYPE_POLYLINE
-                || type == SvgElement.SvgElementType.TYPE_PICTURE)
+            if (type == SvgElement.SvgElementType.typeRect
+                || type == SvgElement.SvgElementType.typeCircle
+                || type == SvgElement.SvgElementType.typeEllipse
+                || type == SvgElement.SvgElementType.typePath
+                || type == SvgElement.SvgElementType.typePolygon
+                || type == SvgElement.SvgElementType.typePolygline
+                || type == SvgElement.SvgElementType.typePicture)
             {
                 SvgBasicShape eleShape = (SvgBasicShape)eleSvg;
                 eleShape.Fill = c;
             }
-            else if (type == SvgElement.SvgElementType.TYPE_GROUP)
+            else if (type == SvgElement.SvgElementType.typeGroup)
             {
                 for (SvgElement eleChild = eleSvg.getChild(); eleChild != null; eleChild = eleChild.getNext())
                 {
@@ -596,11 +596,11 @@ namespace TraceBook
                     {
                         SvgElement eleSvg =
                             traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[idx][j]);
-                        if (eleSvg.getElementType() == SvgElement.SvgElementType.TYPE_GROUP)
+                        if (eleSvg.getElementType() == SvgElement.SvgElementType.typeGroup)
                         {
                             for (SvgElement eleSvg0 = eleSvg.getChild(); eleSvg0 != null; eleSvg0 = eleSvg0.getNext())
                             {
-                                if (eleSvg0.getElementType() == SvgElement.SvgElementType.TYPE_TSPAN)
+                                if (eleSvg0.getElementType() == SvgElement.SvgElementType.typeTSpan)
                                 {
                                     lstAttrID.Add(eleSvg0.getInternalId());
                                     traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
@@ -612,7 +612,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (eleSvg.getElementType() == SvgElement.SvgElementType.TYPE_TSPAN)
+                        else if (eleSvg.getElementType() == SvgElement.SvgElementType.typeTSpan)
                         {
                             lstAttrID.Add(eleSvg.getInternalId());
                             traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
@@ -675,11 +675,11 @@ namespace TraceBook
                     {
                         SvgElement eleSvg =
                             traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[idx][j]);
-                        if (eleSvg.getElementType() == SvgElement.SvgElementType.TYPE_GROUP)
+                        if (eleSvg.getElementType() == SvgElement.SvgElementType.typeGroup)
                         {
                             for (SvgElement eleSvg0 = eleSvg.getChild(); eleSvg0 != null; eleSvg0 = eleSvg0.getNext())
                             {
-                                if (eleSvg0.getElementType() == SvgElement.SvgElementType.TYPE_TSPAN)
+                                if (eleSvg0.getElementType() == SvgElement.SvgElementType.typeTSpan)
                                 {
                                     lstAttrID.Add(eleSvg0.getInternalId());
                                     traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
@@ -691,7 +691,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (eleSvg.getElementType() == SvgElement.SvgElementType.TYPE_TSPAN)
+                        else if (eleSvg.getElementType() == SvgElement.SvgElementType.typeTSpan)
                         {
                             lstAttrID.Add(eleSvg.getInternalId());
                             traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,

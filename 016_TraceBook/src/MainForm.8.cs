@@ -555,7 +555,7 @@ namespace TraceBook
                 SvgElement pTemp = pTopGroup.getChild();
                 while (pTemp != null)
                 {
-                    if (pTemp.getElementType() == SvgElement.SvgElementType.SVGELEMENT_LASERPOINTER)
+                    if (pTemp.getElementType() == SvgElement.SvgElementType.typeLaserPointer)
                     {
                         traceBookDoc.m_svg.DeleteElement(pTemp);
                         tracePanel.Invalidate();
@@ -668,7 +668,7 @@ namespace TraceBook
 						while (pChild != null)
 						{
 							pEle = svgDoc.CloneElement(pSvgEleBottomDoc, pChild);
-							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.SVGELEMENT_GROUP))
+							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.typeGroup))
 							{
 								// 最小包围盒
 								((SvgGroup)pEle).GetBoundingRect();
@@ -681,7 +681,7 @@ namespace TraceBook
 						while (pChild != null)
 						{
 							pEle = svgDoc.CloneElement(pSvgEleTopDoc, pChild);
-							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.SVGELEMENT_GROUP))
+							if ((pEle != null) && (pEle.getElementType() == SvgElement.SvgElementType.typeGroup))
 							{
 								// 最小包围盒
 								((SvgGroup)pEle).GetBoundingRect();

@@ -611,7 +611,7 @@ namespace TraceBook
                         for (int i = 0; i < this.tracePanel.m_lstSelSvgID[nDoc].Count; i++)
                         {
                             SvgElement eleSvg = this.traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[nDoc][i]);
-                            if (eleSvg.getElementType() == SvgElement.SvgElementType.svgText)
+                            if (eleSvg.getElementType() == SvgElement.SvgElementType.typeText)
                             {
                                 ((SvgText)eleSvg).updateFontAttr(fontDialog.Font.FontFamily.Name,
                                 (int)fontDialog.Font.Size, fontDialog.Font.Italic ? 1 : 0,
@@ -665,14 +665,14 @@ namespace TraceBook
 			{
 				SvgElement.SvgElementType etype = eleSvg.getElementType();
 
-				if (etype == SvgElement.SvgElementType.svgRect || etype == SvgElement.SvgElementType.svgEllipse  || etype == SvgElement.SvgElementType.svgPolygon
-                    || etype == SvgElement.SvgElementType.svgPolyline    || etype == SvgElement.SvgElementType.svgShapeCircle || etype == SvgElement.SvgElementType.svgPath
-                    || etype == SvgElement.SvgElementType.svgShapePolygon 
+				if (etype == SvgElement.SvgElementType.typeRect || etype == SvgElement.SvgElementType.typeEllipse  || etype == SvgElement.SvgElementType.typePolygon
+                    || etype == SvgElement.SvgElementType.typePolygline    || etype == SvgElement.SvgElementType.typeShapeCircle || etype == SvgElement.SvgElementType.typePath
+                    || etype == SvgElement.SvgElementType.typeShapePolygon 
 					)
 				{
 					((SvgBasicShape)eleSvg).Fill = Color.Transparent;
 				}
-                else if (etype == SvgElement.SvgElementType.svgG)
+                else if (etype == SvgElement.SvgElementType.typeGroup)
                 {
                 	SvgElement child = eleSvg.getChild();
 				    while (child != null)
@@ -746,7 +746,7 @@ namespace TraceBook
 				for (int i=0;i<this.tracePanel.m_lstSelSvgID[nDoc].Count;i++)
 				{
 					eleSvg = this.traceBookDoc.m_svg.GetSvgElement((int)this.tracePanel.m_lstSelSvgID[nDoc][i]);
-					if (eleSvg.getElementType() == SvgElement.SvgElementType.svgG)
+					if (eleSvg.getElementType() == SvgElement.SvgElementType.typeGroup)
 					{
 						this.menuItem_Draw_CancelMerge.Enabled = true;
 						break;

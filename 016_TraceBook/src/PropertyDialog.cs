@@ -162,21 +162,21 @@ namespace TraceBook
             comboBox_SpecialShowMode.Visible = false;
 
             SvgElement.SvgElementType eType = m_svgEle.getElementType();
-            if (eType == SvgElement.SvgElementType.OBJPOLYLINE)
+            if (eType == SvgElement.SvgElementType.typeLine)
             {
                 tabControl.Controls.Add(this.tabPage_Line);
                 // The boxes start unchecked, so only ends of the arrow type are ticked. Any other
                 // arrow type reads as no arrow and becomes NONE if OK is pressed.
-                if (((SvgLine)m_svgEle).StartArrow == SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_ARROW)
+                if (((SvgLine)m_svgEle).StartArrow == SvgAttribute.SvgLineArrowType.normal)
                 {
                     checkBox_StartArrow.Checked = true;
                 }
-                if (((SvgLine)m_svgEle).EndArrow == SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_ARROW)
+                if (((SvgLine)m_svgEle).EndArrow == SvgAttribute.SvgLineArrowType.normal)
                 {
                     checkBox_EndArrow.Checked = true;
                 }
             }
-            else if (eType == SvgElement.SvgElementType.OBJFLASHRECT || eType == SvgElement.SvgElementType.OBJMOVIERECT)
+            else if (eType == SvgElement.SvgElementType.typeFlash || eType == SvgElement.SvgElementType.typeMovie)
             {
                 // Flash and movie rectangles keep only the fill slider.
                 trackBar_BorderOpacity.Visible = false;
@@ -479,23 +479,23 @@ namespace TraceBook
             // Arrowheads are applied to the element itself here, so unlike the show order they
             // change only when OK is pressed.
             if (m_svgEle != null
-                && m_svgEle.getElementType() == SvgElement.SvgElementType.OBJPOLYLINE)
+                && m_svgEle.getElementType() == SvgElement.SvgElementType.typeLine)
             {
                 if (checkBox_StartArrow.Checked)
                 {
-                    ((SvgLine)m_svgEle).StartArrow = SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_ARROW;
+                    ((SvgLine)m_svgEle).StartArrow = SvgAttribute.SvgLineArrowType.normal;
                 }
                 else
                 {
-                    ((SvgLine)m_svgEle).StartArrow = SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_NONE;
+                    ((SvgLine)m_svgEle).StartArrow = SvgAttribute.SvgLineArrowType.attribute_not_set;
                 }
                 if (checkBox_EndArrow.Checked)
                 {
-                    ((SvgLine)m_svgEle).EndArrow = SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_ARROW;
+                    ((SvgLine)m_svgEle).EndArrow = SvgAttribute.SvgLineArrowType.normal;
                 }
                 else
                 {
-                    ((SvgLine)m_svgEle).EndArrow = SvgAttribute.SvgLineArrowType.SVG_LINEARROW_TYPE_NONE;
+                    ((SvgLine)m_svgEle).EndArrow = SvgAttribute.SvgLineArrowType.attribute_not_set;
                 }
             }
             Close();
@@ -541,16 +541,16 @@ namespace TraceBook
                 {
                     comboBox_SpecialShowMode.SelectedIndex = 2;
                 }
-                else if (m_svgEle.m_nSpecialShowMode == SvgElement.SpecialShowMode.Fade)
+                else if (m_svgEle.m_nSpecialShowMode == SvgElement.SpecialShowMode.SlowShow)
                 {
                     comboBox_SpecialShowMode.SelectedIndex = 3;
                 }
                 // Rectangles and text elements hide both opacity sliders. Their constructor values
                 // still reach the getters on OK.
-                if ((m_svgEle.getElementType() == SvgElement.SvgElementType.OBJRECT)
-                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.OBJTEXT)
-                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.OBJEDITTEXT)
-                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.OBJSTATICTEXT))
+                if ((m_svgEle.getElementType() == SvgElement.SvgElementType.typeRect)
+                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.typeText)
+                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.typeText)
+                    || (m_svgEle.getElementType() == SvgElement.SvgElementType.typeText))
                 {
                     label_FillOpacity.Visible = false;
                     label_BorderOpacity.Visible = false;

@@ -58,7 +58,7 @@ namespace TraceBook
 
                 svgEle.Stroke = m_colorStroke[indexPen];
                 svgEle.StrokeWidth = m_widthStroke[indexPen].ToString(MainForm.localFormatProvider);
-                svgEle.LineStyle = SvgAttribute.SvgLineStyle.LINE_STYLE_DOT;
+                svgEle.LineStyle = SvgAttribute.SvgLineStyle.dot;
                 svgEle.FinishEleAttr();
                 svgEle.m_nInitXPos = X1;
                 svgEle.m_nInitYPos = Y1;
@@ -82,7 +82,7 @@ namespace TraceBook
 
                 svgEle.Stroke = m_colorStroke[indexPen];
                 svgEle.StrokeWidth = m_widthStroke[indexPen].ToString(MainForm.localFormatProvider);
-                svgEle.LineStyle = SvgAttribute.SvgLineStyle.LINE_STYLE_ARROW;
+                svgEle.LineStyle = SvgAttribute.SvgLineStyle.arrow;
                 svgEle.FinishEleAttr();
                 svgEle.m_nInitXPos = X1;
                 svgEle.m_nInitYPos = Y1;
@@ -106,7 +106,7 @@ namespace TraceBook
 
                 svgEle.Stroke = m_colorStroke[indexPen];
                 svgEle.StrokeWidth = m_widthStroke[indexPen].ToString(MainForm.localFormatProvider);
-                svgEle.LineStyle = SvgAttribute.SvgLineStyle.LINE_STYLE_BRUSH;
+                svgEle.LineStyle = SvgAttribute.SvgLineStyle.solid;
                 svgEle.FinishEleAttr();
                 svgEle.m_nInitXPos = X1;
                 svgEle.m_nInitYPos = Y1;
@@ -154,7 +154,7 @@ namespace TraceBook
                 float Width = 20;
                 float Height = 15;
 
-                svgTrap.Type = SvgAttribute.SvgTrapeziaType.TRAP_TYPE_NORMAL;
+                svgTrap.Type = SvgAttribute.SvgTrapeziaType.attribute_not_set;
                 svgTrap.X = X.ToString("f2", MainForm.localFormatProvider);
                 svgTrap.Y = Y.ToString("f2", MainForm.localFormatProvider);
                 svgTrap.Height = Height.ToString("f2", MainForm.localFormatProvider);
@@ -178,7 +178,7 @@ namespace TraceBook
                 float Width_Equi = 20;
                 float Height_Equi = 15;
 
-                svgTrap_Equi.Type = SvgAttribute.SvgTrapeziaType.TRAP_TYPE_EQUILATERAL;
+                svgTrap_Equi.Type = SvgAttribute.SvgTrapeziaType.equilateral;
                 svgTrap_Equi.X = X_Equi.ToString("f2", MainForm.localFormatProvider);
                 svgTrap_Equi.Y = Y_Equi.ToString("f2", MainForm.localFormatProvider);
                 svgTrap_Equi.Height = Height_Equi.ToString("f2", MainForm.localFormatProvider);
@@ -202,7 +202,7 @@ namespace TraceBook
                 float Width_Parall = 20;
                 float Height_Parall = 15;
 
-                svgParallelogram.Type = SvgAttribute.SvgTrapeziaType.TRAP_TYPE_PARALLELOGRAM;
+                svgParallelogram.Type = SvgAttribute.SvgTrapeziaType.parallelogram;
                 svgParallelogram.X = X_Parall.ToString("f2", MainForm.localFormatProvider);
                 svgParallelogram.Y = Y_Parall.ToString("f2", MainForm.localFormatProvider);
                 svgParallelogram.Height = Height_Parall.ToString("f2", MainForm.localFormatProvider);
@@ -227,7 +227,7 @@ namespace TraceBook
                 float Width_Right = 20;
                 float Height_Right = 15;
 
-                svgRightTrig.Type = SvgAttribute.SvgTrapeziaType.TRAP_TYPE_RIGHT_ANGLED_TRIANGLE;
+                svgRightTrig.Type = SvgAttribute.SvgTrapeziaType.right_angled_triangle_right;
                 svgRightTrig.X = X_Right.ToString("f2", MainForm.localFormatProvider);
                 svgRightTrig.Y = Y_Right.ToString("f2", MainForm.localFormatProvider);
                 svgRightTrig.Height = Height_Right.ToString("f2", MainForm.localFormatProvider);

@@ -85,7 +85,7 @@ namespace TraceBook
             if (m_svg == null)
             {
                 nSvgId = -1;
-                return SvgElement.PointPosition.PP_NO;
+                return SvgElement.PointPosition.ppUndefined;
             }
 
             return XunHuanSvgSearch(point, ref nSvgId);
@@ -131,7 +131,7 @@ namespace TraceBook
             while (ele != null)
             {
                 eleType = ele.getElementType();
-                if (eleType == SvgElement.SvgElementType.SET_POLYLINE)
+                if (eleType == SvgElement.SvgElementType.typePolygline)
                 {
                     rectRubber = rect;
 
@@ -159,7 +159,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_SOLIDPOLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeSolidPolyline)
                 {
                     rectRubber = rect;
 
@@ -188,7 +188,7 @@ namespace TraceBook
                     }
 
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_LINEARGRADIENT_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeLinearGradientPolyline)
                 {
                     rectRubber = rect;
 
@@ -216,7 +216,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_TEXTURECOLOR_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeTextureColorPolyline)
                 {
                     rectRubber = rect;
 
@@ -244,7 +244,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_REDYELLOWBLUE_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeRedYellowBluePolyline)
                 {
                     rectRubber = rect;
 
@@ -272,7 +272,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_MODE_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeModePolyline)
                 {
                     rectRubber = rect;
 
@@ -306,13 +306,13 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_GROUP)
+                else if (eleType == SvgElement.SvgElementType.typeGroup)
                 {
                     SvgElement pSt = ele.getChild();
                     while (pSt != null)
                     {
                         SvgElement.SvgElementType type = pSt.getElementType();
-                        if (type == SvgElement.SvgElementType.SET_POLYLINE)
+                        if (type == SvgElement.SvgElementType.typePolygline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -335,7 +335,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_SOLIDPOLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeSolidPolyline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -358,7 +358,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_LINEARGRADIENT_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeLinearGradientPolyline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -381,7 +381,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_TEXTURECOLOR_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeTextureColorPolyline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -404,7 +404,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_REDYELLOWBLUE_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeRedYellowBluePolyline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -427,7 +427,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_MODE_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeModePolyline)
                         {
                             rectRubber = rect;
                             rectRubber.Offset((int)(-pSt.m_nXCenter), (int)(-pSt.m_nYCenter));
@@ -473,7 +473,7 @@ namespace TraceBook
             while (ele != null)
             {
                 eleType = ele.getElementType();
-                if (eleType == SvgElement.SvgElementType.SET_POLYLINE)
+                if (eleType == SvgElement.SvgElementType.typePolygline)
                 {
                     PointF[] arrPointf = ((SvgPolyline)ele).pointArray;
 
@@ -496,7 +496,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_SOLIDPOLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeSolidPolyline)
                 {
                     PointF[] arrPointf = ((SvgSolidPolyline)ele).pointArray;
 
@@ -519,7 +519,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_LINEARGRADIENT_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeLinearGradientPolyline)
                 {
                     PointF[] arrPointf = ((SvgLinearGradientPolyline)ele).pointArray;
 
@@ -542,7 +542,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_TEXTURECOLOR_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeTextureColorPolyline)
                 {
                     PointF[] arrPointf = ((SvgTextureColorPolyline)ele).pointArray;
 
@@ -565,7 +565,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_REDYELLOWBLUE_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeRedYellowBluePolyline)
                 {
                     PointF[] arrPointf = ((SvgRedYellowBluePolyline)ele).pointArray;
 
@@ -588,7 +588,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_MODE_POLYLINE)
+                else if (eleType == SvgElement.SvgElementType.typeModePolyline)
                 {
                     PointF[] arrPointf = ((SvgModePolyline)ele).pointArray;
 
@@ -611,13 +611,13 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (eleType == SvgElement.SvgElementType.SET_GROUP)
+                else if (eleType == SvgElement.SvgElementType.typeGroup)
                 {
                     SvgElement pSt = ele.getChild();
                     while (pSt != null)
                     {
                         SvgElement.SvgElementType type = pSt.getElementType();
-                        if (type == SvgElement.SvgElementType.SET_POLYLINE)
+                        if (type == SvgElement.SvgElementType.typePolygline)
                         {
                             PointF[] arrPointf = ((SvgPolyline)pSt).pointArray;
 
@@ -640,7 +640,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_SOLIDPOLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeSolidPolyline)
                         {
                             PointF[] arrPointf = ((SvgSolidPolyline)pSt).pointArray;
 
@@ -663,7 +663,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_LINEARGRADIENT_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeLinearGradientPolyline)
                         {
                             PointF[] arrPointf = ((SvgLinearGradientPolyline)pSt).pointArray;
 
@@ -686,7 +686,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_TEXTURECOLOR_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeTextureColorPolyline)
                         {
                             PointF[] arrPointf = ((SvgTextureColorPolyline)pSt).pointArray;
 
@@ -709,7 +709,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_REDYELLOWBLUE_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeRedYellowBluePolyline)
                         {
                             PointF[] arrPointf = ((SvgRedYellowBluePolyline)pSt).pointArray;
 
@@ -732,7 +732,7 @@ namespace TraceBook
                                 }
                             }
                         }
-                        else if (type == SvgElement.SvgElementType.SET_MODE_POLYLINE)
+                        else if (type == SvgElement.SvgElementType.typeModePolyline)
                         {
                             PointF[] arrPointf = ((SvgModePolyline)pSt).pointArray;
 

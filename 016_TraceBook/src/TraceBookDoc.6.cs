@@ -55,7 +55,7 @@ namespace TraceBook
                     continue;
                 }
 
-                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_ModelPolyline)
+                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeModePolyline)
                 {
                     if (((SVGLib.SvgModePolyline)svgEle).bRubber)
                     {
@@ -88,7 +88,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_Polyline)
+                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                 {
                     if (((SVGLib.SvgPolyline)svgEle).bRubber)
                     {
@@ -121,7 +121,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline)
+                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline)
                 {
                     if (((SVGLib.SvgSolidPolyline)svgEle).bRubber)
                     {
@@ -154,7 +154,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline)
+                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline)
                 {
                     if (((SVGLib.SvgLinearGradientPolyline)svgEle).bRubber)
                     {
@@ -187,7 +187,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline)
+                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline)
                 {
                     if (((SVGLib.SvgTextureColorPolyline)svgEle).bRubber)
                     {
@@ -220,7 +220,7 @@ namespace TraceBook
                         }
                     }
                 }
-                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                 {
                     if (((SVGLib.SvgRedYellowBluePolyline)svgEle).bRubber)
                     {
@@ -306,12 +306,12 @@ namespace TraceBook
                 if (svgEle != null)
                 {
                     SVGLib.SvgElement svgRubbedEle = svgEle;
-                    if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_Polyline
-                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_ModelPolyline
-                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline
-                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline
-                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline
-                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                    if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline
+                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeModePolyline
+                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline
+                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline
+                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline
+                        || svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                     {
                         svgParentEle = svgRubbedEle.getParent();
                         if (svgParentEle != null)
@@ -322,7 +322,7 @@ namespace TraceBook
                             float fYRotateCenter;
                             int nCnt;
 
-                            if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_Polyline)
+                            if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                             {
                                 fXCenter = ((SVGLib.SvgPolyline)svgRubbedEle).m_nXCenter;
                                 fYCenter = ((SVGLib.SvgPolyline)svgRubbedEle).m_nYCenter;
@@ -330,7 +330,7 @@ namespace TraceBook
                                 fYRotateCenter = ((SVGLib.SvgPolyline)svgRubbedEle).m_nYRotateCenter;
                                 nCnt = ((SVGLib.SvgPolyline)svgRubbedEle).pointArray.Length;
                             }
-                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline)
+                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline)
                             {
                                 fXCenter = ((SVGLib.SvgSolidPolyline)svgRubbedEle).m_nXCenter;
                                 fYCenter = ((SVGLib.SvgSolidPolyline)svgRubbedEle).m_nYCenter;
@@ -338,7 +338,7 @@ namespace TraceBook
                                 fYRotateCenter = ((SVGLib.SvgSolidPolyline)svgRubbedEle).m_nYRotateCenter;
                                 nCnt = ((SVGLib.SvgSolidPolyline)svgRubbedEle).pointArray.Length;
                             }
-                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline)
+                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline)
                             {
                                 fXCenter = ((SVGLib.SvgLinearGradientPolyline)svgRubbedEle).m_nXCenter;
                                 fYCenter = ((SVGLib.SvgLinearGradientPolyline)svgRubbedEle).m_nYCenter;
@@ -346,7 +346,7 @@ namespace TraceBook
                                 fYRotateCenter = ((SVGLib.SvgLinearGradientPolyline)svgRubbedEle).m_nYRotateCenter;
                                 nCnt = ((SVGLib.SvgLinearGradientPolyline)svgRubbedEle).pointArray.Length;
                             }
-                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline)
+                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline)
                             {
                                 fXCenter = ((SVGLib.SvgTextureColorPolyline)svgRubbedEle).m_nXCenter;
                                 fYCenter = ((SVGLib.SvgTextureColorPolyline)svgRubbedEle).m_nYCenter;
@@ -354,7 +354,7 @@ namespace TraceBook
                                 fYRotateCenter = ((SVGLib.SvgTextureColorPolyline)svgRubbedEle).m_nYRotateCenter;
                                 nCnt = ((SVGLib.SvgTextureColorPolyline)svgRubbedEle).pointArray.Length;
                             }
-                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                             {
                                 fXCenter = ((SVGLib.SvgRedYellowBluePolyline)svgRubbedEle).m_nXCenter;
                                 fYCenter = ((SVGLib.SvgRedYellowBluePolyline)svgRubbedEle).m_nYCenter;
@@ -385,23 +385,23 @@ namespace TraceBook
                             newSvgEle = null;
                             for (int j = 0; j < nCnt; j++)
                             {
-                                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_Polyline)
+                                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                                 {
                                     oldptf = ((SVGLib.SvgPolyline)svgRubbedEle).pointArray[j];
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline)
                                 {
                                     oldptf = ((SVGLib.SvgSolidPolyline)svgRubbedEle).pointArray[j];
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline)
                                 {
                                     oldptf = ((SVGLib.SvgLinearGradientPolyline)svgRubbedEle).pointArray[j];
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline)
                                 {
                                     oldptf = ((SVGLib.SvgTextureColorPolyline)svgRubbedEle).pointArray[j];
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                                 {
                                     oldptf = ((SVGLib.SvgRedYellowBluePolyline)svgRubbedEle).pointArray[j];
                                 }
@@ -421,7 +421,7 @@ namespace TraceBook
                                 {
                                     if (nNew >= 2)
                                     {
-                                        if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_ModelPolyline)
+                                        if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeModePolyline)
                                         {
                                             if (((SVGLib.SvgModePolyline)svgRubbedEle).pointArray[j - 2].X < SVGLib.SvgModePolyline.NodeMark)
                                             {
@@ -484,7 +484,7 @@ namespace TraceBook
                                                 }
                                             }
                                         }
-                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline)
+                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline)
                                         {
                                             // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                             strPoints = strPoints.Trim();
@@ -522,7 +522,7 @@ namespace TraceBook
                                                 }
                                             }
                                         }
-                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline)
+                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline)
                                         {
                                             // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                             strPoints = strPoints.Trim();
@@ -560,7 +560,7 @@ namespace TraceBook
                                                 }
                                             }
                                         }
-                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline)
+                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline)
                                         {
                                             // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                             strPoints = strPoints.Trim();
@@ -598,7 +598,7 @@ namespace TraceBook
                                                 }
                                             }
                                         }
-                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                                        else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                                         {
                                             // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                             strPoints = strPoints.Trim();
@@ -701,7 +701,7 @@ namespace TraceBook
 
                             if (nNew >= 2)
                             {
-                                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_ModelPolyline && nNew >= 4)
+                                if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeModePolyline && nNew >= 4)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();
@@ -739,7 +739,7 @@ namespace TraceBook
                                         }
                                     }
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_Polyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();
@@ -777,7 +777,7 @@ namespace TraceBook
                                         }
                                     }
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_SolidPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeSolidPolyline)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();
@@ -815,7 +815,7 @@ namespace TraceBook
                                         }
                                     }
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_LinearGradientPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeLinearGradientPolyline)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();
@@ -853,7 +853,7 @@ namespace TraceBook
                                         }
                                     }
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_TextureColorPolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeTextureColorPolyline)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();
@@ -891,7 +891,7 @@ namespace TraceBook
                                         }
                                     }
                                 }
-                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.SvgElementType_RedYellowBluePolyline)
+                                else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeRedYellowBluePolyline)
                                 {
                                     // If points is empty, don't create a new svgEle to prevent crash on save data to dataserver.
                                     strPoints = strPoints.Trim();

@@ -32,7 +32,7 @@ namespace TraceBook
 				{
 					continue;
 				}
-				if (ele.getElementType() == SvgElement.SvgElementType.typePolyline && ((SvgPolyline)ele).bRubber)
+				if (ele.getElementType() == SvgElement.SvgElementType.typePolygline && ((SvgPolyline)ele).bRubber)
 				{
 					lstRubbedLines.Add(ele);
 					if (parent != m_parentSvgEle)
@@ -105,7 +105,7 @@ namespace TraceBook
 			for (int i = 0; i < nLineCount; i++)
 			{
 				SvgElement ele = (SvgElement)lstRubbedLines[i];
-				if (ele == null || ele.getElementType() != SvgElement.SvgElementType.typePolyline)
+				if (ele == null || ele.getElementType() != SvgElement.SvgElementType.typePolygline)
 				{
 					continue;
 				}
@@ -245,7 +245,7 @@ namespace TraceBook
 			for (SvgElement ele = m_parentSvgEle.getChild(); ele != null; ele = ele.getNext())
 			{
 				SvgElement.SvgElementType type = ele.getElementType();
-				if (type == SvgElement.SvgElementType.typePolyline
+				if (type == SvgElement.SvgElementType.typePolygline
 					|| type == SvgElement.SvgElementType.typePenLine
 					|| type == SvgElement.SvgElementType.typeBrushLine)
 				{
@@ -273,7 +273,7 @@ namespace TraceBook
 					SvgElement child = ele.getChild();
 					while (child != null)
 					{
-						if (child.getElementType() == SvgElement.SvgElementType.typePolyline)
+						if (child.getElementType() == SvgElement.SvgElementType.typePolygline)
 						{
 							ptLocal = pt;
 							ptLocal.Offset(-(int)child.m_nXCenter, -(int)child.m_nYCenter);
@@ -313,7 +313,7 @@ namespace TraceBook
 			{
 				return false;
 			}
-			m_lstOperations.Add(ele.GetOperation(SvgOperation.OperationType.Modify));
+			m_lstOperations.Add(ele.GetOperation(SvgOperation.OperationType.OperationType_ModifyAttribute));
 			ele.SvgStretchInit(point);
 			ele.raiseCreateEvent();
 			ele.raiseEvent();
@@ -732,10 +732,10 @@ namespace TraceBook
 			SvgGroup topGroup = m_svg.GetSvgTopGroup();
 			if (topGroup == null)
 			{
-				return SvgElement.PointPosition.None;
+				return SvgElement.PointPosition.ppUndefined;
 			}
-			SvgElement.PointPosition result = SvgElement.PointPosition.None;
-			SvgElement.PointPosition pos = SvgElement.PointPosition.None;
+			SvgElement.PointPosition result = SvgElement.PointPosition.ppUndefined;
+			SvgElement.PointPosition pos = SvgElement.PointPosition.ppUndefined;
 			nSvgId = -1;
 			SvgElement ele = null;
 
@@ -748,11 +748,11 @@ namespace TraceBook
 					if (ele != null)
 					{
 						pos = ele.SearchPoint(point);
-						if (pos != SvgElement.PointPosition.None)
+						if (pos != SvgElement.PointPosition.ppUndefined)
 						{
-							if (ele.m_bIsTool2 && pos == SvgElement.PointPosition.Center)
+							if (ele.m_bIsTool2 && pos == SvgElement.PointPosition.ppRotateCenter)
 							{
-								return SvgElement.PointPosition.None;
+								return SvgElement.PointPosition.ppUndefined;
 							}
 							return pos;
 						}
@@ -769,7 +769,7 @@ namespace TraceBook
 					nSvgId = ele.getInternalId();
 					result = pos;
 				}
-				if (pos != SvgElement.PointPosition.None)
+				if (pos != SvgElement.PointPosition.ppUndefined)
 				{
 					break;
 				}
@@ -785,10 +785,10 @@ namespace TraceBook
 			SvgGroup topGroup = m_svg.GetSvgTopGroup();
 			if (topGroup == null)
 			{
-				return SvgElement.PointPosition.None;
+				return SvgElement.PointPosition.ppUndefined;
 			}
-			SvgElement.PointPosition result = SvgElement.PointPosition.None;
-			SvgElement.PointPosition pos = SvgElement.PointPosition.None;
+			SvgElement.PointPosition result = SvgElement.PointPosition.ppUndefined;
+			SvgElement.PointPosition pos = SvgElement.PointPosition.ppUndefined;
 			nSvgId = -1;
 			SvgElement ele = topGroup.getLastChild();
 			while (ele != null)

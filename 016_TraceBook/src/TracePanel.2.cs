@@ -191,18 +191,18 @@ namespace TraceBook
 				m_ptPrev[indexPen] = PointToClient(m_ptPrev[indexPen]);
                 m_pDoubleDown = m_ptPrev[indexPen];
 				SvgElement.PointPosition position = m_docTraceBook.SearchCursorPos(m_ptPrev[indexPen], ref id);
-				if (position != SvgElement.PointPosition.CENTER && id >= 0)
+				if (position != SvgElement.PointPosition.ppRotateCenter && id >= 0)
 				{
 					SvgElement element = m_docTraceBook.m_svg.GetSvgElement(id);
-					if (element.getElementType() == SvgElement.SvgElementType.SVG_TABLE && element.m_bVisible == true)
+					if (element.getElementType() == SvgElement.SvgElementType.typeTable && element.m_bVisible == true)
 					{
 						for (SvgElement child = element.getChild(); child != null; child = child.getNext())
 						{
-							if (child.getElementType() == SvgElement.SvgElementType.SVG_CELL &&
+							if (child.getElementType() == SvgElement.SvgElementType.typeCell &&
 								child.m_rectBounding.Contains(m_pDoubleDown.X - child.m_nXCenter, m_pDoubleDown.Y - child.m_nYCenter))
 							{
 								SvgElement tChild = child.getChild();
-								if (tChild != null && tChild.getElementType() == SvgElement.SvgElementType.SVG_TEXT)
+								if (tChild != null && tChild.getElementType() == SvgElement.SvgElementType.typeText)
 								{
 									ResetSelectObjects(indexPen);
 									tChild.m_bSelected = false;
@@ -233,7 +233,7 @@ namespace TraceBook
 									m_mainForm.richTextBoxEx.SetBordeRect();
 									for (SvgElement chrChild = tChild.getChild(); chrChild != null; chrChild = chrChild.getNext())
 									{
-										if (chrChild.getElementType() == SvgElement.SvgElementType.SVG_TSPAN)
+										if (chrChild.getElementType() == SvgElement.SvgElementType.typeTSpan)
 										{
 											value = chrChild.getElementValue();
 											int last = m_mainForm.richTextBoxEx.richTextBox1.Text.Length;
@@ -258,7 +258,7 @@ namespace TraceBook
 							}
 						}
 					}
-					else if (element.getElementType() == SvgElement.SvgElementType.SVG_TEXT && element.m_bVisible == true)
+					else if (element.getElementType() == SvgElement.SvgElementType.typeText && element.m_bVisible == true)
 					{
 						ResetSelectObjects(indexPen);
 						element.m_bSelected = false;
@@ -289,7 +289,7 @@ namespace TraceBook
 						m_mainForm.richTextBoxEx.SetBordeRect();
 						for (SvgElement child = element.getChild(); child != null; child = child.getNext())
 						{
-							if (child.getElementType() == SvgElement.SvgElementType.SVG_TSPAN)
+							if (child.getElementType() == SvgElement.SvgElementType.typeTSpan)
 							{
 								value = child.getElementValue();
 								int last = m_mainForm.richTextBoxEx.richTextBox1.Text.Length;
@@ -339,7 +339,7 @@ namespace TraceBook
 							Refresh();
 					}
 				}
-                else if (position == SvgElement.PointPosition.CENTER && id >= 0)
+                else if (position == SvgElement.PointPosition.ppRotateCenter && id >= 0)
                 {
                     if (m_lstSelSvgID[indexPen].Count == 1)
                     {

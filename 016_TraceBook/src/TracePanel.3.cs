@@ -352,30 +352,30 @@ namespace TraceBook
         }
         private void ocrAddElementStrokes(SVGLib.SvgElement svgEle)
         {
-            if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.svgG)
+            if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typeGroup)
             {
                 // add child element
                 for (SVGLib.SvgElement svgEleChild = svgEle.getChild(); svgEleChild != null;
                     svgEleChild = svgEleChild.getNext())
                 {
-                    if (svgEleChild.getElementType() == SVGLib.SvgElement.SvgElementType.svgG)
+                    if (svgEleChild.getElementType() == SVGLib.SvgElement.SvgElementType.typeGroup)
                     {
                         for (SVGLib.SvgElement ele = svgEleChild.getChild(); ele != null;
                             ele = ele.getNext())
                         {
-                            if (ele.getElementType() == SVGLib.SvgElement.SvgElementType.svgPolyline)
+                            if (ele.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                             {
                                 ocrAddElementStroke(ele);
                             }
                         }
                     }
-                    else if (svgEleChild.getElementType() == SVGLib.SvgElement.SvgElementType.svgPolyline)
+                    else if (svgEleChild.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
                     {
                         ocrAddElementStroke(svgEleChild);
                     }
                 }
             }
-            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.svgPolyline)
+            else if (svgEle.getElementType() == SVGLib.SvgElement.SvgElementType.typePolygline)
             {
                 ocrAddElementStroke(svgEle);
             }

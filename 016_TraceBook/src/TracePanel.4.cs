@@ -113,36 +113,36 @@ namespace TraceBook
                 ((SvgText)SvgEle).FontSize = elementFont.Size.ToString(MainForm.localFormatProvider);
                 if (elementFont.Italic)
                 {
-                    ((SvgText)SvgEle).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                    ((SvgText)SvgEle).FontStyle = SvgAttribute.SvgFontStyle.italic;
                 }
                 else
                 {
-                    ((SvgText)SvgEle).FontStyle = SvgAttribute.SvgFontStyle.Normal;
+                    ((SvgText)SvgEle).FontStyle = SvgAttribute.SvgFontStyle.normal;
                 }
                 if (elementFont.Bold)
                 {
-                    ((SvgText)SvgEle).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                    ((SvgText)SvgEle).FontWeight = SvgAttribute.SvgFontWeight.bold;
                 }
                 else
                 {
-                    ((SvgText)SvgEle).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                    ((SvgText)SvgEle).FontWeight = SvgAttribute.SvgFontWeight.normal;
                 }
 
                 if (elementFont.Underline)
                 {
-                    ((SvgText)SvgEle).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                    ((SvgText)SvgEle).Underline = SvgAttribute.SvgFontUnderline.underline;
                 }
                 else
                 {
-                    ((SvgText)SvgEle).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                    ((SvgText)SvgEle).Underline = SvgAttribute.SvgFontUnderline.none;
                 }
                 if (elementFont.Strikeout)
                 {
-                    ((SvgText)SvgEle).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                    ((SvgText)SvgEle).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                 }
                 else
                 {
-                    ((SvgText)SvgEle).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                    ((SvgText)SvgEle).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                 }
 
                 ((SvgText)SvgEle).Fill = newColor;
@@ -161,36 +161,36 @@ namespace TraceBook
                         ((SvgText)newTspan0).FontSize = elementFontSize;
                         if (elementFont.Italic)
                         {
-                            ((SvgText)newTspan0).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                            ((SvgText)newTspan0).FontStyle = SvgAttribute.SvgFontStyle.italic;
                         }
                         else
                         {
-                            ((SvgText)newTspan0).FontStyle = SvgAttribute.SvgFontStyle.Normal;
+                            ((SvgText)newTspan0).FontStyle = SvgAttribute.SvgFontStyle.normal;
                         }
                         if (elementFont.Bold)
                         {
-                            ((SvgText)newTspan0).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                            ((SvgText)newTspan0).FontWeight = SvgAttribute.SvgFontWeight.bold;
                         }
                         else
                         {
-                            ((SvgText)newTspan0).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                            ((SvgText)newTspan0).FontWeight = SvgAttribute.SvgFontWeight.normal;
                         }
 
                         if (elementFont.Underline)
                         {
-                            ((SvgText)newTspan0).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                            ((SvgText)newTspan0).Underline = SvgAttribute.SvgFontUnderline.underline;
                         }
                         else
                         {
-                            ((SvgText)newTspan0).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                            ((SvgText)newTspan0).Underline = SvgAttribute.SvgFontUnderline.none;
                         }
                         if (elementFont.Strikeout)
                         {
-                            ((SvgText)newTspan0).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                            ((SvgText)newTspan0).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                         }
                         else
                         {
-                            ((SvgText)newTspan0).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                            ((SvgText)newTspan0).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                         }
 
                         ((SvgText)newTspan0).Value = onleStr;
@@ -269,36 +269,36 @@ namespace TraceBook
                                             ((SvgText)newTspan2).FontSize = elementFontSize;
                                             if (elementFont.Italic)
                                             {
-                                                ((SvgText)newTspan2).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                                                ((SvgText)newTspan2).FontStyle = SvgAttribute.SvgFontStyle.italic;
                                             }
                                             else
                                             {
-                                                ((SvgText)newTspan2).FontStyle = SvgAttribute.SvgFontStyle.Normal;
+                                                ((SvgText)newTspan2).FontStyle = SvgAttribute.SvgFontStyle.normal;
                                             }
                                             if (elementFont.Bold)
                                             {
-                                                ((SvgText)newTspan2).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                                                ((SvgText)newTspan2).FontWeight = SvgAttribute.SvgFontWeight.bold;
                                             }
                                             else
                                             {
-                                                ((SvgText)newTspan2).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                                                ((SvgText)newTspan2).FontWeight = SvgAttribute.SvgFontWeight.normal;
                                             }
 
                                             if (elementFont.Underline)
                                             {
-                                                ((SvgText)newTspan2).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                                                ((SvgText)newTspan2).Underline = SvgAttribute.SvgFontUnderline.underline;
                                             }
                                             else
                                             {
-                                                ((SvgText)newTspan2).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                                                ((SvgText)newTspan2).Underline = SvgAttribute.SvgFontUnderline.none;
                                             }
                                             if (elementFont.Strikeout)
                                             {
-                                                ((SvgText)newTspan2).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                                                ((SvgText)newTspan2).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                                             }
                                             else
                                             {
-                                                ((SvgText)newTspan2).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                                                ((SvgText)newTspan2).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                                             }
                                             ((SvgText)newTspan2).Value = newFontFamily;
 
@@ -336,36 +336,36 @@ namespace TraceBook
                                             ((SvgText)lastTspan).FontSize = elementFontSize;
                                             if (oneFont.Italic)
                                             {
-                                                ((SvgText)lastTspan).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                                                ((SvgText)lastTspan).FontStyle = SvgAttribute.SvgFontStyle.italic;
                                             }
                                             else
                                             {
-                                                ((SvgText)lastTspan).FontStyle = SvgAttribute.SvgFontStyle.Normal;
+                                                ((SvgText)lastTspan).FontStyle = SvgAttribute.SvgFontStyle.normal;
                                             }
                                             if (oneFont.Bold)
                                             {
-                                                ((SvgText)lastTspan).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                                                ((SvgText)lastTspan).FontWeight = SvgAttribute.SvgFontWeight.bold;
                                             }
                                             else
                                             {
-                                                ((SvgText)lastTspan).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                                                ((SvgText)lastTspan).FontWeight = SvgAttribute.SvgFontWeight.normal;
                                             }
 
                                             if (oneFont.Underline)
                                             {
-                                                ((SvgText)lastTspan).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                                                ((SvgText)lastTspan).Underline = SvgAttribute.SvgFontUnderline.underline;
                                             }
                                             else
                                             {
-                                                ((SvgText)lastTspan).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                                                ((SvgText)lastTspan).Underline = SvgAttribute.SvgFontUnderline.none;
                                             }
                                             if (oneFont.Strikeout)
                                             {
-                                                ((SvgText)lastTspan).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                                                ((SvgText)lastTspan).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                                             }
                                             else
                                             {
-                                                ((SvgText)lastTspan).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                                                ((SvgText)lastTspan).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                                             }
                                             ((SvgText)lastTspan).Value = newFontFamily;
 
@@ -395,37 +395,37 @@ namespace TraceBook
                                     ((SvgText)newTspan).FontSize = elementFontSize;
                                     if (elementFont.Italic)
                                     {
-                                        ((SvgText)newTspan).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                                        ((SvgText)newTspan).FontStyle = SvgAttribute.SvgFontStyle.italic;
                                     }
                                     else
                                     {
-                                        ((SvgText)newTspan).FontStyle = SvgAttribute.SvgFontStyle.Normal; ;
+                                        ((SvgText)newTspan).FontStyle = SvgAttribute.SvgFontStyle.normal; ;
                                     }
                                     if (elementFont.Bold)
                                     {
-                                        ((SvgText)newTspan).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                                        ((SvgText)newTspan).FontWeight = SvgAttribute.SvgFontWeight.bold;
                                     }
                                     else
                                     {
-                                        ((SvgText)newTspan).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                                        ((SvgText)newTspan).FontWeight = SvgAttribute.SvgFontWeight.normal;
 
                                     }
 
                                     if (elementFont.Underline)
                                     {
-                                        ((SvgText)newTspan).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                                        ((SvgText)newTspan).Underline = SvgAttribute.SvgFontUnderline.underline;
                                     }
                                     else
                                     {
-                                        ((SvgText)newTspan).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                                        ((SvgText)newTspan).Underline = SvgAttribute.SvgFontUnderline.none;
                                     }
                                     if (elementFont.Strikeout)
                                     {
-                                        ((SvgText)newTspan).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                                        ((SvgText)newTspan).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                                     }
                                     else
                                     {
-                                        ((SvgText)newTspan).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                                        ((SvgText)newTspan).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                                     }
 
                                     ((SvgText)newTspan).Value = onleStr;
@@ -459,36 +459,36 @@ namespace TraceBook
                                 ((SvgText)newTspan3).FontSize = elementFontSize;
                                 if (elementFont.Italic)
                                 {
-                                    ((SvgText)newTspan3).FontStyle = SvgAttribute.SvgFontStyle.Italic;
+                                    ((SvgText)newTspan3).FontStyle = SvgAttribute.SvgFontStyle.italic;
                                 }
                                 else
                                 {
-                                    ((SvgText)newTspan3).FontStyle = SvgAttribute.SvgFontStyle.Normal;
+                                    ((SvgText)newTspan3).FontStyle = SvgAttribute.SvgFontStyle.normal;
                                 }
                                 if (elementFont.Bold)
                                 {
-                                    ((SvgText)newTspan3).FontWeight = SvgAttribute.SvgFontWeight.W_700;
+                                    ((SvgText)newTspan3).FontWeight = SvgAttribute.SvgFontWeight.bold;
                                 }
                                 else
                                 {
-                                    ((SvgText)newTspan3).FontWeight = SvgAttribute.SvgFontWeight.W_400;
+                                    ((SvgText)newTspan3).FontWeight = SvgAttribute.SvgFontWeight.normal;
                                 }
 
                                 if (elementFont.Underline)
                                 {
-                                    ((SvgText)newTspan3).Underline = SvgAttribute.SvgFontUnderline.TRUE;
+                                    ((SvgText)newTspan3).Underline = SvgAttribute.SvgFontUnderline.underline;
                                 }
                                 else
                                 {
-                                    ((SvgText)newTspan3).Underline = SvgAttribute.SvgFontUnderline.FALSE;
+                                    ((SvgText)newTspan3).Underline = SvgAttribute.SvgFontUnderline.none;
                                 }
                                 if (elementFont.Strikeout)
                                 {
-                                    ((SvgText)newTspan3).Strikeout = SvgAttribute.SvgFontStrikeout.TRUE;
+                                    ((SvgText)newTspan3).Strikeout = SvgAttribute.SvgFontStrikeout.strikeout;
                                 }
                                 else
                                 {
-                                    ((SvgText)newTspan3).Strikeout = SvgAttribute.SvgFontStrikeout.FALSE;
+                                    ((SvgText)newTspan3).Strikeout = SvgAttribute.SvgFontStrikeout.none;
                                 }
 
                                 ((SvgText)newTspan3).Value = newFontFamily;

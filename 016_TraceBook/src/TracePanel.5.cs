@@ -237,7 +237,7 @@ namespace TraceBook
                         this.Refresh();
                     }
                     // set font family of acetext
-                    if (type == SvgElement.SvgElementType.SVG_TSPAN)
+                    if (type == SvgElement.SvgElementType.typeTSpan)
                     {
                         SvgTSpan span = (SvgTSpan)element.getChild();
                         if (span != null)
@@ -256,13 +256,13 @@ namespace TraceBook
                             m_mainForm.EnableFontUpdate(true);
                         }
                     }
-                    else if (type == SvgElement.SvgElementType.SVG_ACETEXT)
+                    else if (type == SvgElement.SvgElementType.typeAceText)
                     {
                         for (SvgElement item = element.getChild(); item != null;
                             item = item.getNext())
                         {
                             if (item.getElementType() ==
-                                SvgElement.SvgElementType.SVG_TSPAN)
+                                SvgElement.SvgElementType.typeTSpan)
                             {
                                 SvgTSpan span = (SvgTSpan)item.getChild();
                                 if (span == null)

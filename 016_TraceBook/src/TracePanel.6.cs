@@ -48,29 +48,29 @@ namespace TraceBook
                     m_nCurCursorType[indexPen] = m_docTraceBook.SearchCursorPos(p, ref m_nCurSvgId[indexPen]);
                     if ((int)m_nCurCursorType[indexPen] == -1)
                         Cursor = Cursors.Default;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_INSIDE)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppSelect)
                         Cursor = Cursors.SizeAll;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_ROTATE)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppRotate)
                         Cursor = m_cursorRotate;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_RESIZE)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppScale)
                         Cursor = Cursors.SizeNWSE;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_DELETE)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppContextMenu)
                         Cursor = Cursors.Hand;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_LOCK)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppContextMenu)
                         Cursor = Cursors.Hand;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_ROTATECENTER)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppRotateCenter)
                     {
                         if (m_bCanMoveRotateCenter)
                             Cursor = Cursors.Cross;
                         else
                             Cursor = Cursors.SizeAll;
                     }
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_CORRELATION)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppRightBorder)
                         Cursor = Cursors.SizeWE;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_RELATEDCORRELATION)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppBottomBorder)
                         Cursor = Cursors.SizeNS;
-                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_MINISTRETCH
-                        || m_nCurCursorType[indexPen] == SvgElement.PointPosition.POINT_POSITION_LARGESTRETCH)
+                    else if (m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppHotRegions
+                        || m_nCurCursorType[indexPen] == SvgElement.PointPosition.ppHotOtherRegions)
                     {
                         Cursor = Cursors.Cross;
                     }
@@ -295,7 +295,7 @@ namespace TraceBook
                         }
                     }
 
-                    if (m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]).getElementType() == SvgElement.SvgElementType.TEXT)
+                    if (m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]).getElementType() == SvgElement.SvgElementType.typeText)
                     {
                         SvgText text = (SvgText)m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]);
                         text.SvgStretch(p, Graphics.FromHwnd(this.Handle));

@@ -366,7 +366,7 @@ namespace TraceBook
 			m_nCurCursorType[indexPen] = m_docTraceBook.SearchCursorPos(p, ref m_nCurSvgId[indexPen]);
 			
 			//根据鼠标所点击的元素上的超链接进行定向播放
-			if (m_nCurCursorType[indexPen] == SVGLib.SvgElement.PointPosition.maskInsideShape)
+			if (m_nCurCursorType[indexPen] == SVGLib.SvgElement.PointPosition.ppTargetLink)
 			{
                 SVGLib.SvgElement eleSvg = m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]);
                 eleSvg.GetLinkTarget();
@@ -542,7 +542,7 @@ namespace TraceBook
 					break;
 			}
 			m_ViewState[indexPen] = OperationMode.STATE_IDLE;	
-			m_nCurCursorType[indexPen] = SVGLib.SvgElement.PointPosition.INVALIDPOINT;
+			m_nCurCursorType[indexPen] = SVGLib.SvgElement.PointPosition.ppUndefined;
 			m_nCurSvgId[indexPen] = -1;
 			this.Cursor = Cursors.Default;
 			m_bTransShape[indexPen] = false;
@@ -583,7 +583,7 @@ namespace TraceBook
 					break;
 			}
 			m_ViewState[indexPen] = OperationMode.STATE_IDLE;	
-			m_nCurCursorType[indexPen] = SVGLib.SvgElement.PointPosition.INVALIDPOINT;
+			m_nCurCursorType[indexPen] = SVGLib.SvgElement.PointPosition.ppUndefined;
 			m_nCurSvgId[indexPen] = -1;
 			this.Cursor = Cursors.Default;
 			m_bTransShape[indexPen] = false;

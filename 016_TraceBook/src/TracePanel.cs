@@ -41,7 +41,7 @@ namespace TraceBook
 			SVGLib.MathLabInit.Init( );
 			for(int i = 0; i < 4; i++)
 			{
-				m_nCurCursorType[i] = SVGLib.SvgElement.PointPosition.Error;
+				m_nCurCursorType[i] = SVGLib.SvgElement.PointPosition.ppUndefined;
 				m_bOperating[i] = false;
 				m_bTransShape[i] = false;
 				m_bRubber[i] = false;
