@@ -1,9 +1,8 @@
-// Stand-in for Microsoft Office: what the code inserts into a document, and how SaveAs/PrintOut/Export write it.
+// Stand-in for Microsoft Office: what the code inserts into a document, and how SaveAs writes it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Drawing.Printing;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -153,27 +152,6 @@ namespace Microsoft.Office.StandIn
                 writer.WriteLine(text.Substring(i, Math.Min(76, text.Length - i)));
         }
 
-        // Draws one page at the given pixel size.
-        public void Draw(Graphics g, int index, RectangleF bounds)
-        {
-            float scale = Math.Min(bounds.Width / PageWidth, bounds.Height / PageHeight);
-            float y = Margin;
-            foreach (Picture picture in List[index])
-            {
-                RectangleF place;
-                if (float.IsNaN(picture.Left))
-                {
-                    float fit = Math.Min(1f, (PageWidth - 2 * Margin) / picture.Width);
-                    place = new RectangleF(Margin, y, picture.Width * fit, picture.Height * fit);
-                    y += place.Height;
-                }
-                else
-                    place = new RectangleF(picture.Left, picture.Top, picture.Width, picture.Height);
-                using (Image image = picture.ToImage())
-                    g.DrawImage(image, bounds.X + place.X * scale, bounds.Y + place.Y * scale, place.Width * scale, place.Height * scale);
-            }
-        }
-
         // Starts a new flow page when the next flowing picture doesn't fit on the last one.
         public void Flow(Picture picture)
         {
@@ -188,32 +166,6 @@ namespace Microsoft.Office.StandIn
                 List.Add(new List<Picture>());
             picture.Left = picture.Top = float.NaN;
             List[List.Count - 1].Add(picture);
-        }
-
-        // Prints the pages on the named printer; an unknown printer fails as it does for Office. Copies: one when missing.
-        public void PrintOut(string printer, string documentName, object copies)
-        {
-            object value = Files.Value(copies);
-            int count = value == null ? 1 : Convert.ToInt32(value);
-            bool installed = string.IsNullOrEmpty(printer) && PrinterSettings.InstalledPrinters.Count > 0;
-            foreach (string name in PrinterSettings.InstalledPrinters)
-                installed |= name == printer;
-            if (!installed)
-                throw new COMException("The printer \"" + printer + "\" is not available.", unchecked((int)0x800A1066));
-            PrintDocument document = new PrintDocument();
-            document.DocumentName = documentName;
-            if (!string.IsNullOrEmpty(printer))
-                document.PrinterSettings.PrinterName = printer;
-            document.PrinterSettings.Copies = (short)Math.Max(1, count);
-            int page = 0;
-            document.PrintPage += delegate(object sender, PrintPageEventArgs e)
-            {
-                if (page < List.Count)
-                    Draw(e.Graphics, page, e.PageBounds);
-                page++;
-                e.HasMorePages = page < List.Count;
-            };
-            document.Print();
         }
     }
 

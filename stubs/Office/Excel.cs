@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Excel: an in-process "Excel" whose new workbook keeps the pictures put on its
-// one sheet and writes them with SaveAs (MHTML) or PrintOut; it reads no Excel files and says so when asked to open one.
+// one sheet and writes them with SaveAs (MHTML); it reads no Excel files and says so when asked to open one. What only a
+// running Excel (Marshal.GetActiveObject, absent on Mono) or a workbook Open gave reaches is not stood in for.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,8 +91,7 @@ namespace Microsoft.Office.Interop.Excel
         object Left { get; }
     }
 
-    // This stand-in reads no Excel files: Open says so. A new workbook has one sheet that holds pictures, with cells of
-    // the default size (15 pt rows, 48 pt columns).
+    // This stand-in reads no Excel files: Open says so. A new workbook has one sheet that holds pictures.
     public class ApplicationClass : Application, Workbooks, Window, Pane
     {
         private ExcelWorkbook active;
@@ -124,12 +124,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range Cells
         {
-            get
-            {
-                if (active == null)
-                    throw new COMException("Cells: no workbook is open.", unchecked((int)0x800A03EC));
-                return new Cell(1, 1);
-            }
+            get { throw new NotSupportedException(); }
         }
 
         public Workbook Add(object Template = null)
@@ -156,32 +151,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (active == workbook)
                 active = null;
-        }
-    }
-
-    internal class Cell : Range
-    {
-        private readonly int row, column;
-
-        public Cell(int row, int column)
-        {
-            this.row = row;
-            this.column = column;
-        }
-
-        public Range this[object RowIndex, object ColumnIndex]
-        {
-            get { return new Cell(row - 1 + Convert.ToInt32(RowIndex), column - 1 + Convert.ToInt32(ColumnIndex)); }
-        }
-
-        public object Top
-        {
-            get { return (row - 1) * 15d; }
-        }
-
-        public object Left
-        {
-            get { return (column - 1) * 48d; }
         }
     }
 
@@ -228,7 +197,7 @@ namespace Microsoft.Office.Interop.Excel
         public void PrintOut(object From, object To, object Copies, object Preview, object ActivePrinter, object PrintToFile,
             object Collate, object PrToFileName)
         {
-            pages.PrintOut(Files.Text(ActivePrinter, null), "Book1", Copies);
+            throw new NotSupportedException();
         }
 
         public void SaveAs(object Filename, object FileFormat = null, object Password = null, object WriteResPassword = null,

@@ -1,10 +1,9 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint: an in-process "PowerPoint" whose presentations keep slides of
-// pictures; Slide.Export draws a slide to an image file and SaveAs writes a single-file web page. No slide show runs.
+// pictures; SaveAs writes a single-file web page. No slide show runs. What only a running PowerPoint
+// (Marshal.GetActiveObject, absent on Mono) or a presentation Open gave reaches is not stood in for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
@@ -188,7 +187,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     internal class PowerPointPresentation : Presentation, PageSetup, Slides
     {
         private readonly ApplicationClass application;
-        internal readonly Pages pages = new Pages(720f, 540f, 0f);
+        private readonly Pages pages = new Pages(720f, 540f, 0f);
         private readonly List<PowerPointSlide> slides = new List<PowerPointSlide>();
 
         public PowerPointPresentation(ApplicationClass application)
@@ -306,30 +305,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             return new PowerPointShape(picture);
         }
 
-        // Draws the slide on white at ScaleWidth x ScaleHeight pixels (the slide's size at 96 dpi when 0) in the
-        // graphic format the filter names (JPG, PNG, GIF, BMP).
         public void Export(string FileName, string FilterName, int ScaleWidth, int ScaleHeight)
         {
-            int width = ScaleWidth > 0 ? ScaleWidth : (int)(presentation.SlideWidth * 96f / 72f);
-            int height = ScaleHeight > 0 ? ScaleHeight : (int)(presentation.SlideHeight * 96f / 72f);
-            ImageFormat format;
-            switch ((FilterName ?? "").ToUpperInvariant())
-            {
-                case "JPG": case "JPEG": format = ImageFormat.Jpeg; break;
-                case "PNG": format = ImageFormat.Png; break;
-                case "GIF": format = ImageFormat.Gif; break;
-                case "BMP": format = ImageFormat.Bmp; break;
-                default: throw new COMException("Slide.Export : Invalid request. The filter \"" + FilterName + "\" is not available.", unchecked((int)0x80048240));
-            }
-            using (Bitmap bitmap = new Bitmap(width, height))
-            {
-                using (Graphics g = Graphics.FromImage(bitmap))
-                {
-                    g.Clear(Color.White);
-                    presentation.pages.Draw(g, SlideIndex - 1, new RectangleF(0, 0, width, height));
-                }
-                bitmap.Save(Files.Local(FileName), format);
-            }
+            throw new NotSupportedException();
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.Word: an in-process "Word" that keeps the pictures and paragraphs the code
-// inserts, saves them as a single-file web page (which Word opens) and prints them. The rest of the Word interfaces
-// (_Application, Window, Shapes, WrapFormat, WdWrapType) are the hand-declared ones in 018's Shape.cs.
+// inserts and saves them as a single-file web page (which Word opens). The rest of the Word interfaces
+// (_Application, Window, Shapes, WrapFormat, WdWrapType) are the hand-declared ones in 018's Shape.cs. What only a
+// running Word (Marshal.GetActiveObject, absent on Mono) or a document Open gave reaches is not stood in for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -180,15 +181,14 @@ namespace Microsoft.Office.Interop.Word
         {
         }
 
-        // Points are 1/72 inch; the screen has 96 pixels per inch.
         public float PointsToPixels(float Points, ref object fVertical)
         {
-            return Points * 96f / 72f;
+            throw new NotSupportedException();
         }
 
         public float PixelsToPoints(float Pixels, ref object fVertical)
         {
-            return Pixels * 72f / 96f;
+            throw new NotSupportedException();
         }
 
         public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
@@ -231,7 +231,6 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly ApplicationClass application;
         private readonly Pages pages = new Pages(612f, 792f, 72f);
-        private readonly List<WordShape> selected = new List<WordShape>();
 
         public WordDocument(ApplicationClass application)
         {
@@ -265,7 +264,7 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count
         {
-            get { return selected.Count; }
+            get { throw new NotSupportedException(); }
         }
 
         public bool DisplayVerticalScrollBar { get; set; }
@@ -290,36 +289,15 @@ namespace Microsoft.Office.Interop.Word
         {
         }
 
-        // A floating picture on the first page, placed by its Left/Top.
         public Shape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Left,
             ref object Top, ref object Width, ref object Height, ref object Anchor)
         {
-            Picture picture = Picture.Load(FileName);
-            picture.Left = Convert.ToSingle(Files.Value(Left) ?? 0f);
-            picture.Top = Convert.ToSingle(Files.Value(Top) ?? 0f);
-            if (Files.Value(Width) != null)
-                picture.Width = Convert.ToSingle(Width);
-            if (Files.Value(Height) != null)
-                picture.Height = Convert.ToSingle(Height);
-            if (pages.List.Count == 0)
-                pages.List.Add(new List<Picture>());
-            pages.List[0].Add(picture);
-            WordShape shape = new WordShape(this, picture);
-            selected.Clear();
-            selected.Add(shape);
-            return shape;
+            throw new NotSupportedException();
         }
 
         public IEnumerator GetEnumerator()
         {
-            return selected.GetEnumerator();
-        }
-
-        internal void Delete(WordShape shape, Picture picture)
-        {
-            selected.Remove(shape);
-            foreach (List<Picture> page in pages.List)
-                page.Remove(picture);
+            throw new NotSupportedException();
         }
 
         public void PrintOut(ref object Background, ref object Append, ref object Range, ref object OutputFileName, ref object From,
@@ -327,7 +305,7 @@ namespace Microsoft.Office.Interop.Word
             ref object Collate, ref object ActivePrinterMacGX, ref object ManualDuplexPrint, ref object PrintZoomColumn,
             ref object PrintZoomRow, ref object PrintZoomPaperWidth, ref object PrintZoomPaperHeight)
         {
-            pages.PrintOut(application.ActivePrinter, "Document", Copies);
+            throw new NotSupportedException();
         }
 
         public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
@@ -337,30 +315,5 @@ namespace Microsoft.Office.Interop.Word
         {
             pages.SaveAs(Files.Text(FileName, "Document.doc"));
         }
-    }
-
-    internal class WordShape : PictureShape, Shape, WrapFormat
-    {
-        private readonly WordDocument document;
-
-        public WordShape(WordDocument document, Picture picture)
-            : base(picture)
-        {
-            this.document = document;
-        }
-
-        public void Delete()
-        {
-            document.Delete(this, picture);
-        }
-
-        public WrapFormat WrapFormat
-        {
-            get { return this; }
-        }
-
-        public WdWrapType Type { get; set; }
-
-        public int AllowOverlap { get; set; }
     }
 }
