@@ -32,7 +32,7 @@ namespace Tests.Client
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(f, target);
             }
-            // The port the client reaches when no APIServiceUrl is configured (WCFHelper.DefaultUrl).
+            // The port of the APIServiceUrl in TraceBook's config.
             server = BBTServer.Server.Start(BBTServer.Server.DefaultPort, DataDir);
         }
 

@@ -1,4 +1,4 @@
-// FenmeNo.BBT.API.Contract.WCFHelper: the one channel to the lesson/resource service, at the address in the program's config (APIServiceUrl, else this machine's BBTServer).
+// FenmeNo.BBT.API.Contract.WCFHelper: the one channel to the lesson/resource service, at the address in the program's config (APIServiceUrl).
 using System.Configuration;
 using FenmeNo.BBT.Contract.Factory;
 
@@ -11,9 +11,6 @@ namespace FenmeNo.BBT.API.Contract
 
         /// <summary>服务地址的配置项</summary>
         public const string UrlKey = "APIServiceUrl";
-
-        /// <summary>未配置时的服务地址（本机的 BBTServer）</summary>
-        public const string DefaultUrl = "http://127.0.0.1:8731/BBTService";
 
         public static WCFHelper Instance
         {
@@ -34,7 +31,7 @@ namespace FenmeNo.BBT.API.Contract
 
         private WCFHelper()
         {
-            APIService = WCFFactory.CreatePortalService<IAPIService>(ConfigurationManager.AppSettings[UrlKey] ?? DefaultUrl);
+            APIService = WCFFactory.CreatePortalService<IAPIService>(ConfigurationManager.AppSettings[UrlKey]);
         }
     }
 }
