@@ -62,5 +62,18 @@ namespace Tests.Tools
                 Assert.Equal(SkinResource.GetDefault().Name, Priv.Get<SkinResource>(clock, "currentResource").Name);
             }
         }
+
+        [Fact]
+        public void StartsWithChineseCaptionsUnderChinese()
+        {
+            Priv.InChinese(() =>
+            {
+                using (var clock = new ClockForm(new SkinManager()))
+                {
+                    Assert.NotEqual(IntPtr.Zero, clock.Handle);
+                    Assert.Equal("退出(&X)", Priv.Get<ToolStripMenuItem>(clock, "menuItemExit").Text);
+                }
+            });
+        }
     }
 }

@@ -37,5 +37,18 @@ namespace Tests.Tools
                 File.WriteAllText(ini, saved);
             }
         }
+
+        [Fact]
+        public void StartsWithChineseCaptionUnderChinese()
+        {
+            Priv.InChinese(() =>
+            {
+                using (var form = new DALSALINBoard())
+                {
+                    Assert.NotEqual(IntPtr.Zero, form.Handle);
+                    Assert.Contains(Priv.Get<Button>(form, "BtnModify").Text, new[] { "单击打开项目", "双击打开项目" });
+                }
+            });
+        }
     }
 }

@@ -73,5 +73,18 @@ namespace Tests.Tools
             Assert.False(lens.Region.IsVisible(3, 3));
             Assert.True(lens.Region.IsVisible(lens.Width / 2, lens.Height / 2));
         }
+
+        [Fact]
+        public void StartsWithChineseCaptionsUnderChinese()
+        {
+            Priv.InChinese(() =>
+            {
+                using (var chinese = new frmMagnifier())
+                {
+                    chinese.Show();
+                    Assert.Equal("退出", Priv.Get<ToolStripItem>(chinese, "tsExit").Text);
+                }
+            });
+        }
     }
 }
