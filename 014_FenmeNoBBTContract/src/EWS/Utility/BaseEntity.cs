@@ -1,4 +1,3 @@
-// EWS.Utility.BaseEntity: the base of the contract entities; keeps the entity's state and the fields changed since it was loaded.
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -6,6 +5,9 @@ using EWS.Utility.Enumerations;
 
 namespace EWS.Utility
 {
+    /// <summary>
+    /// The base of the contract entities; keeps the entity's state and the fields changed since it was loaded.
+    /// </summary>
     [Serializable]
     [DataContract]
     public abstract class BaseEntity

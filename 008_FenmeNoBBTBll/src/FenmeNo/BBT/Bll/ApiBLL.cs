@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.ApiBLL: uploads a file to the service block by block (reporting progress per block), then files it as a resource.
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.EditionDic: the names of the editions (版本, level 3).
 namespace FenmeNo.BBT.Bll
 {
     public class EditionDic : SimpleDic

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.GradeDic: the names of the grades (年级, level 2).
 namespace FenmeNo.BBT.Bll
 {
     public class GradeDic : SimpleDic

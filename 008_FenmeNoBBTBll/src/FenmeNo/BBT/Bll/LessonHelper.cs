@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.LessonHelper: reads lessons from the service.
 using System.Collections.Generic;
 using FenmeNo.BBT.API.Contract;
 using FenmeNo.BBT.API.Contract.Entity;

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.PrivageResourceHelper: uploads a teacher's private resource (through ApiBLL).
 using FenmeNo.BBT.API.Contract.Entity;
 
 namespace FenmeNo.BBT.Bll

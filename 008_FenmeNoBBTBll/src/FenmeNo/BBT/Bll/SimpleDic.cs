@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.SimpleDic: a dictionary of one level of the lesson model (subject=1 ... knowledge point=6), read once from the service.
 using System.Collections.Generic;
 using FenmeNo.BBT.API.Contract;
 using FenmeNo.BBT.API.Contract.Entity;

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.SubjectDic: the names of the subjects (学科, level 1).
 namespace FenmeNo.BBT.Bll
 {
     public class SubjectDic : SimpleDic

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.TeachClassHelper: the classes a signed-in teacher teaches.
 using System.Linq;
 using FenmeNo.BBT.API.Contract.Entity;
 

@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.UnitDic: the names of the units (单元, level 4).
 namespace FenmeNo.BBT.Bll
 {
     public class UnitDic : SimpleDic

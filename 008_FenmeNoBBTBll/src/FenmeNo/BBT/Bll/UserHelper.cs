@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Bll.UserHelper: signs a teacher in at the service.
 using FenmeNo.BBT.API.Contract;
 using FenmeNo.BBT.API.Contract.Entity;
 

@@ -1,8 +1,10 @@
-// EWS.Utility.Attributes.DataFieldAttribute: names the column an entity property is stored in.
 using System;
 
 namespace EWS.Utility.Attributes
 {
+    /// <summary>
+    /// Names the column an entity property is stored in.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public class DataFieldAttribute : Attribute
     {

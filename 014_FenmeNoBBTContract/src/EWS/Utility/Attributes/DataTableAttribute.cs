@@ -1,8 +1,10 @@
-// EWS.Utility.Attributes.DataTableAttribute: names the table an entity class is stored in.
 using System;
 
 namespace EWS.Utility.Attributes
 {
+    /// <summary>
+    /// Names the table an entity class is stored in.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
     public class DataTableAttribute : Attribute
     {

@@ -1,8 +1,10 @@
-// EWS.Utility.Attributes.PrimaryKeyAttribute: marks the key property of an entity.
 using System;
 
 namespace EWS.Utility.Attributes
 {
+    /// <summary>
+    /// Marks the key property of an entity.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public class PrimaryKeyAttribute : Attribute
     {

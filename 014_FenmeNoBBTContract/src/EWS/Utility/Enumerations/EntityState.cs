@@ -1,6 +1,8 @@
-// EWS.Utility.Enumerations.EntityState: the states of a contract entity; each entity names the pair "as loaded" / "changed" its own way.
 namespace EWS.Utility.Enumerations
 {
+    /// <summary>
+    /// The states of a contract entity; each entity names the pair "as loaded" / "changed" its own way.
+    /// </summary>
     public enum EntityState
     {
         Persistent = 1,

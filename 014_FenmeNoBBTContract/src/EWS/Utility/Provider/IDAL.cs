@@ -1,6 +1,8 @@
-// EWS.Utility.Provider.IDAL<T>: the data access interface an entity's DAL extends (ISysDictionaryDAL adds its own members).
 namespace EWS.Utility.Provider
 {
+    /// <summary>
+    /// The data access interface an entity's DAL extends (ISysDictionaryDAL adds its own members).
+    /// </summary>
     public interface IDAL<T>
     {
     }

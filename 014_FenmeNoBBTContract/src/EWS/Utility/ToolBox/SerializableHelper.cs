@@ -1,10 +1,12 @@
-// EWS.Utility.ToolBox.SerializableHelper: an object to a Base64 string of its binary serialization and back (entities clone through it).
 using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace EWS.Utility.ToolBox
 {
+    /// <summary>
+    /// An object to a Base64 string of its binary serialization and back (entities clone through it).
+    /// </summary>
     public static class SerializableHelper
     {
         public static string BinarySerialize(object obj)

@@ -1,4 +1,4 @@
-// EWS.Utility.Validator: the namespace four entities import; they call nothing from it.
 namespace EWS.Utility.Validator
 {
+    // Four entities import this namespace; they call nothing from it.
 }

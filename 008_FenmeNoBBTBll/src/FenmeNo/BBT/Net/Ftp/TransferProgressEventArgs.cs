@@ -1,4 +1,3 @@
-// FenmeNo.BBT.Net.Ftp.TransferProgressEventArgs: the bytes sent in one block of an upload and the time since it began.
 using System;
 
 namespace FenmeNo.BBT.Net.Ftp

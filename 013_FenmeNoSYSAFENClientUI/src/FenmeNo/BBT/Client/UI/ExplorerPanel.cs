@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.ExplorerPanel: the resource tab of the tool box: the resource explorer above a preview of the selected resource.
+/*
+ * The resource tab of the tool box: the resource explorer above a preview of the selected resource.
+ */
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.FileNode: a tree node for one local file.
+/*
+ * A tree node for one local file.
+ */
 using System.IO;
 
 namespace FenmeNo.BBT.Client.UI

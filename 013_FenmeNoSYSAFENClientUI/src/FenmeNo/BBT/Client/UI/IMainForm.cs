@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.IMainForm: what the client parts need of the main window (TraceBook's MainForm implements it).
+/*
+ * What the client parts need of the main window (TraceBook's MainForm implements it).
+ */
 namespace FenmeNo.BBT.Client.UI
 {
     public interface IMainForm

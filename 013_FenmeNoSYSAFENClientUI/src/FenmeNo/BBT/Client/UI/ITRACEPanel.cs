@@ -1,4 +1,7 @@
-// FenmeNo.BBT.Client.UI.ITRACEPanel: what the explorer and the client parts need of the drawing board (TraceBook's TracePanel implements it).
+/*
+ * What the explorer and the client parts need of the drawing board (TraceBook's TracePanel
+ * implements it).
+ */
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.InfoForm: a small message window whose Cancel button asks the running job to stop.
+/*
+ * A small message window whose Cancel button asks the running job to stop.
+ */
 using System;
 using System.Windows.Forms;
 

@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.LoginForm: asks for the user name and password again after a failed sign-in.
+/*
+ * Asks for the user name and password again after a failed sign-in.
+ */
 using System.Drawing;
 using System.Windows.Forms;
 

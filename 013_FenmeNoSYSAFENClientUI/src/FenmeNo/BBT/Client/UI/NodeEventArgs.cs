@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI: the event data for index and directory nodes, and the handler delegates of the explorer's events.
+/*
+ * The event data for index and directory nodes, and the handler delegates of the explorer's events.
+ */
 using System;
 
 namespace FenmeNo.BBT.Client.UI

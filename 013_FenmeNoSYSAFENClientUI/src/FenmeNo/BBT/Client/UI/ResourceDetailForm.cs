@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.ResourceDetailForm: shows a server resource's name, file, size, author, school, date and preview.
+/*
+ * Shows a server resource's name, file, size, author, school, date and preview.
+ */
 using System;
 using System.Drawing;
 using System.IO;

@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.ResourceIndexNode: a tree node for one resource index (subject, grade, edition, unit or lesson).
+/*
+ * A tree node for one resource index (subject, grade, edition, unit or lesson).
+ */
 using FenmeNo.BBT.API.Contract.Entity;
 
 namespace FenmeNo.BBT.Client.UI

@@ -1,4 +1,7 @@
-// FenmeNo.BBT.Client.UI.UploadingConfirmForm: asks before the courseware upload; shows its name, size and path, and lets the user cover the courseware it was opened from.
+/*
+ * Asks before the courseware upload; shows its name, size and path, and lets the user cover the
+ * courseware it was opened from.
+ */
 using System.Drawing;
 using System.Windows.Forms;
 

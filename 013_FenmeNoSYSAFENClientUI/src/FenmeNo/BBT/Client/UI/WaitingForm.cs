@@ -1,4 +1,6 @@
-// FenmeNo.BBT.Client.UI.WaitingForm: a borderless window that shows the progress message of an upload; usable from a worker thread.
+/*
+ * A borderless window that shows the progress message of an upload; usable from a worker thread.
+ */
 using System.Drawing;
 using System.Windows.Forms;
 

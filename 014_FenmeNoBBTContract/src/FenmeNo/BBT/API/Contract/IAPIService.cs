@@ -1,10 +1,12 @@
-// FenmeNo.BBT.API.Contract.IAPIService: the lesson/resource service the teacher client calls (through WCFHelper.Instance.APIService).
 using System.Collections.Generic;
 using System.ServiceModel;
 using FenmeNo.BBT.API.Contract.Entity;
 
 namespace FenmeNo.BBT.API.Contract
 {
+    /// <summary>
+    /// The lesson/resource service the teacher client calls (through WCFHelper.Instance.APIService).
+    /// </summary>
     [ServiceContract]
     public interface IAPIService
     {

@@ -1,9 +1,11 @@
-// FenmeNo.BBT.API.Contract.WCFHelper: the one channel to the lesson/resource service, at the address in the program's config (APIServiceUrl).
 using System.Configuration;
 using FenmeNo.BBT.Contract.Factory;
 
 namespace FenmeNo.BBT.API.Contract
 {
+    /// <summary>
+    /// The one channel to the lesson/resource service, at the address in the program's config (APIServiceUrl).
+    /// </summary>
     public sealed class WCFHelper
     {
         private static readonly object asyncObj = new object();

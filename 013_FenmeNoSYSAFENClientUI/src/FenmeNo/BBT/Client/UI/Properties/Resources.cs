@@ -1,4 +1,7 @@
-// FenmeNo.BBT.Client.UI.Properties.Resources: the explorer's icons; the art did not come with the project, so each is a blank 16x16 placeholder (never null).
+/*
+ * The explorer's icons; the art did not come with the project, so each is a blank 16x16 placeholder
+ * (never null).
+ */
 using System.Drawing;
 
 namespace FenmeNo.BBT.Client.UI.Properties

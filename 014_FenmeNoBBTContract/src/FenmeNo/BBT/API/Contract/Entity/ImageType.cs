@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.ImageType: holds a preview image (an empty one holds none).
 using System.Drawing;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// Holds a preview image (an empty one holds none).
+    /// </summary>
     public class ImageType
     {
         private Image image;

@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.KeyValue: one dictionary entry (an id and its name).
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// One dictionary entry (an id and its name).
+    /// </summary>
     [DataContract]
     public class KeyValue
     {

@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.Lesson: a lesson with its place in the subject/grade/edition/unit index.
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// A lesson with its place in the subject/grade/edition/unit index.
+    /// </summary>
     [DataContract]
     public class Lesson
     {

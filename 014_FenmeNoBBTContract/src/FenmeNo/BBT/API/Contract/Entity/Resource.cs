@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.Resource: a resource file on the server; Url is where the client downloads it from.
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// A resource file on the server; Url is where the client downloads it from.
+    /// </summary>
     [DataContract]
     public class Resource
     {

@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.ResourceDetail: who made a resource, when, and its preview image (Base64).
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// Who made a resource, when, and its preview image (Base64).
+    /// </summary>
     [DataContract]
     public class ResourceDetail
     {

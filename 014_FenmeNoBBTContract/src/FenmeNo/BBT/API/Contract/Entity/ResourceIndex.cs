@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.ResourceIndex: one node of the resource index (level 0-4: subject, grade, edition, unit, lesson).
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// One node of the resource index (level 0-4: subject, grade, edition, unit, lesson).
+    /// </summary>
     [DataContract]
     public class ResourceIndex
     {

@@ -1,6 +1,8 @@
-// FenmeNo.BBT.API.Contract.Entity.ResourceType: the resource groups; each value is the last number of its group as the explorer groups them.
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// The resource groups; each value is the last number of its group as the explorer groups them.
+    /// </summary>
     public enum ResourceType
     {
         Unknow = 0,

@@ -1,8 +1,10 @@
-// FenmeNo.BBT.API.Contract.Entity.TeachClass: one subject/grade/edition a teacher teaches.
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// One subject/grade/edition a teacher teaches.
+    /// </summary>
     [DataContract]
     public class TeachClass
     {

@@ -1,9 +1,11 @@
-// FenmeNo.BBT.API.Contract.Entity.User: the signed-in teacher as the lesson/resource service returns it.
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace FenmeNo.BBT.API.Contract.Entity
 {
+    /// <summary>
+    /// The signed-in teacher as the lesson/resource service returns it.
+    /// </summary>
     [DataContract]
     public class User
     {
