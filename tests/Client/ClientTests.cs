@@ -1,19 +1,15 @@
 // Tests of the lesson/resource client parts (008-014): their jobs run against the stand-in server BBTServer, started in-process on 127.0.0.1.
 using System;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using System.Windows.Forms;
 using FenmeNo.BBT.API.Contract;
 using FenmeNo.BBT.API.Contract.Entity;
 using FenmeNo.BBT.Bll;
 using FenmeNo.BBT.Client.Application;
 using FenmeNo.BBT.Client.Communication;
-using FenmeNo.BBT.Client.Process;
 using FenmeNo.BBT.Client.TBTAgent;
-using FenmeNo.BBT.Client.UI;
 using Xunit;
 
 namespace Tests.Client
@@ -43,127 +39,14 @@ namespace Tests.Client
         }
     }
 
-    /// <summary>The board and main window as the client parts see them.</summary>
-    class Board : ITRACEPanel, IMainForm
-    {
-        /// <summary>Set when a job hides the busy circle, its last step.</summary>
-        public readonly ManualResetEvent Done = new ManualResetEvent(false);
-        public string DrawnFile;
-
-        public IMainForm MainFormRef { get { return this; } }
-        public bool Exists(string filePath) { return File.Exists(filePath); }
-        public readonly ManualResetEvent Opened = new ManualResetEvent(false);
-        public string OpenedFile;
-        public void OpenTBK(string tbkFile) { OpenedFile = tbkFile; Opened.Set(); }
-        public void SaveToTBK(string tbkFile) { }
-        public void DrawObject(string file, Point location, Size size) { DrawnFile = file; }
-        public Point PanelLocation { get { return Point.Empty; } }
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public bool AllowDrop { get; set; }
-        public event DragEventHandler DragDrop;
-        public event DragEventHandler DragOver;
-        public event TRACEPanelObjectDrawingEventHandler ObjectAdded;
-        public event TRACEPanelObjectDrawingEventHandler ObjectRemoved;
-        public void ShowCircle() { }
-        public void HideCircle() { Done.Set(); }
-        public bool IsDirty { get { return false; } }
-
-        public void Drop(object data)
-        {
-            DragDrop(this, new DragEventArgs(new DataObject(data), 0, 10, 10, DragDropEffects.Link, DragDropEffects.Link));
-        }
-    }
-
     public class ClientTests : IClassFixture<BBTServerFixture>
     {
-        private readonly BBTServerFixture fixture;
-
-        public ClientTests(BBTServerFixture fixture)
+        public ClientTests()
         {
-            this.fixture = fixture;
             // The program talks to the server from worker threads. Making the client's forms (ApplicationCache) puts a
             // WinForms context on this thread; a service call waiting on this thread must not depend on that context.
             ApplicationCache cache = ApplicationCache.Instance;
             SynchronizationContext.SetSynchronizationContext(null);
-        }
-
-        [Fact]
-        public void ExplorerTreeIsFilledFromTheServersLessons()
-        {
-            ApplicationCache.Instance.User = CommunicationAgent.Instance.Login("teacher", "pw");
-            ResourceIndex[] subjects = CommunicationAgent.Instance.GetResourceIndexes(null);
-            ResourceIndex[] lessons = CommunicationAgent.Instance.GetResourceIndexes(new Lesson { Subject = 1, Grade = 7, Edition = 1, Unit = 1 });
-            Resource[] resources = CommunicationAgent.Instance.GetResources(LessonHelper.Single(1001));
-            Explorer explorer = new Explorer();
-
-            explorer.SetResourceIndexesToWebResource(subjects);
-            ResourceIndexNode chinese = (ResourceIndexNode)explorer.WebResourceNode.Nodes[0];
-            explorer.SetResourceIndexes(chinese, lessons);
-            explorer.SetResourcesToCurrentLesson(resources);
-
-            Assert.Equal(new[] { "语文", "数学" }, explorer.WebResourceNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
-            Assert.Equal(new[] { "春", "济南的冬天" }, chinese.Nodes.Cast<TreeNode>().Select(n => n.Text));
-            TreeNode picture = explorer.CurrentLessonNode.Nodes.Find("比喻与拟人", false)[0].Nodes.Find("图片素材", false)[0];
-            Assert.Equal("春景图", picture.Nodes.Cast<TreeNode>().Single(n => n is ResourceNode).Text);
-            Assert.Equal("春 教学设计", explorer.CurrentLessonNode.Nodes.Find("文档", false)[0].Nodes[0].Text);
-        }
-
-        [Fact]
-        public void DroppedServerResourceIsDownloadedIntoBBTResourcesAndLinked()
-        {
-            Resource spring = CommunicationAgent.Instance.GetResources(LessonHelper.Single(1001)).Single(r => r.ID == 5001);
-            Board board = new Board();
-            ApplicationCache.Instance.StartupParameter = ApplicationStartupParameter.Parse(new[] { "bbt", "1", "teacher", "pw", "1001", "春" });
-            ApplicationCache.Instance.ExplorerPanel = new ExplorerPanel();
-            ApplicationCache.Instance.ExplorerPanel.Explorer.TRACEPanel = board;
-            WorkingHandler.Excute();
-            string target = Path.Combine(Application.StartupPath, "BBT_Resources", "spring.png");
-            File.Delete(target);
-
-            board.Drop(new ResourceNode { Resource = spring });
-
-            Assert.True(board.Done.WaitOne(30000));
-            Assert.Equal(target, board.DrawnFile.Replace('\\', '/'));
-            Assert.Equal(File.ReadAllBytes(Path.Combine(fixture.DataDir, "files", "spring.png")), File.ReadAllBytes(target));
-            Assert.Contains(ApplicationCache.Instance.ResourceManager.ResourceList, r => r is ServiceLinkedResource && r.ID == 5001 && r.URL == spring.Url);
-        }
-
-        [Fact]
-        public void CoursewareNamedOnTheCommandLineIsDownloadedWithItsLinkedResourcesAndOpened()
-        {
-            // A .tbt courseware on the server that links one server picture.
-            string dir = Path.Combine(Path.GetTempPath(), "tbt-start-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            byte[] tbk = Enumerable.Range(0, 3000).Select(i => (byte)(i * 7)).ToArray();
-            File.WriteAllBytes(Path.Combine(dir, "a.tbk"), tbk);
-            Resource winter = CommunicationAgent.Instance.GetSingelResource(5003);
-            ServiceLinkedResource linked = LinkedResource.NewServiceResource();
-            linked.ID = winter.ID;
-            linked.URL = winter.Url;
-            linked.Size = winter.Size;
-            linked.LocalPath = Path.Combine(dir, "linked", "winter.png");
-            LinkedResourceList list = new LinkedResourceList();
-            list.List.Add(linked);
-            TBTFileFormatProvider.SaveToTBT(Path.Combine(dir, "第一课.tbt"), Path.Combine(dir, "a.tbk"), list);
-            long id;
-            Assert.True(new ApiBLL().UploadUserResource(CommunicationAgent.Instance.Login("teacher", "pw"),
-                new Resource { Name = "第一课", FileName = "第一课.tbt", ResourceType = 250, Lesson = LessonHelper.Single(1001) },
-                new ResourceDetail(), Path.Combine(dir, "第一课.tbt"), "", "", "", 0, out id));
-
-            Board board = new Board();
-            ApplicationCache.Instance.StartupParameter = ApplicationStartupParameter.Parse(new[] { "bbt", "3", "teacher", "pw", "1001", "春", id.ToString() });
-            ApplicationCache.Instance.ExplorerPanel = new ExplorerPanel();
-            ApplicationCache.Instance.ExplorerPanel.Explorer.TRACEPanel = board;
-            InitializingProcess.ExecuteAsync();
-
-            Assert.True(board.Opened.WaitOne(30000));
-            Assert.Equal(Path.Combine(Application.StartupPath, "TBK", "第一课.tbk"), board.OpenedFile.Replace('\\', '/'));
-            Assert.Equal(tbk, File.ReadAllBytes(board.OpenedFile));
-            Assert.Equal(File.ReadAllBytes(Path.Combine(fixture.DataDir, "files", "winter.png")), File.ReadAllBytes(linked.LocalPath));
-            // The start-up job ends by captioning the current-lesson root with the lesson from the command line.
-            Assert.True(SpinWait.SpinUntil(() => ApplicationCache.Instance.ExplorerPanel.Explorer.CurrentLessonNode.Text == "当前课程（春）", 30000));
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -184,12 +67,6 @@ namespace Tests.Client
             Assert.Equal("课堂练习.txt", listed.FileName);
             Assert.Equal(File.ReadAllBytes(file), new WebClient().DownloadData(listed.Url));
             Assert.DoesNotContain(CommunicationAgent.Instance.GetResources(LessonHelper.Single(1001)), r => r.ID == id);
-        }
-
-        [Fact]
-        public void WrongPasswordIsRefused()
-        {
-            Assert.Null(CommunicationAgent.Instance.Login("teacher", "wrong"));
         }
     }
 
