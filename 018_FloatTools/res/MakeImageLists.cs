@@ -1,6 +1,6 @@
 // Build tool (run by Mono before the compile of FloatTools and OfficeTools): writes a .resources file with the
-// designers' image lists filled with blank placeholder images (an empty grey frame each).
-// Usage: MakeImageLists.exe <out.resources> <name>:<count> ...
+// designers' image lists filled with blank placeholder images (an empty grey frame each), and the icons they read.
+// Usage: MakeImageLists.exe <out.resources> <name>:<count> ... [<name>=<file.ico> ...]
 using System;
 using System.Drawing;
 using System.Reflection;
@@ -14,6 +14,12 @@ class MakeImageLists
         ResourceWriter writer = new ResourceWriter(args[0]);
         for (int i = 1; i < args.Length; i++)
         {
+            string[] icon = args[i].Split('=');
+            if (icon.Length == 2)
+            {
+                writer.AddResource(icon[0], new Icon(icon[1]));
+                continue;
+            }
             string[] part = args[i].Split(':');
             Image[] images = new Image[int.Parse(part[1])];
             for (int j = 0; j < images.Length; j++)
