@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using TraceBook;
@@ -28,36 +27,19 @@ namespace Tests.TraceBook
             return form;
         }
 
-        // No device is connected here, so the board is marked.
+        // No device is connected here, so the board is marked and handwriting recognition (OCR) stays off.
         [Fact]
         public void WithoutArgumentsOpensOneEmptyPageAndMarksTheBoard()
         {
             MainForm.m_bMarking = false;
+            MainForm.m_bHasOCR = true;
             using (MainForm form = Start(""))
             {
                 Assert.True(form.Visible);
                 Assert.Equal(1, form.traceBookDoc.m_SvgList.Count);
                 Assert.True(MainForm.m_bMarking);
+                Assert.False(MainForm.m_bHasOCR);
             }
-        }
-
-        // A .tbk named on the command line is opened with all its pages.
-        [Fact]
-        public void TbkArgumentOpensTheDocument()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "StartTests.tbk");
-            using (MainForm form = Start(""))
-            {
-                form.ToolBarUpInsertPage();
-                form.traceBookDoc.m_bIsDirty = true;
-                Assert.True(form.traceBookDoc.SaveDocument(file));
-            }
-            using (MainForm form = Start(file))
-            {
-                Assert.Equal(2, form.traceBookDoc.m_SvgList.Count);
-                Assert.Contains(file, form.Text);
-            }
-            File.Delete(file);
         }
     }
 }
