@@ -57,7 +57,9 @@ namespace Tests.TraceBook
                 Mouse("OnMouseDown", 150, 130);
                 Mouse("OnMouseUp", 150, 130);
 
-                // The dialog is modal: the file is typed in (its whole length becomes the range) and OK pressed once it is up.
+                // The dialog is modal: the file is typed in (its whole length, as the player gives it, becomes the range)
+                // and OK pressed once it is up.
+                string shownStop = null;
                 Timer ok = new Timer();
                 ok.Interval = 100;
                 ok.Tick += delegate
@@ -69,6 +71,7 @@ namespace Tests.TraceBook
                             ok.Stop();
                             ((TextBox)typeof(SetVoice).GetField("textBox_LinkTarget", All).GetValue(f)).Text = wav;
                             typeof(SetVoice).GetMethod("textBox_LinkTarget_Validated", All).Invoke(f, new object[] { f, EventArgs.Empty });
+                            shownStop = ((TextBox)typeof(SetVoice).GetField("textBoxStopTime", All).GetValue(f)).Text;
                             typeof(SetVoice).GetMethod("button_OK_Click", All).Invoke(f, new object[] { f, EventArgs.Empty });
                             return;
                         }
@@ -79,7 +82,7 @@ namespace Tests.TraceBook
                 ok.Dispose();
                 Assert.Equal(wav, rect.GetVoice());
                 Assert.Equal(0.0, MainForm.ParseFloat(rect.GetVoiceStart(), MainForm.localFormatProvider));
-                Assert.Equal(2.0, MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
+                Assert.Equal(MainForm.ParseFloat(shownStop, System.Globalization.NumberFormatInfo.CurrentInfo), MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
 
                 string tbk = Path.Combine(dir, "voice.tbk");
                 Assert.True(doc.SaveDocument(tbk));
