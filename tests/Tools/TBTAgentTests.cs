@@ -1,8 +1,7 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using TraceBrushLib;
-using TraceUtil;
 using Xunit;
 
 namespace Tests.Tools
@@ -10,34 +9,39 @@ namespace Tests.Tools
     [Collection("Tools")]
     public class TBTAgentTests
     {
-        static void Mouse(Form board, string handler, int x, int y)
+        static void Raise(Form board, string handler, EventArgs e)
         {
-            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(board, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(board, new object[] { e });
         }
 
+        // The program's Main shows the board with its own pen; a drag on it, then its picture as painted, then Esc.
         [Fact]
         public void DraggingThePenDrawsAStrokeOfItsWidthInItsColour()
         {
-            var pen = new TBT_PEN_INFO();
-            var picture = new Bitmap(16, 16);
-            using (Graphics g = Graphics.FromImage(picture))
-                g.Clear(Color.Yellow);
-            pen.SetValue(8, new Size(80, 80), TBT_PEN_TYPE.T_NONE, ref picture);
-            Assert.Equal(new Size(80, 80), picture.Size);
-            using (var agent = new TraceBrushAgent(pen))
+            Bitmap shot = new Bitmap(400, 200);
+            Timer user = new Timer { Interval = 100 };
+            user.Tick += delegate
             {
-                Form board = Priv.Get<Form>(agent, "board");
-                Mouse(board, "OnMouseDown", 100, 100);
-                Mouse(board, "OnMouseMove", 300, 100);
-                Bitmap ink = Priv.Get<Bitmap>(agent, "ink");
-                int width = 0;
-                for (int y = 80; y < 120; y++)
-                    if (ink.GetPixel(200, y).ToArgb() == Color.Yellow.ToArgb())
-                        width++;
-                Assert.InRange(width, 7, 9);
-                Assert.Equal(0, ink.GetPixel(200, 130).A);
-            }
+                user.Stop();
+                Form board = Application.OpenForms[Application.OpenForms.Count - 1];
+                Raise(board, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+                Raise(board, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, 300, 100, 0));
+                using (Graphics g = Graphics.FromImage(shot))
+                    Raise(board, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 400, 200)));
+                Raise(board, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+            };
+            user.Start();
+            FenmeNo.BBT.Client.TBTAgent.TBTAgent.Main(new string[0]);
+            user.Dispose();
+
+            // The pen's picture is drawn centred on the pointer: its middle, the nib, gives the ink's colour.
+            int nib = shot.GetPixel(300, 100).ToArgb();
+            int width = 0;
+            for (int y = 80; y < 120; y++)
+                if (shot.GetPixel(200, y).ToArgb() == nib)
+                    width++;
+            Assert.InRange(width, 7, 9);
+            Assert.Equal(0, shot.GetPixel(200, 130).A);
         }
     }
 }
