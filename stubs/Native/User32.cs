@@ -55,6 +55,38 @@ namespace NativeStandIn
         [DllImport("libX11")]
         private static extern int XReparentWindow(IntPtr display, IntPtr window, IntPtr parent, int x, int y);
 
+        // The X Shape extension: XRectangle is x, y, width, height as four shorts; kind 0 is the bounding shape, op 0 sets it.
+        [DllImport("libXext.so.6")]
+        private static extern void XShapeCombineRectangles(IntPtr display, IntPtr window, int kind, int x, int y, short[] rectangles, int count, int op, int ordering);
+
+        [DllImport("libXext.so.6")]
+        private static extern void XShapeCombineMask(IntPtr display, IntPtr window, int kind, int x, int y, IntPtr pixmap, int op);
+
+        // The window keeps the region as Windows Forms' clip, and its X window (the whole window, frame included, whose
+        // corner the region's coordinates start from as under Windows) takes it as its shape; no region removes the shape.
+        private static void SetShape(Control c, Region region)
+        {
+            c.Region = region;
+            Type hwndType = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            object hwnd = hwndType.GetMethod("ObjectFromHandle").Invoke(null, new object[] { c.Handle });
+            IntPtr window = (IntPtr)hwndType.GetProperty("WholeWindow").GetValue(hwnd, null);
+            lock (X11("XlibLock"))
+            {
+                IntPtr display = (IntPtr)X11("DisplayHandle");
+                if (region == null)
+                    XShapeCombineMask(display, window, 0, 0, 0, IntPtr.Zero, 0);
+                else
+                {
+                    RectangleF[] scans = region.GetRegionScans(new System.Drawing.Drawing2D.Matrix());
+                    short[] rectangles = new short[scans.Length * 4];
+                    for (int i = 0; i < scans.Length; i++)
+                        new short[] { (short)scans[i].X, (short)scans[i].Y, (short)scans[i].Width, (short)scans[i].Height }.CopyTo(rectangles, i * 4);
+                    XShapeCombineRectangles(display, window, 0, 0, 0, rectangles, scans.Length, 0, 0);
+                }
+                XFlush(display);
+            }
+        }
+
         public static long PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             if (hWnd == IntPtr.Zero || hWnd == Desktop)
@@ -306,7 +338,7 @@ namespace NativeStandIn
                         }
                     }
                 }
-                c.Region = shape;
+                SetShape(c, shape);
                 using (Graphics g = c.CreateGraphics())
                     g.DrawImage(image, new Rectangle(0, 0, c.Width, c.Height), new Rectangle(srcX, srcY, c.Width, c.Height), GraphicsUnit.Pixel);
             }
@@ -328,7 +360,7 @@ namespace NativeStandIn
                         region.Dispose();
                         return 1;
                     }
-            c.Region = region;
+            SetShape(c, region);
             if (redraw != 0)
                 c.Invalidate();
             return 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using TraceTools;
@@ -19,6 +20,42 @@ namespace Tests.Tools
             return tool;
         }
 
+        [DllImport("libX11.so.6")]
+        static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [DllImport("libX11.so.6")]
+        static extern int XCloseDisplay(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        [DllImport("libXext.so.6")]
+        static extern IntPtr XShapeGetRectangles(IntPtr display, IntPtr window, int kind, out int count, out int ordering);
+
+        // Whether the X server shows the form's point: inside the bounding shape of its outer X window (the parent of
+        // Mono's client window).
+        static bool Shown(Form form, int x, int y)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            try
+            {
+                XQueryTree(display, form.Handle, out IntPtr root, out IntPtr window, out IntPtr children, out int n);
+                IntPtr rectangles = XShapeGetRectangles(display, window, 0, out int count, out int ordering);
+                for (int i = 0; i < count; i++)
+                {
+                    short[] r = new short[4];   // XRectangle: x, y, width, height
+                    Marshal.Copy(rectangles + i * 8, r, 0, 4);
+                    if (x >= r[0] && x < r[0] + r[2] && y >= r[1] && y < r[1] + r[3])
+                        return true;
+                }
+                return false;
+            }
+            finally
+            {
+                XCloseDisplay(display);
+            }
+        }
+
         [Fact]
         public void SpotlightCutsAHoleOfTheChosenShape()
         {
@@ -27,12 +64,12 @@ namespace Tests.Tools
                 Priv.Call(spot, "menuItem_Shape_Triangle_Click", null, EventArgs.Empty);
                 int left = Priv.Get<int>(spot, "nLeftSpotLight"), top = Priv.Get<int>(spot, "nTopSpotLight");
                 int len = Priv.Get<int>(spot, "nLenSpotLight");
-                Assert.False(spot.Region.IsVisible(left + len / 2, top + len - 10));   // inside the triangle: lit
-                Assert.True(spot.Region.IsVisible(left + 10, top + 10));               // beside its tip: shaded
+                Assert.False(Shown(spot, left + len / 2, top + len - 10));   // inside the triangle: the screen shows through
+                Assert.True(Shown(spot, left + 10, top + 10));               // beside its tip: shaded
 
                 Priv.Call(spot, "menuItem_Shape_Rect_Click", null, EventArgs.Empty);
-                Assert.False(spot.Region.IsVisible(left + 10, top + 10));
-                Assert.True(spot.Region.IsVisible(left + len + 10, top + len / 2));
+                Assert.False(Shown(spot, left + 10, top + 10));
+                Assert.True(Shown(spot, left + len + 10, top + len / 2));
             }
         }
 
