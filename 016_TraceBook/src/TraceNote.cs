@@ -91,6 +91,9 @@ namespace TraceBook
 			m_bWriting = false;
 			if (m_listPoints.Count > 1)
 			{
+				// the stroke ends in a width node (X above NodeMark, Y the pen width) and one filler point
+				m_listPoints.Add(new PointF(SVGLib.SvgModePolyline.NodeMark + 1, m_docTraceBook.m_widthStroke[m_nPen]));
+				m_listPoints.Add(m_listPoints[m_listPoints.Count - 2]);
 				m_docTraceBook.m_polygonAnyList[m_nPen].Add(m_listPoints.Clone());
 				m_docTraceBook.CreatePolylineElement(m_nPen);
 			}

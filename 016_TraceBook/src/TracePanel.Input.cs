@@ -38,6 +38,7 @@ namespace TraceBook
                     penDraw[indexPen] = new Pen(m_docTraceBook.m_colorStroke[indexPen], m_docTraceBook.m_widthStroke[indexPen]);
                     penDraw[indexPen].LineJoin = LineJoin.Round;
                     penDraw[indexPen].StartCap = penDraw[indexPen].EndCap = LineCap.Round;
+                    prevWidth[indexPen] = m_docTraceBook.m_widthStroke[indexPen];
 
                     PointF pt = new PointF(ptMouse.X, ptMouse.Y);
                     curPts[indexPen][0] = pt;
@@ -231,6 +232,12 @@ namespace TraceBook
                         ocrTimer.Start();
                         this.Refresh();
                         break;
+                    }
+                    if (m_docTraceBook.m_eDocState[indexPen] == TraceBookDoc.OperationState.STATE_MODEPOLYLINE)
+                    {
+                        // 笔锋手写：一段点以宽度节点(X大于NodeMark，Y为笔宽)及其后一个填充点结束
+                        lstPoints.Add(new PointF(SVGLib.SvgModePolyline.NodeMark + 1, prevWidth[indexPen]));
+                        lstPoints.Add(lstPoints[lstPoints.Count - 2]);
                     }
                     m_docTraceBook.m_polygonAnyList[indexPen].Add(lstPoints);
                     m_docTraceBook.m_polygonPointList[indexPen] = new ArrayList();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SVGLib;
@@ -23,14 +24,21 @@ namespace Tests.TraceBook
             return (SvgModePolyline)Elements()[Elements().Count - 1];
         }
 
+        // The stroke's points, less its width nodes and the filler point after each.
         static RectangleF Extent(SvgModePolyline line)
         {
             float l = float.MaxValue, t = float.MaxValue, r = float.MinValue, b = float.MinValue;
-            foreach (string pair in line.Points.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            string[] pairs = line.Points.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < pairs.Length; i++)
             {
-                string[] xy = pair.Replace('$', '.').Split(',');
+                string[] xy = pairs[i].Replace('$', '.').Split(',');
                 float x = float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture);
                 float y = float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture);
+                if (x >= SvgModePolyline.NodeMark)
+                {
+                    i++;
+                    continue;
+                }
                 l = Math.Min(l, x); r = Math.Max(r, x);
                 t = Math.Min(t, y); b = Math.Max(b, y);
             }
@@ -46,6 +54,47 @@ namespace Tests.TraceBook
             Assert.Single(Elements());
             Assert.Equal(RectangleF.FromLTRB(100, 100, 200, 150), Extent(line));
             Assert.Equal(doc.m_colorStroke[0], line.Stroke);
+        }
+
+        // The board painted afresh, as at a repaint.
+        static Bitmap Painted(MainForm board)
+        {
+            Bitmap page = new Bitmap(board.tracePanel.Width, board.tracePanel.Height);
+            board.tracePanel.DrawToBitmap(page, new Rectangle(Point.Empty, page.Size));
+            return page;
+        }
+
+        // The pen with the 9 pixel width chosen: its stroke is painted 9 pixels wide at a repaint, and again after
+        // the page is saved and opened.
+        [Fact]
+        public void PenStrokeKeepsItsWidthOnThePageAndInTheFile()
+        {
+            string tbk = Path.Combine(Path.GetTempPath(), "DrawTests_" + Guid.NewGuid().ToString("N") + ".tbk");
+            Tool("tbDownPen_new");
+            ((ToolStripMenuItem)typeof(MainForm).GetField("menuItemPixel6_new", All).GetValue(form)).PerformClick();
+            Stroke(100, 200, 300, 200);
+            int ink = doc.m_colorStroke[0].ToArgb();
+            using (Bitmap page = Painted(form))
+            {
+                Assert.Equal(ink, page.GetPixel(200, 203).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(200, 207).ToArgb());
+            }
+            doc.m_bIsDirty = true;   // as File > Save As does: it saves whether or not the page is marked changed
+            Assert.True(doc.SaveDocument(tbk));
+            form.Dispose();
+
+            using (MainForm opened = new MainForm())
+            {
+                typeof(MainForm).GetField("strFilename", All).SetValue(opened, tbk);
+                opened.Show();
+                Pump(300, () => false);
+                using (Bitmap page = Painted(opened))
+                {
+                    Assert.Equal(ink, page.GetPixel(200, 203).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), page.GetPixel(200, 207).ToArgb());
+                }
+            }
+            File.Delete(tbk);
         }
 
         // Strokes written before the pen's timer runs out are committed together, as one group.
