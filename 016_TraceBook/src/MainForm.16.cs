@@ -302,7 +302,7 @@ namespace TraceBook
                 SvgSpecialPenTypeClass.SvgSpecialPenType = 2;
                 ToolBarDownPolyline(-1);
             }
-            else if (e.ClickedItem.Name == "tbDownRubber_new")
+            else if (e.ClickedItem.Name == "tb_DownRubber_new")
             {
                 timeLaserPointer.Stop();
                 ResetTbDownState(false);

@@ -537,7 +537,6 @@ namespace TraceBook
         public void ToolBarDownRubber(int indexPen)
 		{
             TraceBookDoc.OperationState eState;
-            bool    Checked;
             if (indexPen < 0)
             {
                 indexPen = 0;
@@ -559,17 +558,7 @@ namespace TraceBook
                     }
                 }
 
-                eState = TraceBookDoc.OperationState.STATE_IDLE;
-                Checked = (tb_DownRubber_new.ButtonPressed == false);
-                if (Checked == true)
-                {
-                    eState = TraceBookDoc.OperationState.STATE_RUBBER;
-                }
-                else
-                {
-                    tbDownSelect_new.Checked = true;
-                    eState = TraceBookDoc.OperationState.STATE_TRANSSHAPE;
-                }
+                eState = TraceBookDoc.OperationState.STATE_RUBBER;
                 indexPen = 0;
                 for (; indexPen < 4; indexPen++)
                 {

@@ -64,6 +64,16 @@ namespace Tests.TraceBook
             return page;
         }
 
+        // A mouse click on a toolbar button's face, as its tool strip receives it.
+        void Click(string button)
+        {
+            ToolStripItem item = (ToolStripItem)typeof(MainForm).GetField(button, All).GetValue(form);
+            Point at = new Point(item.Bounds.Left + 4, item.Bounds.Top + item.Bounds.Height / 2);
+            foreach (string handler in new string[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(handler, All, null, new Type[] { typeof(MouseEventArgs) }, null)
+                    .Invoke(item.Owner, new object[] { new MouseEventArgs(handler == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
         // The pen with the 9 pixel width chosen: its stroke is painted 9 pixels wide at a repaint, and again after
         // the page is saved and opened.
         [Fact]
@@ -172,7 +182,7 @@ namespace Tests.TraceBook
         {
             Tool("tbDownPen_new");
             Stroke(100, 100, 200, 150);
-            Tool("tb_DownRubber_new");
+            Click("tb_DownRubber_new");
             Drag(150, 60, 150, 190);
 
             ArrayList eles = Elements();
