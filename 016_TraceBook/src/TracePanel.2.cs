@@ -239,7 +239,7 @@ namespace TraceBook
 											int last = m_mainForm.richTextBoxEx.richTextBox1.Text.Length;
 											m_mainForm.richTextBoxEx.richTextBox1.AppendText(value);
 											m_mainForm.richTextBoxEx.richTextBox1.Select(last, value.Length);
-											m_mainForm.richTextBoxEx.richTextBox1.SelectionFont = ((SvgTSpan)chrChild).tspanFont;
+											m_mainForm.richTextBoxEx.richTextBox1.SelectionFont = ((SvgTSpan)chrChild).tspanFont.Clone() as Font;
 											if (((SvgText)chrChild).Fill != System.Drawing.Color.Transparent)
 												m_mainForm.richTextBoxEx.richTextBox1.SelectionColor = ((SvgText)chrChild).Fill;
 											else
@@ -295,7 +295,7 @@ namespace TraceBook
 								int last = m_mainForm.richTextBoxEx.richTextBox1.Text.Length;
 								m_mainForm.richTextBoxEx.richTextBox1.AppendText(value);
 								m_mainForm.richTextBoxEx.richTextBox1.Select(last, value.Length);
-								m_mainForm.richTextBoxEx.richTextBox1.SelectionFont = ((SvgTSpan)child).tspanFont;
+								m_mainForm.richTextBoxEx.richTextBox1.SelectionFont = ((SvgTSpan)child).tspanFont.Clone() as Font;
 								if (((SvgText)child).Fill != System.Drawing.Color.Transparent)
 									m_mainForm.richTextBoxEx.richTextBox1.SelectionColor = ((SvgText)child).Fill;
 								else

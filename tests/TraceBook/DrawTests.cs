@@ -210,5 +210,40 @@ namespace Tests.TraceBook
             SvgText text = Assert.IsType<SvgText>(Assert.Single(Elements()));
             Assert.Equal("Hello", text.getChild().getElementValue());
         }
+
+        // A text on the page double-clicked with the select tool opens in the overlay; what is typed there replaces it
+        // when the panel is clicked with the text tool.
+        [Fact]
+        public void ExistingTextEditedThroughTheOverlayHoldsTheNewText()
+        {
+            Tool("tbDownText_new");
+            Mouse("OnMouseDown", 100, 400);
+            Mouse("OnMouseUp", 100, 400);
+            form.richTextBoxEx.richTextBox1.SelectedText = "Hello";
+            Mouse("OnMouseDown", 300, 500);
+            Mouse("OnMouseUp", 300, 500);
+            SvgText text = (SvgText)Elements()[0];
+
+            Tool("tbDownSelect_new");
+            Point at = new Point((int)text.m_nXCenter - 8, (int)text.m_nYCenter);
+            Cursor.Position = form.tracePanel.PointToScreen(at);
+            Mouse("OnMouseDown", at.X, at.Y);
+            Mouse("OnMouseUp", at.X, at.Y);
+            typeof(Control).GetMethod("OnDoubleClick", All).Invoke(form.tracePanel, new object[] { EventArgs.Empty });
+            Assert.True(form.richTextBoxEx.Visible);
+            form.richTextBoxEx.richTextBox1.Select(5, 0);
+            form.richTextBoxEx.richTextBox1.SelectedText = " World";
+
+            Tool("tbDownText_new");
+            Mouse("OnMouseDown", 300, 500);
+            Mouse("OnMouseUp", 300, 500);
+
+            Assert.False(form.richTextBoxEx.Visible);
+            // the overlay's width wraps the longer text: a tspan per line
+            string value = "";
+            for (SvgElement span = Assert.IsType<SvgText>(Assert.Single(Elements())).getChild(); span != null; span = span.getNext())
+                value += span.getElementValue();
+            Assert.Equal("Hello World", value);
+        }
     }
 }
