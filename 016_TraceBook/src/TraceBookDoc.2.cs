@@ -145,6 +145,7 @@ namespace TraceBook
                                     listInternalIdAdd);
                 }
 
+                m_bIsDirty = true;
                 m_polygonAnyList[indexPen].Clear();
                 m_polygonPointList[indexPen].Clear();
 

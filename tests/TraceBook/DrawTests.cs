@@ -89,7 +89,6 @@ namespace Tests.TraceBook
                 Assert.Equal(ink, page.GetPixel(200, 203).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), page.GetPixel(200, 207).ToArgb());
             }
-            doc.m_bIsDirty = true;   // as File > Save As does: it saves whether or not the page is marked changed
             Assert.True(doc.SaveDocument(tbk));
             form.Dispose();
 
