@@ -9,11 +9,17 @@ namespace Tests.Tools
     [Collection("Tools")]
     public class ClockTests
     {
-        // Whether the pixel r px from the face's centre at angle deg (clockwise from 12) matches.
+        // Whether a pixel next to the point r px from the face's centre at angle deg (clockwise from 12) matches:
+        // a thin hand at a slant covers the nearest pixel only partly.
         static bool At(Bitmap face, double deg, int r, Func<Color, bool> match)
         {
             double a = deg * Math.PI / 180;
-            return match(face.GetPixel(face.Width / 2 + (int)Math.Round(r * Math.Sin(a)), face.Height / 2 - (int)Math.Round(r * Math.Cos(a))));
+            int x = face.Width / 2 + (int)Math.Round(r * Math.Sin(a)), y = face.Height / 2 - (int)Math.Round(r * Math.Cos(a));
+            for (int dx = -1; dx <= 1; dx++)
+                for (int dy = -1; dy <= 1; dy++)
+                    if (match(face.GetPixel(x + dx, y + dy)))
+                        return true;
+            return false;
         }
 
         // The second hand lies under the minute or hour hand for a few seconds: a drawing then can't show it.
