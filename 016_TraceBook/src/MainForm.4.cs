@@ -116,6 +116,11 @@ namespace TraceBook
                         this.Text = resource.GetString("book_name") + " -- " +
                                     strFilename;
                     }
+                    if (m_nTotalSvg == 0)
+                    {
+                        traceBookDoc.ClearSvg();
+                        New();
+                    }
                 }
                 else if (strFilename.EndsWith(".tmk"))
                 {

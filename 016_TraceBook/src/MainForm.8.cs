@@ -513,6 +513,11 @@ namespace TraceBook
 							}
 							this.Text = resource.GetString("book_name") + " -- " + dlg.FileName;
 						}
+						if (m_nTotalSvg == 0)
+						{
+							traceBookDoc.ClearSvg();
+							New();
+						}
 						this.Cursor = Cursors.Default;
 					}
 				}                

@@ -37,6 +37,36 @@ namespace Tests.TraceBook
             menu.HideDropDown();
         }
 
+        // The modal windows a menu opens are answered as a user does: a file dialog gets `file` typed in and accepted,
+        // a message box is closed.
+        Timer Answer(string file)
+        {
+            Timer answer = new Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f == form || !f.Visible)
+                        continue;
+                    ComboBox name = null;
+                    foreach (Control c in f.Controls)
+                        if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                            name = (ComboBox)c;
+                    if (name == null)
+                        f.Close();
+                    else
+                    {
+                        name.Text = file;
+                        ((Button)f.AcceptButton).PerformClick();
+                    }
+                    return;
+                }
+            };
+            answer.Start();
+            return answer;
+        }
+
         string Shifted(string text)
         {
             char[] chars = text.ToCharArray();
@@ -207,6 +237,23 @@ namespace Tests.TraceBook
             Assert.Equal(new SizeF(100, 60), new SizeF(copy.nWidth, copy.nHeight));
             // The top left of the copied bounds (the 3-pixel stroke included: 98.5, 98.5) lands on the menu point.
             Assert.Equal(new PointF(552, 332), new PointF(copy.m_nXCenter, copy.m_nYCenter));
+        }
+
+        // File > Open of a file that is no document shows its message and leaves what a plain start gives: one empty
+        // page, which takes a stroke.
+        [Fact]
+        public void FailedOpenLeavesAnEmptyPageToDrawOn()
+        {
+            string bad = Path.Combine(dir, "bad.tbk");
+            File.WriteAllText(bad, "no document");
+            using (Answer(bad))
+                Click("menuItem_Open_File");
+
+            Assert.Single(doc.m_SvgList);
+            Tool("tbDownPen_new");
+            Drag(100, 100, 200, 150);
+            Pump(3000, () => Elements().Count > 0);
+            Assert.IsType<SvgModePolyline>(Assert.Single(Elements()));
         }
 
         // A picture file dropped on the board becomes an image element of the picture's size.
