@@ -636,11 +636,10 @@ namespace TraceBook
                 traceBookTemple.m_bTempleIsDirty = true;
                 foreach(string path in dlg.FileNames)
                 {
-                    string szTempFile = path.ToLower();
                     if(traceBookTemple != null)
                     {
                         traceBookTemple.m_bTempleIsDirty = true;
-                        traceBookTemple.CreatePicFromFile(szTempFile);
+                        traceBookTemple.CreatePicFromFile(path);
                     }
                 }
             }

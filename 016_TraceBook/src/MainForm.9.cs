@@ -275,17 +275,17 @@ namespace TraceBook
 			string fileName = fileDialog.FileName.ToLower();
 			if( fileName.EndsWith(".doc") || fileName.EndsWith(".docx") )
 			{
-				Import_Word(fileName);
+				Import_Word(fileDialog.FileName);
 			}
 			else if( fileName.EndsWith(".xls") || fileName.EndsWith("xlsx"))
 			{
 				// load excel printer.
 
-				Import_Excel(fileName);
+				Import_Excel(fileDialog.FileName);
 			}
 			else if( fileName.EndsWith(".ppt") || fileName.EndsWith("pptx") )
 			{
-                Import_Ppt(fileName);
+                Import_Ppt(fileDialog.FileName);
 			}
 
 			if (File.Exists(m_szBmpSourcePath + "\\TRACEPrint_Page0.bmp"))
@@ -512,7 +512,7 @@ namespace TraceBook
 				}
                 else if (this.traceBookDoc != null)
                 {
-                    if (this.traceBookDoc.DocAddSvgImageEle(imgName) >= 0)
+                    if (this.traceBookDoc.DocAddSvgImageEle(dlg.FileName) >= 0)
                     {
                         this.tracePanel.Invalidate();
                         this.toolBox.EnableButton(1, true);

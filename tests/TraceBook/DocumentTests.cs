@@ -256,6 +256,20 @@ namespace Tests.TraceBook
             Assert.IsType<SvgModePolyline>(Assert.Single(Elements()));
         }
 
+        // Insert > Picture loads the file the user chose, whatever the case of its path.
+        [Fact]
+        public void InsertedPictureWithCapitalsInItsPathIsShown()
+        {
+            string png = Path.Combine(dir, "Pic.png");
+            using (Bitmap picture = new Bitmap(64, 48))
+                picture.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            using (Answer(png))
+                Click("menuItem_Insert_ImageFile");
+
+            SvgImage image = Assert.IsType<SvgImage>(Assert.Single(Elements()));
+            Assert.Equal(new SizeF(64, 48), image.m_rectBounding.Size);
+        }
+
         // A picture file dropped on the board becomes an image element of the picture's size.
         [Fact]
         public void DroppedPictureFileBecomesAnImage()
