@@ -415,6 +415,9 @@ namespace TraceBook
 			// An empty box is left alone, so it later takes OK's short-path branch.
 			if (textBox_LinkTarget.Text.Length <= 0)
 				return;
+			// Closing the dialog with OK or Cancel validates every box again under Mono: the range typed stays.
+			if (DialogResult != DialogResult.None)
+				return;
 
 			if (textBox_LinkTarget.Text.Length > 0 && !System.IO.File.Exists(textBox_LinkTarget.Text))
 			{

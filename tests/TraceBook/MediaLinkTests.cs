@@ -35,7 +35,7 @@ namespace Tests.TraceBook
             Assert.Same(doc.m_SvgList[1], doc.m_svg);
         }
 
-        // The element's context menu "narration" dialog keeps the sound file and its play range on the element,
+        // The element's context menu "narration" dialog keeps the sound file and the play range typed on the element,
         // and the saved document gives them back.
         [Fact]
         public void NarrationSetOnAnElementIsKeptThroughSaveAndOpen()
@@ -57,9 +57,8 @@ namespace Tests.TraceBook
                 Mouse("OnMouseDown", 150, 130);
                 Mouse("OnMouseUp", 150, 130);
 
-                // The dialog is modal: the file is typed in (its whole length, as the player gives it, becomes the range)
-                // and OK pressed once it is up.
-                string shownStop = null;
+                // The dialog is modal: the file is typed in (its whole length becomes the range), then a range, and OK
+                // pressed once it is up.
                 Timer ok = new Timer();
                 ok.Interval = 100;
                 ok.Tick += delegate
@@ -71,7 +70,8 @@ namespace Tests.TraceBook
                             ok.Stop();
                             ((TextBox)typeof(SetVoice).GetField("textBox_LinkTarget", All).GetValue(f)).Text = wav;
                             typeof(SetVoice).GetMethod("textBox_LinkTarget_Validated", All).Invoke(f, new object[] { f, EventArgs.Empty });
-                            shownStop = ((TextBox)typeof(SetVoice).GetField("textBoxStopTime", All).GetValue(f)).Text;
+                            ((TextBox)typeof(SetVoice).GetField("textBoxStartTime", All).GetValue(f)).Text = 0.5.ToString();
+                            ((TextBox)typeof(SetVoice).GetField("textBoxStopTime", All).GetValue(f)).Text = 1.5.ToString();
                             typeof(SetVoice).GetMethod("button_OK_Click", All).Invoke(f, new object[] { f, EventArgs.Empty });
                             return;
                         }
@@ -81,8 +81,8 @@ namespace Tests.TraceBook
                 ((MenuItem)typeof(MainForm).GetField("menuItemCntSetVoice", All).GetValue(form)).PerformClick();
                 ok.Dispose();
                 Assert.Equal(wav, rect.GetVoice());
-                Assert.Equal(0.0, MainForm.ParseFloat(rect.GetVoiceStart(), MainForm.localFormatProvider));
-                Assert.Equal(MainForm.ParseFloat(shownStop, System.Globalization.NumberFormatInfo.CurrentInfo), MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
+                Assert.Equal(0.5, MainForm.ParseFloat(rect.GetVoiceStart(), MainForm.localFormatProvider));
+                Assert.Equal(1.5, MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
 
                 string tbk = Path.Combine(dir, "voice.tbk");
                 Assert.True(doc.SaveDocument(tbk));
