@@ -730,6 +730,8 @@ namespace TraceBook
             m_nToolBarHeight = 0;
             m_nStatusBarHeight = 0;
             this.Size = new Size(m_nTracePanelPosX + this.tracePanel.Width, this.tracePanel.Height);
+            // Setting the border makes the panel's window anew, above the tool bars unless it comes before them.
+            containPanel.BorderStyle = BorderStyle.None;
 
             t1 = toolStrip1;
             t1.BackgroundImage = null;
@@ -754,8 +756,6 @@ namespace TraceBook
             m_bFulLScreenMode = true;
 
             base.Show();
-
-            containPanel.BorderStyle = BorderStyle.None;
 
             if (m_bDockLeft)
             {
