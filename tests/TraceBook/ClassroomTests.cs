@@ -111,15 +111,17 @@ namespace Tests.TraceBook
             program.CurrentLesson();
             program.AddPage();
 
-            // Opening a courseware over the changed board offers to upload it first; in Save mode it covers the original.
+            // Opening a courseware over the changed board offers to upload it first; in Save mode it covers the original,
+            // under the name typed in the upload dialog.
             program.LoadByMenu("春 白板课件");
             Assert.Contains("是否上传当前课件？", program.Answer("Yes", null));
-            Assert.Equal("上传课件", program.Answer("上传", null));
+            Assert.Equal("上传课件", program.Answer("上传", "春 第二课时"));
             Assert.Contains("spring.tbt上传完成", program.Answer("OK", null));
 
             Classroom next = Launch();
             next.Start("bbt", "3", "teacher", "pw", "1001", "春", "5005");
             Assert.Equal(3, next.Pages());
+            Assert.Contains("春 第二课时", next.CurrentLesson());
         }
 
         [Fact]
@@ -243,9 +245,9 @@ namespace Tests.TraceBook
             return list.ToArray();
         }
 
-        // Answers the dialog a worker shows by its button, as a user does; a password typed first goes into the login
-        // dialog. Returns the dialog's message or title.
-        public string Answer(string button, string password)
+        // Answers the dialog a worker shows by its button, as a user does; a text typed first goes into the login
+        // dialog's password or the dialog's text box. Returns the dialog's message or title.
+        public string Answer(string button, string typed)
         {
             Form dialog = null;
             Button target = null;
@@ -267,8 +269,10 @@ namespace Tests.TraceBook
             string text = message != null ? (string)message.GetValue(dialog) : dialog.Text;
             dialog.Invoke((MethodInvoker)delegate
             {
-                if (password != null)
-                    ((LoginForm)dialog).Password = password;
+                if (typed != null && dialog is LoginForm)
+                    ((LoginForm)dialog).Password = typed;
+                else if (typed != null)
+                    Controls(dialog).OfType<TextBox>().Single().Text = typed;
                 target.PerformClick();
             });
             return text;

@@ -1,6 +1,6 @@
 /*
- * Asks before the courseware upload; shows its name, size and path, and lets the user cover the
- * courseware it was opened from.
+ * Asks before the courseware upload; lets the user edit its name, shows its size and path, and lets the
+ * user cover the courseware it was opened from.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,8 +10,9 @@ namespace FenmeNo.BBT.Client.UI
     public class UploadingConfirmForm : Form
     {
         private Label info;
+        private TextBox nameBox;
         private CheckBox cover;
-        private string resName, resSize, resLocalPath;
+        private string resSize, resLocalPath;
 
         public UploadingConfirmForm()
         {
@@ -19,8 +20,13 @@ namespace FenmeNo.BBT.Client.UI
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.ClientSize = new Size(360, 140);
+            Label nameLabel = new Label();
+            nameLabel.Text = "名称：";
+            nameLabel.SetBounds(10, 13, 45, 20);
+            this.nameBox = new TextBox();
+            this.nameBox.SetBounds(55, 10, 295, 20);
             this.info = new Label();
-            this.info.SetBounds(10, 10, 340, 60);
+            this.info.SetBounds(10, 38, 340, 35);
             this.cover = new CheckBox();
             this.cover.Text = "覆盖原课件";
             this.cover.SetBounds(10, 75, 200, 20);
@@ -34,7 +40,7 @@ namespace FenmeNo.BBT.Client.UI
             cancel.SetBounds(270, 105, 80, 25);
             this.AcceptButton = ok;
             this.CancelButton = cancel;
-            this.Controls.AddRange(new Control[] { this.info, this.cover, ok, cancel });
+            this.Controls.AddRange(new Control[] { nameLabel, this.nameBox, this.info, this.cover, ok, cancel });
         }
 
         /// <summary>是否可以覆盖原课件</summary>
@@ -51,10 +57,11 @@ namespace FenmeNo.BBT.Client.UI
             set { this.cover.Checked = value; }
         }
 
+        /// <summary>课件名称，用户可以修改</summary>
         public string ResName
         {
-            get { return resName; }
-            set { resName = value; showInfo(); }
+            get { return this.nameBox.Text; }
+            set { this.nameBox.Text = value; }
         }
 
         public string ResSize
@@ -71,7 +78,7 @@ namespace FenmeNo.BBT.Client.UI
 
         private void showInfo()
         {
-            this.info.Text = "名称：" + resName + "\n大小：" + resSize + "\n位置：" + resLocalPath;
+            this.info.Text = "大小：" + resSize + "\n位置：" + resLocalPath;
         }
     }
 }
