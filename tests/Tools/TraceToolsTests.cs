@@ -74,6 +74,16 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void StartsWithChineseCaptionsUnderChinese()
+        {
+            Priv.InChinese(() =>
+            {
+                using (var spot = Start(false))
+                    Assert.Equal("退出", Priv.Get<MenuItem>(spot, "menuItem_Quit").Text);
+            });
+        }
+
+        [Fact]
         public void HighlightZoomsTheSpotByTheChosenRate()
         {
             using (var spot = Start(false))
