@@ -300,6 +300,21 @@ namespace Tests.TraceBook
             Assert.Equal(2, File.ReadAllText(html).Split(new string[] { "<img " }, StringSplitOptions.None).Length - 1);
         }
 
+        // File > Export as Word, with Office (here its stand-in) registered as its install does, writes a picture per page.
+        [Fact]
+        public void ExportToWordWritesAPicturePerPage()
+        {
+            // The key Office's install writes, and the README's command for the stand-in.
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\14.0\Common\InstallRoot").Close();
+            DrawTwo();
+            form.ToolBarUpInsertPage();
+            string word = Path.Combine(dir, "Document.doc");
+            using (Answer(word))
+                Click("menuItem_ExportAs");
+
+            Assert.Equal(2, File.ReadAllText(word).Split(new string[] { "Content-Type: image/jpeg" }, StringSplitOptions.None).Length - 1);
+        }
+
         // Save page as picture: the picture of the current page, of the board's size, with its elements.
         [Fact]
         public void PagePictureHasThePageSize()
