@@ -47,7 +47,7 @@ namespace Tests.TraceBook
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f == form || !f.Visible)
+                    if (!f.Modal)
                         continue;
                     ComboBox name = null;
                     foreach (Control c in f.Controls)
