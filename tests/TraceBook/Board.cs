@@ -45,6 +45,16 @@ namespace Tests.TraceBook
             form.Dispose();
         }
 
+        // A board started on the file, as the program starts with a file named on its command line.
+        protected static MainForm Start(string file)
+        {
+            MainForm opened = new MainForm();
+            typeof(MainForm).GetField("strFilename", All).SetValue(opened, file);
+            opened.Show();
+            Pump(300, () => false);
+            return opened;
+        }
+
         protected static void Pump(int ms, Func<bool> done)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);

@@ -100,15 +100,6 @@ namespace Tests.TraceBook
             return pages;
         }
 
-        MainForm Start(string file)
-        {
-            MainForm opened = new MainForm();
-            typeof(MainForm).GetField("strFilename", All).SetValue(opened, file);
-            opened.Show();
-            Pump(300, () => false);
-            return opened;
-        }
-
         // Saving writes every page, each character shifted by m_nDocEncyptOffset; opening the file gives them back.
         [Fact]
         public void SavedDocumentOpensWithTheSamePagesAndElements()

@@ -92,11 +92,8 @@ namespace Tests.TraceBook
             Assert.True(doc.SaveDocument(tbk));
             form.Dispose();
 
-            using (MainForm opened = new MainForm())
+            using (MainForm opened = Start(tbk))
             {
-                typeof(MainForm).GetField("strFilename", All).SetValue(opened, tbk);
-                opened.Show();
-                Pump(300, () => false);
                 using (Bitmap page = Painted(opened))
                 {
                     Assert.Equal(ink, page.GetPixel(200, 203).ToArgb());

@@ -87,11 +87,8 @@ namespace Tests.TraceBook
                 string tbk = Path.Combine(dir, "voice.tbk");
                 Assert.True(doc.SaveDocument(tbk));
                 form.Dispose();
-                using (MainForm opened = new MainForm())
+                using (MainForm opened = Start(tbk))
                 {
-                    typeof(MainForm).GetField("strFilename", All).SetValue(opened, tbk);
-                    opened.Show();
-                    Pump(300, () => false);
                     SvgElement kept = ((SvgDoc)opened.traceBookDoc.m_SvgList[0]).GetSvgTopGroup().getChild();
                     Assert.Equal(wav, kept.GetVoice());
                     Assert.Equal(rect.GetVoiceStart(), kept.GetVoiceStart());
