@@ -589,18 +589,8 @@ namespace TraceBook
         
         public void ToolBarDownRect(TraceBookDoc.OperationState state)
 		{
-			TraceBookDoc.OperationState eState = TraceBookDoc.OperationState.STATE_IDLE;
-			bool bSel = ( tbDownRect_new.ButtonPressed == false);
-			if ( bSel == true )
-			{
-				ResetTbDownState (false);
-				eState = state;
-			}
-			else
-			{
-				tbDownSelect_new.Checked = true;
-				eState = TraceBookDoc.OperationState.STATE_TRANSSHAPE;
-			}
+			TraceBookDoc.OperationState eState = state;
+			ResetTbDownState (false);
 						
 			for ( int i = 0; i < 4; i += 1 )
 			{
@@ -632,18 +622,8 @@ namespace TraceBook
 
 		public void ToolBarDownLine(TraceBookDoc.OperationState state)
 		{
-			TraceBookDoc.OperationState eState = TraceBookDoc.OperationState.STATE_IDLE;
-			bool bSel = ( tbDownLine_new.ButtonPressed == false );
-			if ( bSel == true )
-			{
-				ResetTbDownState (false);
-				eState = state;
-			}
-			else
-			{
-				tbDownSelect_new.Checked = true;
-				eState = TraceBookDoc.OperationState.STATE_TRANSSHAPE;
-			}
+			TraceBookDoc.OperationState eState = state;
+			ResetTbDownState (false);
 
 			for ( int i = 0; i < 4; i += 1 )
 			{

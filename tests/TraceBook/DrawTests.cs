@@ -131,10 +131,11 @@ namespace Tests.TraceBook
             Assert.Equal(doc.m_colorStrokeBrush[0], line.Stroke);
         }
 
+        // The Rectangle button clicked on its face, as the eraser's below.
         [Fact]
         public void RectangleAndEllipseTakeTheDraggedSize()
         {
-            Tool("tbDownRect_new");
+            Click("tbDownRect_new");
             Drag(300, 300, 400, 360);
             Tool("tbDownEllipse_new");
             Drag(500, 100, 580, 140);
@@ -188,6 +189,21 @@ namespace Tests.TraceBook
             Assert.True(left.Right < 150);
             Assert.True(right.Left > 150);
             Assert.Equal(200, right.Right);
+        }
+
+        // Draw > Eraser after the eraser drop-down's Page item is the stroke eraser again: the swipe cuts the stroke
+        // and leaves the rest of the page.
+        [Fact]
+        public void DrawEraserAfterThePageEraserCutsTheStroke()
+        {
+            Tool("tbDownPen_new");
+            Stroke(100, 100, 200, 150);
+            Stroke(300, 300, 400, 300);
+            ((ToolStripMenuItem)typeof(MainForm).GetField("toolStripMenuItem4", All).GetValue(form)).PerformClick();
+            ((ToolStripMenuItem)typeof(MainForm).GetField("menuItem_Draw_Rubber", All).GetValue(form)).PerformClick();
+            Drag(150, 60, 150, 190);
+
+            Assert.Equal(3, Elements().Count);
         }
 
         [Fact]
