@@ -459,6 +459,7 @@ namespace TraceBook
                 int nClick = this.m_nIndexSvg;
                 if (this.traceBookDoc.DeleteSvg(ref nClick))
                 {
+                    this.traceBookDoc.m_bIsDirty = true;
                     this.DeleteThumbnailImage(this.m_nIndexSvg);
 
                     this.m_nIndexSvg = nClick;
@@ -851,6 +852,8 @@ namespace TraceBook
 
 		private void menuItem_Draw_Rubber_Click(object sender, System.EventArgs e)
 		{
+            this.m_bIsRegionRubber = false;
+            this.m_bIsPageRubber = false;
             this.timeLaserPointer.Stop();
             this.ToolBarDownRubber(-1);
         }
