@@ -811,6 +811,7 @@ namespace TraceBook
                             CancelOperStruct._CancelOperType._SvgEleTextModify,
                             m_nIndexSvg,
                             lstSelSvgID);
+                        traceBookDoc.m_bIsDirty = true;
                     }
 
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)
@@ -920,6 +921,7 @@ namespace TraceBook
                             CancelOperStruct._CancelOperType._SvgEleTextModify,
                             m_nIndexSvg,
                             lstSelSvgID);
+                        traceBookDoc.m_bIsDirty = true;
                     }
 
                     for (int index = 0; index < tracePanel.m_lstSelSvgID[i].Count; index++)

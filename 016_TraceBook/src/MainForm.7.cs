@@ -540,6 +540,7 @@ namespace TraceBook
                                 SetElementFillColor(eleSvg, dlg.Color);
                             }
                         }
+                        traceBookDoc.m_bIsDirty = true;
                     }
                     tracePanel.Invalidate();
                 }

@@ -37,8 +37,8 @@ namespace Tests.TraceBook
             menu.HideDropDown();
         }
 
-        // The modal windows a menu opens are answered as a user does: a file dialog gets `file` typed in and accepted,
-        // a message box is closed.
+        // The modal windows a menu opens are answered as a user does: a file dialog gets `file` typed in, and each is
+        // accepted with its accept or OK button (closed if it has neither).
         Timer Answer(string file)
         {
             Timer answer = new Timer();
@@ -49,17 +49,18 @@ namespace Tests.TraceBook
                 {
                     if (!f.Modal)
                         continue;
-                    ComboBox name = null;
+                    IButtonControl accept = f.AcceptButton;
                     foreach (Control c in f.Controls)
-                        if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
-                            name = (ComboBox)c;
-                    if (name == null)
-                        f.Close();
-                    else
                     {
-                        name.Text = file;
-                        ((Button)f.AcceptButton).PerformClick();
+                        if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                            ((ComboBox)c).Text = file;
+                        if (accept == null && c is Button && c.Text == "OK")
+                            accept = (Button)c;
                     }
+                    if (accept != null)
+                        accept.PerformClick();
+                    else
+                        f.Close();
                     return;
                 }
             };
@@ -228,6 +229,30 @@ namespace Tests.TraceBook
             Assert.Equal(new SizeF(100, 60), new SizeF(copy.nWidth, copy.nHeight));
             // The top left of the copied bounds (the 3-pixel stroke included: 98.5, 98.5) lands on the menu point.
             Assert.Equal(new PointF(552, 332), new PointF(copy.m_nXCenter, copy.m_nYCenter));
+        }
+
+        // Format > Fill colour given to a selected shape of a saved book, and nothing else: File > Save writes it.
+        [Fact]
+        public void FillColourOfASelectedShapeIsSaved()
+        {
+            string path = Path.Combine(dir, "fill.tbk");
+            Tool("tbDownRect_new");
+            Drag(100, 100, 200, 160);
+            doc.m_sFileName = path;
+            Assert.True(doc.SaveDocument());
+            Tool("tbDownSelect_new");
+            Mouse("OnMouseDown", 150, 130);
+            Mouse("OnMouseUp", 150, 130);
+            Color before = ((SvgRect)Elements()[0]).Fill;
+            using (Answer(null))
+                Click("menuItem_Format_CurrentFillColor");
+            Color fill = ((SvgRect)Elements()[0]).Fill;
+            Assert.NotEqual(before, fill);
+            Click("menuItem_Save_File");
+
+            form.Dispose();
+            using (MainForm opened = Start(path))
+                Assert.Equal(fill.ToArgb(), ((SvgRect)opened.traceBookDoc.m_svg.GetSvgTopGroup().getChild()).Fill.ToArgb());
         }
 
         // File > Open of a file that is no document shows its message and leaves what a plain start gives: one empty
