@@ -445,8 +445,11 @@ namespace NativeStandIn
             }
 
             // HC_ACTION (0), PM_REMOVE (1): the message has been taken out of the queue.
+            // WM_NCPAINT (0x85) is sent to the window, not queued, on Windows, so the hook never sees it there.
             public bool PreFilterMessage(ref Message m)
             {
+                if (m.Msg == 0x85)
+                    return false;
                 Point pt = Control.MousePosition;
                 MSG msg = new MSG { hwnd = m.HWnd, message = m.Msg, wParam = m.WParam, lParam = m.LParam, time = Environment.TickCount, x = pt.X, y = pt.Y };
                 StandInCallHook(proc, 0, (IntPtr)1, ref msg);
