@@ -107,6 +107,8 @@ namespace SVGLib
                 Pen lPen = new Pen(b, 2);
 
                 g.DrawArc(lPen, getMinX() + 4 + i, getMinY() + 4 + i, Math.Abs(point[0].X - point[1].X) - (2 * i + 8), Math.Abs(point[0].X - point[1].X) - (2 * i + 8), 0 + 0, -180);
+                lPen.Dispose();
+                b.Dispose();
             }
 
             Stroke = Color.FromArgb(m_nStrokeOpacity, Stroke);
@@ -177,6 +179,8 @@ namespace SVGLib
             //依次计算角度
             float m_ratio = (float)(2 * Math.PI / 360);
             float angle = 0;
+            Font labelFont = new Font("Verdana", 8);
+            SolidBrush labelBrush = new SolidBrush(Color.BlueViolet);
 
             for (int i = 0; i <= 180; i++)
             {
@@ -186,8 +190,8 @@ namespace SVGLib
                     if (i % 10 == 0)
                     {
 
-                        g.DrawString((180 - i).ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - (13 + 5)) * (float)Math.Sin(-angle) - 6);
-                        g.DrawString(i.ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 54) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - 50) * (float)Math.Sin(-angle) - 6);
+                        g.DrawString((180 - i).ToString(), labelFont, labelBrush, (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - (13 + 5)) * (float)Math.Sin(-angle) - 6);
+                        g.DrawString(i.ToString(), labelFont, labelBrush, (getWidth() / 2 - 54) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - 50) * (float)Math.Sin(-angle) - 6);
                     }
                 }
                 else
@@ -200,6 +204,9 @@ namespace SVGLib
 
             }
             g.Transform = mat;
+            labelFont.Dispose();
+            labelBrush.Dispose();
+            pen.Dispose();
 
             if (m_bSelected)
             {
@@ -312,6 +319,7 @@ namespace SVGLib
                         ptCenter.X + 5, ptCenter.Y);
                     g.DrawLine(pen, ptCenter.X, ptCenter.Y - 5,
                         ptCenter.X, ptCenter.Y + 5);
+                    pen.Dispose();
                 }
 
 
@@ -552,7 +560,7 @@ namespace SVGLib
             for (int i = 0; i < pointArray.Length; i++)
             {
                 nX = (float)(dXref * pointArray0[i].X);
-                nY = (float)(dYref * pointArray0[i].Y);
+                nY = (float)(dXref * pointArray0[i].Y);
 
                 pointArray[i] = new PointF(nX, (float)nY);
             }
