@@ -177,10 +177,11 @@ namespace FolderOption
             else
             {
                 filename = "";
+                return;
             }
-            // /s makes regedit import without a confirmation prompt; Process.Start returns at
-            // once, so the import runs alongside the explorer restart below rather than before it.
-            Process.Start("regedit.exe", "/s " + filename);
+            // /s makes regedit import without a confirmation prompt; the import is waited for so
+            // it completes before the explorer restart below.
+            Process.Start("regedit.exe", "/s " + filename).WaitForExit();
 
             // cmd is started hidden with redirected input so commands can be written to it; the
             // redirected output and error streams are never read.
