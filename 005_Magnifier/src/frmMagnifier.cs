@@ -131,7 +131,7 @@ namespace Magnifier
             m_bIsRegionChange = true;
             m_bIsUpdate = true;
             m_bIsDoubleBuffer = true;
-            Opacity = 50;
+            Opacity = 0.5;
         }
         private void frmMagnifier_HandleCreated(object sender, EventArgs e)
         {
@@ -357,8 +357,11 @@ namespace Magnifier
               // A left press records its time and point, and a move during the press resets the
               // time to 0. So a paint within 500 ms of a press that had no movement, for example a
               // press at tick 10000 and a paint at 10300, opens the menu at the press point.
-              if (System.Environment.TickCount - m_nLButtonDownTime < 500)
+              if (System.Environment.TickCount - m_nLButtonDownTime < 500 && Control.MouseButtons != MouseButtons.Left)
+              {
+                   m_nLButtonDownTime = 0;
                    this.contextMenuStrip1.Show(this, m_nPt);
+              }
 
 
             // The size is reapplied on every paint, so a changed m_iShowRate takes effect here
@@ -569,6 +572,15 @@ namespace Magnifier
             this.Close();
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (hook != null)
+            {
+                hook.Unhook();
+            }
+            base.OnFormClosed(e);
+        }
+
         [DllImport("User32.dll")]
         private static extern int SendMessage(int hWnd,int Msg,int wParam,int lParam);
         [DllImport("User32.dll")]
@@ -589,8 +601,13 @@ namespace Magnifier
                 m_nLButtonDownTime = System.Environment.TickCount;
                 // Capture is released before the message is sent to the form's own window;
                 // SendMessage waits until the window has handled it.
+                Point startLocation = this.Location;
                 ReleaseCapture();
                 SendMessage(this.Handle.ToInt32(), 0x112, 0xF000 + 2, 0);
+                if (this.Location != startLocation)
+                {
+                    m_nLButtonDownTime = 0;
+                }
                 // Stays true until MouseMove sees the left button held or MouseUp runs, and it
                 // decides whether the release opens the menu.
                 m_IsMoving = true;
@@ -837,9 +854,9 @@ namespace Magnifier
         public class Win32Hook
         {
             /// <summary>
-            /// Matches the native hook callback, with all three arguments passed as plain ints.
+            /// Matches the native hook callback; wParam, lParam and the result are pointer-sized.
             /// </summary>
-            public delegate int HOOKPROC(int nCode, int wParam, int lParam);//钩子回调函数结构
+            public delegate IntPtr HOOKPROC(int nCode, IntPtr wParam, IntPtr lParam);//钩子回调函数结构
             public enum HookType : int
             {
                 /// <summary>
@@ -853,6 +870,11 @@ namespace Magnifier
             public static extern int GetCurrentThreadId();
             [DllImport("user32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
             public static extern int SetWindowsHookEx(HookType idHook, HOOKPROC lpfn, int hmod, int dwThreadId);
+            [DllImport("user32")]
+            private static extern bool UnhookWindowsHookEx(IntPtr hHook);
+            [DllImport("user32")]
+            private static extern IntPtr CallNextHookEx(IntPtr hHook, int nCode, IntPtr wParam, IntPtr lParam);
+            private int m_hHook;
             /// <summary>
             /// Keeps the delegate passed to native code referenced, so the garbage collector does
             /// not collect it while the hook can still call it.
@@ -868,21 +890,34 @@ namespace Magnifier
                 // calling thread's ID. A module handle of 0 is accepted for a hook on a thread of
                 // the same process.
                 idHook = new HOOKPROC(this.MyKeyboardProc);
-                SetWindowsHookEx(HookType.WH_GETMESSAGE, idHook, 0, GetCurrentThreadId());
+                m_hHook = SetWindowsHookEx(HookType.WH_GETMESSAGE, idHook, 0, GetCurrentThreadId());
+            }
+
+            public void Unhook()
+            {
+                if (m_hHook != 0)
+                {
+                    UnhookWindowsHookEx(new IntPtr(m_hHook));
+                    m_hHook = 0;
+                }
             }
 
             /// <summary>
             /// 当前线程取出窗口消息时调用的钩子回调
             /// </summary>
-            public int MyKeyboardProc(int nCode, int wParam, int lParam)
+            public IntPtr MyKeyboardProc(int nCode, IntPtr wParam, IntPtr lParam)
             {
-                // nCode, wParam and lParam are ignored, so every retrieved message raises the
-                // event with a null sender and null arguments.
+                // For non-negative codes, every retrieved message raises the event with a null
+                // sender and null arguments before passing on to the next hook.
+                if (nCode < 0)
+                {
+                    return CallNextHookEx(new IntPtr(m_hHook), nCode, wParam, lParam);
+                }
                 if (onMouseChange != null)
                 {
                     onMouseChange(null, null);
                 }
-                return 0;
+                return CallNextHookEx(new IntPtr(m_hHook), nCode, wParam, lParam);
             }
         }
 

@@ -417,11 +417,31 @@ namespace NativeStandIn
         // procedure each message the thread's message loop takes out of its queue.
         public static long SetWindowsHookEx(int idHook, IntPtr lpfn, IntPtr hMod, int threadId)
         {
-            Application.AddMessageFilter(new GetMessageHook(lpfn));
-            return Interlocked.Increment(ref hooks);
+            GetMessageHook filter = new GetMessageHook(lpfn);
+            int id = Interlocked.Increment(ref hooks);
+            lock (installedHooks)
+                installedHooks[id] = filter;
+            Application.AddMessageFilter(filter);
+            return id;
         }
 
         private static int hooks;
+        private static readonly Dictionary<long, GetMessageHook> installedHooks = new Dictionary<long, GetMessageHook>();
+
+        // UnhookWindowsHookEx: the hook's message filter is taken away, so its procedure is called no more.
+        public static long UnhookWindowsHookEx(IntPtr hhk)
+        {
+            GetMessageHook filter;
+            lock (installedHooks)
+            {
+                if (!installedHooks.TryGetValue(hhk.ToInt64(), out filter))
+                    return 0;
+                installedHooks.Remove(hhk.ToInt64());
+            }
+            filter.Removed = true;
+            Application.RemoveMessageFilter(filter);
+            return 1;
+        }
 
         [StructLayout(LayoutKind.Sequential)]
         private struct MSG
@@ -438,6 +458,7 @@ namespace NativeStandIn
         private class GetMessageHook : IMessageFilter
         {
             private readonly IntPtr proc;
+            public volatile bool Removed;
 
             public GetMessageHook(IntPtr proc)
             {
@@ -448,7 +469,7 @@ namespace NativeStandIn
             // WM_NCPAINT (0x85) is sent to the window, not queued, on Windows, so the hook never sees it there.
             public bool PreFilterMessage(ref Message m)
             {
-                if (m.Msg == 0x85)
+                if (m.Msg == 0x85 || Removed)
                     return false;
                 Point pt = Control.MousePosition;
                 MSG msg = new MSG { hwnd = m.HWnd, message = m.Msg, wParam = m.WParam, lParam = m.LParam, time = Environment.TickCount, x = pt.X, y = pt.Y };

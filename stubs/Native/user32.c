@@ -42,6 +42,9 @@ intptr_t SetWindowsHookEx(int32_t idHook, intptr_t lpfn, intptr_t hMod, int32_t 
         return 0;
     return (intptr_t)U("SetWindowsHookEx", &idHook, &lpfn, &hMod, &threadId);
 }
+int UnhookWindowsHookEx(intptr_t hhk) { return (int)U("UnhookWindowsHookEx", &hhk); }
+/* Each hook is a message filter of its own that Windows Forms calls in turn: there is no next hook, and 0 is what a WH_GETMESSAGE hook returns. */
+intptr_t CallNextHookEx(intptr_t hhk, int32_t code, intptr_t wParam, intptr_t lParam) { return 0; }
 intptr_t StandInCallHook(intptr_t lpfn, int32_t code, intptr_t wParam, void *msg) { return ((intptr_t (*)(int32_t, intptr_t, intptr_t))lpfn)(code, wParam, (intptr_t)msg); }
 int SwapMouseButton(int32_t swap) { return (int)U("SwapMouseButton", &swap); }
 int OpenClipboard(intptr_t hWnd) { return (int)U("OpenClipboard", &hWnd); }
