@@ -275,7 +275,14 @@ namespace OfficeTool
 				Marshal.ReleaseComObject(this.appPPT);
 				this.appPPT = null;
 			}
-			catch(Exception ){}
+			catch(Exception )
+			{
+				if (appPPT != null)
+				{
+					Marshal.ReleaseComObject(this.appPPT);
+					this.appPPT = null;
+				}
+			}
 		}
       
 
@@ -304,7 +311,14 @@ namespace OfficeTool
 					Marshal.ReleaseComObject(this.appPPT);
 					this.appPPT = null;
 				}
-				catch(Exception ){}
+				catch(Exception )
+				{
+					if (appPPT != null)
+					{
+						Marshal.ReleaseComObject(this.appPPT);
+						this.appPPT = null;
+					}
+				}
 			}
 		}
            
