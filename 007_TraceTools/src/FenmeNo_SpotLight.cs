@@ -712,6 +712,11 @@ namespace TraceTools
 					SuspendLayout();
 
 					System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FenmeNo_SpotLight));
+					if (m_nCountBoard > pictureBoxTop.Length)
+					{
+						pictureBoxTop = new PictureBox[m_nCountBoard];
+						pictureBoxBottom = new PictureBox[m_nCountBoard];
+					}
 					for (int i = 0; i < m_nCountBoard; i++)
 					{
 						this.pictureBoxTop[i] = new System.Windows.Forms.PictureBox();
@@ -907,11 +912,13 @@ namespace TraceTools
 					break;
 			}
 			spotLightFrame.ClearMarkers();
+			spotLightFrame.Dispose();
 			spotLightFrame = (GraphicsPath)spotLightFrameTemp.Clone();
 			Region rgn = new Region(this.ClientRectangle);
 			Graphics graphics = System.Drawing.Graphics.FromHwnd(this.Handle);
 			rgn.Exclude(spotLight);
 			SetWindowRgn(this.Handle, rgn.GetHrgn(graphics), true);
+			graphics.Dispose();
 
 			if (m_spotLightShape==spotLightShape.m_DefineRect)
 			{
@@ -1054,6 +1061,7 @@ namespace TraceTools
 				Graphics graphics = Graphics.FromHwnd(this.Handle);
 				SetWindowRgn(this.Handle, rgn.GetHrgn(graphics), true);
 				rgn.Dispose();
+				graphics.Dispose();
 			}
 			else
 			{
@@ -1061,7 +1069,8 @@ namespace TraceTools
 				{
 					if (!m_bIsScreenShade)
 						if (!wj_IsHighlight)
-							e.Graphics.DrawPath(new Pen(Color.FromArgb(0, 0, 153), 6), spotLightFrame);
+							using (Pen pen = new Pen(Color.FromArgb(0, 0, 153), 6))
+								e.Graphics.DrawPath(pen, spotLightFrame);
 				}
 			}
 
@@ -1071,6 +1080,7 @@ namespace TraceTools
 				Graphics graphics = Graphics.FromHwnd(this.Handle);
 				SetWindowRgn(this.Handle, rgn.GetHrgn(graphics), true);
 				rgn.Dispose();
+				graphics.Dispose();
 			}
 
 			// 关闭按钮跟随移动
@@ -1415,7 +1425,9 @@ namespace TraceTools
 
 					// 绘制矩形框
 					Graphics screen = Graphics.FromHwnd(this.Handle);					
-					screen.DrawRectangle(new Pen(Color.White, (float)0.5), m_resultRect);
+					using (Pen pen = new Pen(Color.White, (float)0.5))
+						screen.DrawRectangle(pen, m_resultRect);
+					screen.Dispose();
 					
 					// 存储用户选择的矩形区域信息
 					iWidth = m_resultRect.Width;
@@ -1522,7 +1534,9 @@ namespace TraceTools
 					m_resultRect = MyDrawReversibleRectangle(ptPrev, ptNew); 
 
 					// 绘制矩形框					
-					screen.DrawRectangle(new Pen(Color.White, (float)0.5), m_resultRect);
+					using (Pen pen = new Pen(Color.White, (float)0.5))
+						screen.DrawRectangle(pen, m_resultRect);
+					screen.Dispose();
 
 					nLeftSpotLight = m_resultRect.X;
 					nTopSpotLight = m_resultRect.Y;
@@ -1595,7 +1609,11 @@ namespace TraceTools
 
 						highlightRect.Location = pt;
 						pictureBox_Highlight.Location = pt;
+						Bitmap oldBitmap = highlightBitmap;
 						highlightBitmap = PicSized(screenBitmap,m_dRate,highlightRect);
+						pictureBox_Highlight.Image = highlightBitmap;
+						if (oldBitmap != null)
+							oldBitmap.Dispose();
 						pictureBox_Highlight.Refresh();
 						this.pictureBox_SpotLight.Location = new Point(nLeftSpotLight + nLenSpotLight + 10,
 							nTopSpotLight + nLenSpotLight + 10);
@@ -1867,6 +1885,7 @@ namespace TraceTools
 				}
 				reg.SetValue("language", index);
 			}
+			reg.Close();
 
 			if (!hMainWnd.Equals(IntPtr.Zero))
 			{
@@ -1894,7 +1913,7 @@ namespace TraceTools
 			else
 			{
 				this.BackColor = SystemColors.InfoText;
-				for (int i = 0; i < m_nCountBoard; i++)
+				for (int i = 0; i < m_nCountBoard && i < pictureBoxTop.Length; i++)
 				{
 					if (pictureBoxTop[i] != null)
 						pictureBoxTop[i].Visible = false;
@@ -1974,7 +1993,11 @@ namespace TraceTools
 					Point pt = new Point(nLeftSpotLight, nTopSpotLight);
 					highlightRect.Location = pt;
 					pictureBox_Highlight.Location = pt;
+					Bitmap oldBitmap = highlightBitmap;
 					highlightBitmap = PicSized(screenBitmap,m_dRate,highlightRect);
+					pictureBox_Highlight.Image = highlightBitmap;
+					if (oldBitmap != null)
+						oldBitmap.Dispose();
 					pictureBox_Highlight.Refresh();
 					this.pictureBox_SpotLight.Location = new Point(nLeftSpotLight + nLenSpotLight + 10,
 						nTopSpotLight + nLenSpotLight + 10);
@@ -2221,8 +2244,11 @@ namespace TraceTools
 
 			highlightRect = new Rectangle(pictureBox_Highlight.Left,pictureBox_Highlight.Top,pictureBox_Highlight.Width,
 				pictureBox_Highlight.Height);
+			Bitmap oldBitmap = highlightBitmap;
 			highlightBitmap = PicSized(screenBitmap,m_dRate,highlightRect);
 			pictureBox_Highlight.Image = highlightBitmap;
+			if (oldBitmap != null)
+				oldBitmap.Dispose();
 
 			pictureBox_SpotLight.Location = new Point(nLeftSpotLight + nLenSpotLight + 10,
 				nTopSpotLight + nLenSpotLight + 10);
@@ -2269,7 +2295,11 @@ namespace TraceTools
 			menuItem_HighRate.Checked = false;
 
 			m_dRate = 1.5;
+			Bitmap oldBitmap = highlightBitmap;
 			highlightBitmap = PicSized(screenBitmap,m_dRate,highlightRect);
+			pictureBox_Highlight.Image = highlightBitmap;
+			if (oldBitmap != null)
+				oldBitmap.Dispose();
 			pictureBox_Highlight.Refresh();
 		}
 
@@ -2279,7 +2309,11 @@ namespace TraceTools
 			menuItem_HighRate.Checked = true;
 
 			m_dRate = 2.0;
+			Bitmap oldBitmap = highlightBitmap;
 			highlightBitmap = PicSized(screenBitmap,m_dRate,highlightRect);
+			pictureBox_Highlight.Image = highlightBitmap;
+			if (oldBitmap != null)
+				oldBitmap.Dispose();
 			pictureBox_Highlight.Refresh();
 		}
 		
