@@ -137,13 +137,13 @@ namespace FenmeNo.BBT.Client.Communication
         /// <param name="filePath">上传文件路径</param>
         public void UploadResource(User user, Resource resource, ResourceDetail resourceDetail, string filePath, string hostIP, string ftpUserName, string ftpPassword, int port)
         {
-            PrivageResourceHelper.Upload(user, resource, resourceDetail, filePath, hostIP, ftpUserName, ftpPassword, 21);
+            PrivageResourceHelper.Upload(user, resource, resourceDetail, filePath, hostIP, ftpUserName, ftpPassword, port);
         }
 
         //上传和提交资源并返回资源编号
         public long UploadAndGetID(User user, Resource resource, ResourceDetail resourceDetail, string filePath, string hostIP, string ftpUserName, string ftpPassword, int port)
         {
-            return PrivageResourceHelper.UploadAndGetID(user, resource, resourceDetail, filePath, hostIP, ftpUserName, ftpPassword, 21);
+            return PrivageResourceHelper.UploadAndGetID(user, resource, resourceDetail, filePath, hostIP, ftpUserName, ftpPassword, port);
         }
 
         /// <summary>
