@@ -52,9 +52,11 @@ namespace FenmeNo.BBT.Client.Process
                         bool s = downloadTBT();
                         if (s)
                         {
-                            parseTBT();
-                            downloadResources();
-                            openTBK();
+                            if (parseTBT())
+                            {
+                                downloadResources();
+                                openTBK();
+                            }
                         }
                     }
                 }
@@ -130,7 +132,7 @@ namespace FenmeNo.BBT.Client.Process
             {
                 File.Delete(ApplicationCache.Instance.CurrentTBKFile);
             }
-            WebClient client = new WebClient();
+            using (WebClient client = new WebClient())
             try
             {
                 client.DownloadFile(ApplicationCache.Instance.ResCouresware.Url, ApplicationCache.Instance.CurrentTBKFile);
@@ -153,7 +155,7 @@ namespace FenmeNo.BBT.Client.Process
             {
                 File.Delete(ApplicationCache.Instance.CurrentTBTFile);
             }
-            WebClient client = new WebClient();
+            using (WebClient client = new WebClient())
 
             try
             {
@@ -208,7 +210,7 @@ namespace FenmeNo.BBT.Client.Process
             }
             ApplicationCache.Instance.ExplorerPanel.Explorer.TRACEPanel.MainFormRef.ShowCircle();
             int i = 0;
-            WebClient client = new WebClient();
+            using (WebClient client = new WebClient())
             foreach (LinkedResource element in downloadingList)
             {
                 i++;
