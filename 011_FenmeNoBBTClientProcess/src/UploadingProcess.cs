@@ -57,6 +57,11 @@ namespace FenmeNo.BBT.Client.Process
                 {
                     foreach (LinkedResource lres in ApplicationCache.Instance.ResourceManager.UploadingList)
                     {
+                        if (worker.CancellationPending)
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                         if (lres.Size >= 100000000)
                         {
                             if (MessageBox.Show(lres.LocalPath + "\n" + "该链接资源文件很大，上传需要花一些时间，是否继续上传？", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
@@ -70,8 +75,9 @@ namespace FenmeNo.BBT.Client.Process
 
                             resource.FileName = lres.LocalPath.Substring(lres.LocalPath.LastIndexOf("\\") + 1);
                             resource.Lesson = LessonHelper.Single((int)ApplicationCache.Instance.StartupParameter.CurrentLessonID);
-                            resource.Name = resource.FileName.Substring(0, resource.FileName.LastIndexOf("."));
-                            resource.ResourceType = (int)getResType(resource.FileName.Substring(resource.FileName.LastIndexOf(".")));
+                            int dotIndex = resource.FileName.LastIndexOf(".");
+                            resource.Name = dotIndex < 0 ? resource.FileName : resource.FileName.Substring(0, dotIndex);
+                            resource.ResourceType = (int)getResType(dotIndex < 0 ? string.Empty : resource.FileName.Substring(dotIndex));
                             resource.CoursewareType = 0;
                             resource.Size = lres.Size;
                             resource.Directory = getResDirectory((ResourceType)resource.ResourceType);
@@ -114,6 +120,12 @@ namespace FenmeNo.BBT.Client.Process
                             MessageBox.Show(ex.Message);
                         }
                     }
+                }
+
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
                 }
 
                 TBTFileFormatProvider.SaveToTBT(ApplicationCache.Instance.CurrentTBTFile,
