@@ -319,6 +319,7 @@ namespace FenmeNo.BBT.Client.Process
             }
             catch
             {
+                ApplicationCache.Instance.ExplorerPanel.Explorer.TRACEPanel.MainFormRef.HideCircle();
                 //设置当前失败标记
                 ApplicationCache.Instance.ExplorerPanel.Explorer.SetNodeError(e.Node, true);
                 return;
@@ -1113,10 +1114,12 @@ namespace FenmeNo.BBT.Client.Process
             
             // Bytes that do not form an image make Image.FromStream throw ArgumentException, which
             // ends in the same catch.
-            Image image = Image.FromStream(ms);
+            Image source = Image.FromStream(ms);
+            Image image = new Bitmap(source);
+            source.Dispose();
             ImageType type = new ImageType(image);
-            // The ImageType wraps the image created from this stream, and the stream is closed
-            // here before it is returned.
+            // The ImageType wraps a copy of the image decoded from this stream, and the stream is
+            // closed here before it is returned.
             ms.Close();
             return type;
         }
