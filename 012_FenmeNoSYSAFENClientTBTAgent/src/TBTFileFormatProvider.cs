@@ -34,7 +34,7 @@ namespace FenmeNo.BBT.Client.TBTAgent
             BinaryReader br = null;
             try
             {
-                fs = new FileStream(tbtFile, FileMode.Open);
+                fs = new FileStream(tbtFile, FileMode.Open, FileAccess.Read, FileShare.Read);
                 br = new BinaryReader(fs, Encoding.Default);
                 long length = br.ReadInt64();
                 if (length >= 0)
@@ -112,7 +112,7 @@ namespace FenmeNo.BBT.Client.TBTAgent
                         bd.Write(length);
                         bd.Write(bytes);
 
-                        using (BinaryReader br = new BinaryReader((System.IO.Stream)new FileStream(tbkFile, FileMode.Open), Encoding.Default))
+                        using (BinaryReader br = new BinaryReader((System.IO.Stream)new FileStream(tbkFile, FileMode.Open, FileAccess.Read, FileShare.Read), Encoding.Default))
                         {
                             int block = 2097152;
                             byte[] data = null;
