@@ -7,7 +7,7 @@
  * by that name. Icons come from imgList through fileExternDic and imageDic, which initDic fills
  * once; the image add order must match the index constants. Clicks, context menus and drags onto
  * the attached ITRACEPanel all end in raiseClickEventsByNode or a raise method, and keyword
- * filtering scans the trees off the UI thread and rebuilds a result node at the top.
+ * filtering scans the trees on the UI thread and rebuilds a result node at the top.
  */
 using System;
 using System.Collections.Generic;
@@ -816,13 +816,13 @@ namespace FenmeNo.BBT.Client.UI
                 this.filterWorker.CancelAsync();
             }
 
-            // doFilter runs on a thread-pool thread through the delegate's BeginInvoke. The
-            // delegate travels as the async state so filterCallback can call EndInvoke on the same
-            // instance.
+            // doFilter runs on the UI thread, so the scan never overlaps a setter rebuilding the
+            // tree and each call's results replace those of the call before it.
             FilterHandler fh = new FilterHandler(this.doFilter);
-            fh.BeginInvoke(keyword, new AsyncCallback(this.filterCallback), fh);
+            ResourceNode[] resNodeList = this.InvokeRequired ? (ResourceNode[])this.Invoke(fh, new object[] { keyword }) : fh(keyword);
+            this.setFilterNode(resNodeList);
 
-            // The caption changes at once, before the scan ends. Example: the keyword "math" gives
+            // The caption changes after the results are rebuilt. Example: the keyword "math" gives
             // “math”筛选结果, with the keyword inside Chinese quotation marks.
             this.filterResultNode.Text = "“" + keyword + "”筛选结果";
         }
@@ -849,6 +849,9 @@ namespace FenmeNo.BBT.Client.UI
                 // asked to stop first.
                 this.filterWorker.CancelAsync();
                 this.filterWorker.Dispose();
+                this.imgList.Dispose();
+                this.popFolderMenu.Dispose();
+                this.popResourceMenu.Dispose();
             }
 
             base.Dispose(disposing);
@@ -1058,7 +1061,10 @@ namespace FenmeNo.BBT.Client.UI
         {
             // TryGetValue is used, so a type with no entry in imageDic never throws here.
             int image = UNKNOWN;
-            this.imageDic.TryGetValue(rt, out image);
+            if (!this.imageDic.TryGetValue(rt, out image))
+            {
+                image = UNKNOWN;
+            }
             return image;
         }
 
@@ -1268,7 +1274,7 @@ namespace FenmeNo.BBT.Client.UI
         /// <param name="resNodeList"></param>
         private void setFilterNode(ResourceNode[] resNodeList)
         {
-            // Called from filterCallback on a pool thread, so Invoke moves the rebuild onto the UI
+            // May be called off the UI thread, so Invoke moves the rebuild onto the UI
             // thread and waits for it to finish.
             SetFilterNodeHandler d = new SetFilterNodeHandler(this.setFilterNode);
 
@@ -1316,6 +1322,8 @@ namespace FenmeNo.BBT.Client.UI
                         clonedResNode.Name = resNode.Name;
                         clonedResNode.Text = resNode.Text;
                         clonedResNode.Resource = resNode.Resource;
+                        clonedResNode.ImageIndex = resNode.ImageIndex;
+                        clonedResNode.SelectedImageIndex = resNode.SelectedImageIndex;
                         parentNode.Nodes.Add(clonedResNode);
                     }
 
@@ -1337,8 +1345,7 @@ namespace FenmeNo.BBT.Client.UI
         }
 
         /// <summary>
-        /// Signature of doFilter; Filter calls it with BeginInvoke and filterCallback finishes it
-        /// with EndInvoke.
+        /// Signature of doFilter; Filter uses it to run the scan on the UI thread.
         /// </summary>
         private delegate ResourceNode[] FilterHandler(string keyword);
 
@@ -2177,6 +2184,8 @@ namespace FenmeNo.BBT.Client.UI
                         clonedResNode.Name = resNode.Name;
                         clonedResNode.Text = resNode.Text;
                         clonedResNode.Resource = resNode.Resource;
+                        clonedResNode.ImageIndex = resNode.ImageIndex;
+                        clonedResNode.SelectedImageIndex = resNode.SelectedImageIndex;
                         parentNode.Nodes.Add(clonedResNode);
                     }
 
