@@ -5,6 +5,7 @@ using FenmeNo.BBT.Contract.Entity;
 
 namespace FenmeNo.BBT.Contract.IService
 {
+    [ServiceContract]
     public interface ICourseware
     {
         [OperationContract]
