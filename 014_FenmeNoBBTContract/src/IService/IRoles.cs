@@ -15,6 +15,7 @@ namespace FenmeNo.BBT.Contract.IService
         void UpdateByCase(string updatestatement, string condition);
         [OperationContract]
         void DeleteByID(int ID);
+        [OperationContract]
         void DeleteByCase(string condition);
         [OperationContract]
 		IList<Roles> GetList(string condition, string column, int pageSize, int page, string orderby);        
