@@ -19,7 +19,7 @@ namespace SVGLib
             pointArray = svgColorPolyline.pointArray;
             nWidth0 = svgColorPolyline.nWidth0;
             nHeight0 = svgColorPolyline.nHeight0;
-            pointArray0 = svgColorPolyline.pointArray;
+            pointArray0 = svgColorPolyline.pointArray0;
 
         }
         public override SvgElement SetData(SvgElement s)
