@@ -54,7 +54,7 @@ namespace SVGLib
 
             nWidth0 = sp.nWidth0;
             nHeight0 = sp.nHeight0;
-            pointArray0 = sp.pointArray;
+            pointArray0 = sp.pointArray0;
         }
 
         /// <summary>
