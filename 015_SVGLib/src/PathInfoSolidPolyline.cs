@@ -22,7 +22,7 @@ namespace SVGLib
             this.pointArray = sp.pointArray;
             this.nWidth0 = sp.nWidth0;
             this.nHeight0 = sp.nHeight0;
-            this.pointArray0 = sp.pointArray;
+            this.pointArray0 = sp.pointArray0;
         }
 
         public override SvgElement SetData(SvgElement s)
