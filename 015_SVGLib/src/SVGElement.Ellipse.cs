@@ -149,11 +149,11 @@ namespace SVGLib
 
             if (Width.Length > 0)
             {
-                this.m_nXRotateCenter = SvgDoc.ParseFloat(Width, SvgElement.localFormatProvider); 
+                this.nWidth = SvgDoc.ParseFloat(Width, SvgElement.localFormatProvider); 
             }
             if (Height.Length > 0)
             {
-                this.m_nYRotateCenter = SvgDoc.ParseFloat(Height, SvgElement.localFormatProvider); 
+                this.nHeight = SvgDoc.ParseFloat(Height, SvgElement.localFormatProvider); 
             }
 
             m_nInitXPos = 0;
@@ -225,7 +225,10 @@ namespace SVGLib
 
             PointF[] Points = new PointF[1];
             Points[0].X = Points[0].Y = 0;
-            g.Transform.TransformPoints(Points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(Points);
+            }
             this.m_nXRealCenter = Points[0].X;
             this.m_nYRealCenter = Points[0].Y;
 
@@ -413,6 +416,8 @@ namespace SVGLib
         {
             m_nXCenter = m_nXCenter * scaleX;
             m_nYCenter = m_nYCenter * scaleY;
+            m_nXRotateCenter = m_nXRotateCenter * scaleX;
+            m_nYRotateCenter = m_nYRotateCenter * scaleY;
             nWidth = nWidth0 * scaleX;
             nHeight = nHeight0 * scaleY;
 
@@ -517,6 +522,8 @@ namespace SVGLib
             m_nYCenter0 = m_nYCenter;
             m_nXRotateCenter0 = m_nXRotateCenter;
             m_nYRotateCenter0 = m_nYRotateCenter;
+            nWidth0 = nWidth;
+            nHeight0 = nHeight;
 
             m_rectBounding = new RectangleF(-nWidth / 2, -nHeight / 2, nWidth, nHeight);
 
@@ -572,7 +579,8 @@ namespace SVGLib
                 else
                 {
                     fHalfDis = (pt.X * pt.X / (float)((this.nWidth / 2.0) * (this.nWidth / 2.0))) + (pt.Y * pt.Y / (float)((this.nHeight / 2.0) * (this.nHeight / 2.0)));
-                    if (fHalfDis > 0.7)
+                    fHalfDis2 = pt.X * pt.X / (float)((this.nWidth / 2.0 + unit) * (this.nWidth / 2.0 + unit)) + pt.Y * pt.Y / (float)((this.nHeight / 2.0 + unit) * (this.nHeight / 2.0 + unit));
+                    if (fHalfDis > 0.7 && fHalfDis2 < 1.0f)
                       {
                         return PointPosition.ppSelect;
                       }
