@@ -261,7 +261,10 @@ namespace SVGLib
             // on the drawing surface, kept in m_nXRealCenter and m_nYRealCenter.
             PointF[] point = new PointF[1];
             point[0].X = point[0].Y = 0.0f;
-            g.Transform.TransformPoints(point);
+            using (System.Drawing.Drawing2D.Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(point);
+            }
             m_nXRealCenter = point[0].X;
             m_nYRealCenter = point[0].Y;
 
@@ -452,6 +455,8 @@ namespace SVGLib
             // moves centre (30,50) to (60,100) and turns a baseline width of 40 into 80.
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             nWidth = nWidth0 * scaleX;
             nHeight = nHeight0 * scaleY;
             SvgEnd();
@@ -565,6 +570,8 @@ namespace SVGLib
             m_nYRotateCenter0 = m_nYRotateCenter;
             nStartAngle0 = nStartAngle;
             nSweepAngle0 = nSweepAngle;
+            nWidth0 = nWidth;
+            nHeight0 = nHeight;
 
             m_rectBounding = new RectangleF(-nWidth / 2.0f, -nHeight / 2.0f, nWidth, nHeight);
             float nx, ny;
@@ -733,22 +740,26 @@ namespace SVGLib
             }
 
             // Filled arcs, and outline arcs the base already matched, are hit anywhere inside the
-            // sector; the raw Atan2 angle from -180 to 180 is compared directly with start and
-            // start plus sweep, without folding.
+            // sector; the Atan2 angle and the start are folded into 0 to 360, and the angle is
+            // also tested one turn on, so a range that passes 360 or 0 still counts.
             if (Math.Sqrt(ptTemp.X * ptTemp.X + ptTemp.Y * ptTemp.Y) < nWidth / 2 + 6)
             {
                 float nArcAngle = (float)(Math.Atan2(ptTemp.Y, ptTemp.X));
                 nArcAngle = nArcAngle * 180 / (float)Math.PI;
+                nArcAngle = (360000 + nArcAngle) % 360;
+                float nStart = (360000 + nStartAngle % 360) % 360;
                 if (nSweepAngle > 0)
                 {
-                    if (nArcAngle > nStartAngle && nArcAngle < nStartAngle + nSweepAngle)
+                    if (nArcAngle > nStart && nArcAngle < nStart + nSweepAngle ||
+                        nArcAngle + 360 > nStart && nArcAngle + 360 < nStart + nSweepAngle)
                     {
                         return PointPosition.ppSelect;
                     }
                 }
                 else
                 {
-                    if (nArcAngle > nStartAngle + nSweepAngle && nArcAngle < nStartAngle)
+                    if (nArcAngle > nStart + nSweepAngle && nArcAngle < nStart ||
+                        nArcAngle - 360 > nStart + nSweepAngle && nArcAngle - 360 < nStart)
                     {
                         return PointPosition.ppSelect;
                     }
