@@ -250,6 +250,7 @@ namespace SVGLib
                 Stroke = Color.FromArgb(m_nStrokeOpacity, Stroke);
                 Pen pen = new Pen(Stroke, nStrokeWidth);
                 g.DrawRectangle(pen, -nWidth / 2, -nHeight / 2, nWidth, nHeight);
+                pen.Dispose();
             }
             else
             {
@@ -272,7 +273,10 @@ namespace SVGLib
             points[0].X = points[0].Y = 0;
             // This must happen before the transform is reset below; otherwise the origin would
             // simply map to itself.
-            g.Transform.TransformPoints(points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(points);
+            }
             m_nXRealCenter = points[0].X;
             m_nYRealCenter = points[0].Y;
 
@@ -708,6 +712,8 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
 
             nWidth *= scaleX;
             nHeight *= scaleY;
@@ -725,9 +731,10 @@ namespace SVGLib
         {
             SvgElement child;
             child = getChild();
-            if (child != null)
+            while (child != null)
             {
                 child.SvgEnd();
+                child = child.getNext();
             }
 
             m_nXCenter0 = m_nXCenter;
