@@ -130,13 +130,13 @@ namespace SVGLib
 			{
 				g.TranslateTransform(m_nXCenter,m_nYCenter);
 			}
-			Pen pen = new Pen(this.Stroke,SvgDoc.ParseFloat(this.StrokeWidth, SvgElement.localFormatProvider));
-			g.DrawEllipse(pen,0-nR,0-nR,2*nR,2*nR);
-			pen.Dispose();
-
 			Brush brush = new SolidBrush(this.Fill);
 			g.FillEllipse(brush,0-nR,0-nR,2*nR,2*nR);
 			brush.Dispose();
+
+			Pen pen = new Pen(this.Stroke,SvgDoc.ParseFloat(this.StrokeWidth, SvgElement.localFormatProvider));
+			g.DrawEllipse(pen,0-nR,0-nR,2*nR,2*nR);
+			pen.Dispose();
 
 			if (m_bSelected)
 			{
@@ -151,8 +151,12 @@ namespace SVGLib
 		public override bool SvgScale(float scaleX,float scaleY)
 		{
 			nCx = nCx*scaleX;
-			nCy = nCy*scaleX;
+			nCy = nCy*scaleY;
 			nR = nR*scaleX;
+			m_nXCenter = nCx;
+			m_nYCenter = nCy;
+			m_nXRotateCenter *= scaleX;
+			m_nYRotateCenter *= scaleY;
 			SvgEnd();
 			return true;
 		}
