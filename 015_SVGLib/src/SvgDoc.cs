@@ -450,6 +450,7 @@ namespace SVGLib
                 catch (XmlException xe)
                 {
                     MessageBox.Show(xe.StackTrace + "\n" + xe.Message);
+                    bRet = false;
                 }
                 catch (Exception e)
                 {
@@ -639,6 +640,13 @@ namespace SVGLib
             }
             catch
             {
+                try
+                {
+                    writer.Close();
+                }
+                catch
+                {
+                }
                 return false;
             }
 
@@ -1666,8 +1674,12 @@ namespace SVGLib
             }
             cloned.FinishEleAttr();
 
-            // Walks nIndex steps over the parent's current children, and the copy already counts
-            // among them. For example, with children A, B, C ahead of the copy and nIndex 2,
+            // The copy is detached from where AddElement put it, so it is never linked in two
+            // places.
+            cloned.unlinkElement();
+
+            // Walks nIndex steps over the parent's current children, after the copy has been
+            // detached from them. For example, with children A, B, C and nIndex 2,
             // prevElement ends at B and the copy goes after B. With nIndex 0, the copy goes before
             // the first child.
             SvgElement prevElement = null;
@@ -1681,10 +1693,6 @@ namespace SVGLib
                     break;
                 kid = kid.getNext();
             }
-
-            // The copy is detached from where AddElement put it, so it is never linked in two
-            // places.
-            cloned.unlinkElement();
 
             if (prevElement != null)
             {
