@@ -258,7 +258,7 @@ namespace SVGLib
             {
                 pCurrent = pCurrent.getNext();
                 if (pCurrent != null && pCurrent.getElementType() == SvgElement.SvgElementType.typePath)
-                    pCurrent = pCurrent.getNext();
+                    continue;
                 else
                 {
                     if (pCurrent != null)
@@ -365,6 +365,7 @@ namespace SVGLib
             Graphics g = Graphics.FromImage(img);
             SetRotateCenter(g, new PointF(m_nXCenter + tDx, m_nYCenter + tDy));
             g.Dispose();
+            img.Dispose();
             return true;
         }
 
@@ -384,7 +385,8 @@ namespace SVGLib
                 g.TranslateTransform(m_nXTranslateDist, m_nYTranslateDist, System.Drawing.Drawing2D.MatrixOrder.Append);
             PointF[] tempP = new PointF[1];
             tempP[0].X = tempP[0].Y = 0;
-            g.Transform.TransformPoints(tempP);
+            using (System.Drawing.Drawing2D.Matrix mtx = g.Transform)
+                mtx.TransformPoints(tempP);
             m_nXRealCenter = tempP[0].X;
             m_nYRealCenter = tempP[0].Y;
             if (m_bSelected)
@@ -875,7 +877,8 @@ namespace SVGLib
                 if (pCurrent.m_bTranslated)
                     g.TranslateTransform(pCurrent.m_nXTranslateDist, pCurrent.m_nYTranslateDist, System.Drawing.Drawing2D.MatrixOrder.Append);
                 tempP[0].X = tempP[0].Y = 0;
-                g.Transform.TransformPoints(tempP);
+                using (System.Drawing.Drawing2D.Matrix mtx = g.Transform)
+                    mtx.TransformPoints(tempP);
                 g.ResetTransform();
                 pCurrent.m_nXCenter = pCurrent.m_nXCenter0 = tempP[0].X;
                 pCurrent.m_nYCenter = pCurrent.m_nYCenter0 = tempP[0].Y;
