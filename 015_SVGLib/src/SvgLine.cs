@@ -357,7 +357,10 @@ namespace SVGLib
             }
             PointF[] otherPointF = new PointF[1];
             otherPointF[0].X = otherPointF[0].Y = 0;
-            g.Transform.TransformPoints(otherPointF);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(otherPointF);
+            }
 
             m_nXRealCenter = otherPointF[0].X;
             m_nYRealCenter = otherPointF[0].Y;
@@ -384,15 +387,15 @@ namespace SVGLib
 
                 if (jiaodu >=0)
                 {
-                    if (nX20 > nX10)
+                    if (nX20 > nX10 || (nX20 == nX10 && nY20 >= nY10))
                     {
                         if (StartArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomStartCap = newCap;
                         if (EndArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomEndCap = newCap;
                     }
                     else 
                     {
-                        if (StartArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomStartCap = newCap;
-                        if (EndArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomEndCap = newCap;
+                        if (StartArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomEndCap = newCap;
+                        if (EndArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomStartCap = newCap;
                     }
 
 
@@ -407,14 +410,15 @@ namespace SVGLib
                     }
                     else
                     {
-                        if (StartArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomStartCap = newCap;
-                        if (EndArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomEndCap = newCap;
+                        if (StartArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomEndCap = newCap;
+                        if (EndArrow == SvgAttribute.SvgLineArrowType.normal) psel.CustomStartCap = newCap;
                     }
 
 
 
                     g.DrawLine(psel, -nWidth / 2, nHeight / 2, nWidth / 2, -nHeight / 2);
                 }
+                newCap.Dispose();
             }
             else if (LineStyle == SvgAttribute.SvgLineStyle.arrow)
             {
@@ -438,6 +442,7 @@ namespace SVGLib
                 {
                     g.DrawLine(psel, -nWidth / 2, nHeight / 2, nWidth / 2, -nHeight / 2);
                 }
+                newCap.Dispose();
             }
             else
             {
@@ -644,6 +649,8 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             this.nWidth *= scaleX;
             this.nHeight *= scaleY;
             this.SvgEnd();
@@ -659,6 +666,13 @@ namespace SVGLib
             m_nRotateAngle0 = m_nRotateAngle;
             nWidth0 = nWidth;
             nHeight0 = nHeight;
+
+            float sx = nX20 >= nX10 ? 1 : -1;
+            float sy = nY20 >= nY10 ? 1 : -1;
+            nX1 = m_nXCenter - sx * nWidth / 2;
+            nX2 = m_nXCenter + sx * nWidth / 2;
+            nY1 = m_nYCenter - sy * nHeight / 2;
+            nY2 = m_nYCenter + sy * nHeight / 2;
 
             nX10 = nX1;
             nY10 = nY1;
