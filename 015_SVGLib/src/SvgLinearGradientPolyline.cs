@@ -288,7 +288,10 @@ namespace SVGLib
 			PointF[] screenPoint = {new PointF(0, 0)};
 			//设置的中心点在屏幕上的真实位置
 			screenPoint[0].X = screenPoint[0].Y = 0;
-			g.Transform.TransformPoints(screenPoint);
+			using(Matrix mtx = g.Transform)
+			{
+				mtx.TransformPoints(screenPoint);
+			}
 			m_nXRealCenter = screenPoint[0].X;
 			m_nYRealCenter = screenPoint[0].Y;
 			//5段线形			
@@ -560,10 +563,10 @@ namespace SVGLib
 				}
 			}
 			
-			pointArray = new PointF[nPointCount];
-			for(int i = 0; i < nPointCount; i++)
+			pointArray = new PointF[nCount];
+			for(int i = 0; i < nCount; i++)
 			{
-				pointArray[i] = points[i];
+				pointArray[i] = new PointF(xRatio * pointArray0[i].X, yRatio * pointArray0[i].Y);
 			}
 			
 			m_rectBounding = new RectangleF(-nWidth/2, -nHeight/2, nWidth, nHeight);
@@ -744,8 +747,15 @@ namespace SVGLib
 		{
 			m_nXCenter *= scaleX;
 			m_nYCenter *= scaleY;
+			m_nXRotateCenter *= scaleX;
+			m_nYRotateCenter *= scaleY;
 			nWidth *= scaleX;
 			nHeight *= scaleY;
+			for(int i = 0; i < pointArray.Length; i++)
+			{
+				pointArray[i].X *= scaleX;
+				pointArray[i].Y *= scaleY;
+			}
 			SvgEnd();
 			return true;
 		}
