@@ -224,7 +224,7 @@ namespace SVGLib
 			}
 			PointF[] point = new PointF[1];
 			point[0].X = point[0].Y = 0;
-			g.Transform.TransformPoints(point);
+			using (Matrix mtx = g.Transform) { mtx.TransformPoints(point); }
 			this.m_nXRealCenter = point[0].X;
 			this.m_nYRealCenter = point[0].Y;
 
@@ -584,8 +584,18 @@ namespace SVGLib
 		{
 			m_nXCenter *= scaleX;
 			m_nYCenter *= scaleY;
+			m_nXRotateCenter *= scaleX;
+			m_nYRotateCenter *= scaleY;
 			nWidth *= scaleX;
 			nHeight *= scaleY;
+			for (int i=0; i<pointArray.Length; i++)
+			{
+				if (pointArray[i].X < NodeMark)
+				{
+					pointArray[i].X *= scaleX;
+					pointArray[i].Y *= scaleY;
+				}
+			}
 			this.SvgEnd();
 			return true;
 		}
