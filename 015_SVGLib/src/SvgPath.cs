@@ -173,8 +173,8 @@ namespace SVGLib
             switch (ctx.cmd)
             {
                 case 'm':
-                    // Fires once an x,y pair is complete; resetting param to 0 lets further pairs
-                    // after one letter repeat the command, so 'M 1 2 3 4' moves twice.
+                    // Fires once an x,y pair is complete; further pairs after one letter are
+                    // lines, so 'M 1 2 3 4' moves to (1,2) and draws to (3,4).
                     if (ctx.param == 2 || bfinal == true)
                     {
                         ParsePathDefaultXY(ctx, 2);
@@ -186,6 +186,7 @@ namespace SVGLib
                         ctx.ppx = ctx.cpx;
                         ctx.ppy = ctx.cpy;
                         ctx.param = 0;
+                        ctx.cmd = 'l';
                     }
                     break;
                 case 'l':
@@ -200,6 +201,15 @@ namespace SVGLib
                         ctx.path.AddLine(ctx.ppx, ctx.ppy, ctx.cpx, ctx.cpy);
                         ctx.ppx = ctx.cpx;
                         ctx.ppy = ctx.cpy;
+                    }
+                    break;
+                default:
+                    // Other commands add nothing; their numbers are dropped once a full set is read.
+                    int nCount = (ctx.cmd == 'c') ? 6 : (ctx.cmd == 'a') ? 7
+                        : (ctx.cmd == 's' || ctx.cmd == 'q') ? 4 : (ctx.cmd == 't') ? 2 : 1;
+                    if (ctx.param >= nCount || bfinal == true)
+                    {
+                        ctx.param = 0;
                     }
                     break;
             }
@@ -220,7 +230,7 @@ namespace SVGLib
             ctx.cpy = 0;
             ctx.cmd = (char)0;
             ctx.param = 0;
-            char[] chz = this.PathData.ToCharArray();
+            char[] chz = (this.PathData + "\0").ToCharArray();
             int i;
             // Scanner state: bnum marks a number in progress, bdeci that its fraction has started,
             // bexp that an exponent is being read, bexpm that an exponent sign may still follow,
@@ -376,6 +386,7 @@ namespace SVGLib
                     {
                         bnum = true;
                         fvalue = 0;
+                        nsign = 1;
                         bdeci = true;
                         bexp = false;
                         deci = 1.0F;
@@ -448,6 +459,10 @@ namespace SVGLib
                     ctx.rel = true;
                     continue;
                 }
+            }
+            if (ctx.param > 0)
+            {
+                this.DoPathCmd(ctx, true);
             }
             return true;
         }
