@@ -152,15 +152,23 @@ namespace SVGLib
                 if (Math.Abs(nSweepAngle) >= 360)
                 {
                     g.DrawEllipse(pen, -nWidth / 2 + nStrokeWidth / 2, -nHeight / 2 + nStrokeWidth / 2, nWidth - nStrokeWidth, nHeight - nStrokeWidth);
-                    g.DrawString("360°", new Font("Arial", 15), new SolidBrush(Color.FromArgb(255, 0, 0, 0)), 0, 0);
+                    using (Font font = new Font("Arial", 15))
+                    using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(255, 0, 0, 0)))
+                    {
+                        g.DrawString("360°", font, textBrush, 0, 0);
+                    }
                 }
                 else
                 {
                     g.DrawPie(pen, -nWidth / 2 + nStrokeWidth / 2, -nHeight / 2 + nStrokeWidth / 2, nWidth - nStrokeWidth, nHeight - nStrokeWidth,
                         nStartAngle, nSweepAngle);
                     g.DrawPie(pen, -(30 - nStrokeWidth / 2), -(30 - nStrokeWidth / 2), (60 - nStrokeWidth), (60 - nStrokeWidth), nStartAngle, nSweepAngle);
-                    g.DrawString(((int) Math.Abs(nSweepAngle)).ToString() + "°", new Font("Arial", 15),
-                        new SolidBrush(Color.FromArgb(255, 0, 0, 0)),-20, 0);
+                    using (Font font = new Font("Arial", 15))
+                    using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(255, 0, 0, 0)))
+                    {
+                        g.DrawString(((int) Math.Abs(nSweepAngle)).ToString() + "°", font,
+                            textBrush,-20, 0);
+                    }
                 }
                 pen.Dispose();
             }
@@ -202,7 +210,10 @@ namespace SVGLib
             PointF[] ptf = new PointF[1];
             ptf[0].X = ptf[0].Y = 0;
             
-            g.Transform.TransformPoints(ptf);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(ptf);
+            }
             this.m_nXRealCenter = ptf[0].X;
             this.m_nYRealCenter = ptf[0].Y;
             if (m_bSelected)
@@ -389,6 +400,8 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             nWidth = nWidth0 * scaleX;
             nHeight = nHeight0 * scaleY;
 
@@ -637,14 +650,14 @@ namespace SVGLib
                 angle = angle * 180 / (float)Math.PI;
                 if (nSweepAngle > 0)
                 {
-                    if (angle > nStartAngle && angle < nStartAngle + nSweepAngle)
+                    if ((angle - nStartAngle + 360000) % 360 < nSweepAngle)
                     {
                         return SvgElement.PointPosition.ppSelect;
                     }
                 }
                 else
                 {
-                    if (angle > nStartAngle + nSweepAngle && angle < nStartAngle)
+                    if ((nStartAngle - angle + 360000) % 360 < -nSweepAngle)
                     {
                         return SvgElement.PointPosition.ppSelect;
                     }
