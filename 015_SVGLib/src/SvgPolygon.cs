@@ -165,7 +165,10 @@ namespace SVGLib
 
             PointF[] point = new PointF[1];
             point[0].X = point[0].Y = 0;
-            g.Transform.TransformPoints(point);
+            using (System.Drawing.Drawing2D.Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(point);
+            }
             m_nXRealCenter = point[0].X;
             m_nYRealCenter = point[0].Y;
 
@@ -604,17 +607,16 @@ namespace SVGLib
             string sData = sPoints;
             sData = sData.Trim();
 
-            string[] arr = sData.Split(' ');
+            string[] arr = sData.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             ArrayList arrayList = new ArrayList();
 
-            for (int i = 0; i < arr.Length; i++)
+            for (int i = 0; i + 1 < arr.Length; i += 2)
             {
                 string s = arr[i].Trim();
                 if (s != "")
                 {
-                    int n = s.IndexOf(',');
-                    string sx = s.Substring(0, n);
-                    string sy = s.Substring(n + 1, s.Length - n - 1);
+                    string sx = s;
+                    string sy = arr[i + 1].Trim();
 
                     float nx = SvgDoc.ParseFloat(sx, SvgElement.localFormatProvider);
                     float ny = SvgDoc.ParseFloat(sy, SvgElement.localFormatProvider);
@@ -712,8 +714,16 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             nWidth *= scaleX;
             nHeight *= scaleY;
+
+            for (int i = 0; i < pointArray.Length; i++)
+            {
+                pointArray[i].X *= scaleX;
+                pointArray[i].Y *= scaleY;
+            }
 
             SvgEnd();
             return true;
@@ -804,8 +814,8 @@ namespace SVGLib
                 string strD = "";
                 for (int i = 0; i < pointArray.Length; i++)
                 {
-                    x = pointArray[i].X + m_nXCenter;
-                    y = pointArray[i].Y + m_nYCenter;
+                    x = pointArray[i].X;
+                    y = pointArray[i].Y;
                     strD = strD + x.ToString("f2", SvgElement.localFormatProvider) + "," +
                         y.ToString("f2", SvgElement.localFormatProvider) + " ";
                 }
@@ -952,11 +962,11 @@ namespace SVGLib
 
             nWidth = obj.nWidth;
             nHeight = obj.nHeight;
-            pointArray = obj.pointArray;
+            pointArray = obj.pointArray == null ? null : (PointF[])obj.pointArray.Clone();
 
             nWidth0 = obj.nWidth0;
             nHeight0 = obj.nHeight0;
-            pointArray0 = obj.pointArray;
+            pointArray0 = obj.pointArray0 == null ? null : (PointF[])obj.pointArray0.Clone();
         }
 
         public override SvgElement SetData(SvgElement s)
