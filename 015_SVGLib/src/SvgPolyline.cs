@@ -190,7 +190,9 @@ namespace SVGLib {
 
             PointF[] destpoints = new PointF[1];
             destpoints[0].X = destpoints[0].Y = 0;
-            g.Transform.TransformPoints(destpoints);
+            using (Matrix mtx = g.Transform) {
+                mtx.TransformPoints(destpoints);
+            }
             m_nXRealCenter = destpoints[0].X;
             m_nYRealCenter = destpoints[0].Y;
 
@@ -508,10 +510,20 @@ namespace SVGLib {
             string[] points = strPoints.Split(' ');
 
             ArrayList pointList = new ArrayList();
+            string pendingX = null;
             foreach (string v in points) {
                 string pair = v.Trim();
                 if (pair != "") {
                     int commaSite = pair.IndexOf(',');
+                    if (commaSite < 0) {
+                        if (pendingX == null) {
+                            pendingX = pair;
+                            continue;
+                        }
+                        pair = pendingX + "," + pair;
+                        pendingX = null;
+                        commaSite = pair.IndexOf(',');
+                    }
 
                     string x = pair.Substring(0, commaSite);
                     string y = pair.Substring(commaSite + 1,
@@ -625,9 +637,16 @@ namespace SVGLib {
         public override bool SvgScale(float scaleX, float scaleY) {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
 
             nWidth *= scaleX;
             nHeight *= scaleY;
+
+            for (int i = 0; i < pointArray.Length; i++) {
+                pointArray[i].X *= scaleX;
+                pointArray[i].Y *= scaleY;
+            }
 
             // 完成编辑操作
             SvgEnd();
@@ -720,8 +739,8 @@ namespace SVGLib {
                 float y = 0;
                 string strPoints = "";
                 for (int i = 0; i < pointArray.Length; i++) {
-                    x = pointArray[i].X + m_nXCenter;
-                    y = pointArray[i].Y + m_nYCenter;
+                    x = pointArray[i].X;
+                    y = pointArray[i].Y;
 
                     strPoints += x.ToString("f2", localFormatProvider) +
                         "," + y.ToString("f2", localFormatProvider) + " ";
