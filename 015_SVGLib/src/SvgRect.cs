@@ -165,6 +165,7 @@ namespace SVGLib
                     -nWidth / 2,
                     -nHeight / 2,
                     nWidth, nHeight);
+                pencil.Dispose();
             }
             else
             {
@@ -189,7 +190,10 @@ namespace SVGLib
 
             PointF[] p = new PointF[1];
             p[0].X = p[0].Y = 0;
-            g.Transform.TransformPoints(p);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(p);
+            }
             m_nXRealCenter = p[0].X;
             m_nYRealCenter = p[0].Y;
 
@@ -450,6 +454,8 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             nWidth *= scaleX;
             nHeight *= scaleY;
             SvgEnd();
