@@ -268,7 +268,10 @@ namespace SVGLib
             // center is actually drawn. That position is kept in m_nXRealCenter/m_nYRealCenter.
             PointF[] ptrfArray = new PointF[1];
             ptrfArray[0].X = ptrfArray[0].Y = 0.0f;
-            g.Transform.TransformPoints(ptrfArray);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(ptrfArray);
+            }
             this.m_nXRealCenter = ptrfArray[0].X;
             this.m_nYRealCenter = ptrfArray[0].Y;
 
@@ -582,7 +585,7 @@ namespace SVGLib
             // added, length*3 + 16 always fits.
             PointF[] tempPoints = new PointF[this.pointArray0.Length * 3 + 16];
             // Only the first scaled point is copied unchanged. Every later output point is a
-            // smoothed sample; the scaled original points themselves are not emitted.
+            // smoothed sample, except around erased points, where the scaled point is emitted.
             pointArray[0].X = tempPoints[0].X = (float)(xRefer * pointArray0[0].X);
             pointArray[0].Y = tempPoints[0].Y = (float)(yRefer * pointArray0[0].Y);
             
@@ -593,6 +596,12 @@ namespace SVGLib
                 // least 2).
                 pointArray[i].X = (float)(xRefer * pointArray0[i].X);
                 pointArray[i].Y = (float)(yRefer * pointArray0[i].Y);
+                if (bRubber && (pointArray0[i].IsEmpty || pointArray0[i - 1].IsEmpty || (i > 1 && pointArray0[i - 2].IsEmpty)))
+                {
+                    tempPoints[nCount] = pointArray0[i].IsEmpty ? PointF.Empty : pointArray[i];
+                    nCount++;
+                    continue;
+                }
                 // 采用样条曲线平滑       
                 double dis = (pointArray[i].X - pointArray[i - 1].X) * (pointArray[i].X - pointArray[i - 1].X)
                     + (pointArray[i].Y - pointArray[i - 1].Y) * (pointArray[i].Y - pointArray[i - 1].Y);
@@ -862,13 +871,35 @@ namespace SVGLib
         public override bool SvgScale(float scaleX, float scaleY)
         {
             // The center position and the size are scaled by the same factors; for example, center
-            // x 100 with scaleX 1.5 becomes 150. The center-relative points are not changed here.
+            // x 100 with scaleX 1.5 becomes 150. The center-relative points and rectangles follow.
             // SvgEnd then makes the result the new baseline and writes it out.
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
 
             nWidth *= scaleX;
             nHeight *= scaleY;
+            for (int i = 0; i < pointArray.Length; i++)
+            {
+                pointArray[i].X *= scaleX;
+                pointArray[i].Y *= scaleY;
+            }
+
+            m_rectBounding = new RectangleF(-(nWidth) / 2.0f, -(nHeight) / 2.0f, (nWidth), (nHeight));
+            m_rectBounding.Inflate(nStrokeWidth / 2.0f, nStrokeWidth / 2.0f);
+
+            float nTemp1 = -m_nRotateCircleRadius;
+            float nTemp2 = -m_nRotateCircleHeight - 2 * m_nRotateCircleRadius - (nHeight / 2.0f);
+            m_rectMidtop = new RectangleF(nTemp1, nTemp2, 2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
+
+            nTemp1 = +(nWidth) / 2.0f;
+            nTemp2 = +(nHeight) / 2.0f;
+            m_rectRightbottom = new RectangleF(nTemp1, nTemp2, 2 * m_nRotateCircleRadius, 2 * m_nRotateCircleRadius);
+
+            nTemp1 = -((nWidth) - nStrokeWidth) / 2.0f;
+            nTemp2 = ((nHeight) - nStrokeWidth) / 2.0f;
+            m_rectLink = new RectangleF(nTemp1, nTemp2 - m_nLinkRectangleLen, m_nLinkRectangleLen, m_nLinkRectangleLen);
             
             // 计算缩放处理后点散点
             SvgEnd();
@@ -994,8 +1025,8 @@ namespace SVGLib
                 string sTemp = "";
                 for (int i = 0; i < pointArray.Length; i++)
                 {
-                    tempX = pointArray[i].X + m_nXCenter;
-                    tempY = pointArray[i].Y + m_nYCenter;
+                    tempX = pointArray[i].X;
+                    tempY = pointArray[i].Y;
                     sTemp = sTemp + tempX.ToString("f2", SvgElement.localFormatProvider) + ","
                         + tempY.ToString("f2", SvgElement.localFormatProvider) + " ";
                 }
