@@ -215,6 +215,9 @@ namespace SVGLib
                 solid_brush = new System.Drawing.SolidBrush(Color.FromArgb(255, 0, 0, 0));
                 string show_string = (i / 40).ToString();
                 g.DrawString(show_string, drawFont, solid_brush, new PointF((float)(rect.Left + i), (float)(rect.Top + 20)), drawFormat);
+                drawFont.Dispose();
+                drawFormat.Dispose();
+                solid_brush.Dispose();
             }
             blackPen.Dispose();
         }
