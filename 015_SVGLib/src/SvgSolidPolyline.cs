@@ -154,7 +154,10 @@ namespace SVGLib
 
             PointF[] pts = new PointF[1];
             pts[0].X = pts[0].Y = 0.0f;
-            g.Transform.TransformPoints(pts);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(pts);
+            }
             m_nXRealCenter = pts[0].X;
             m_nYRealCenter = pts[0].Y;
 
@@ -313,6 +316,12 @@ namespace SVGLib
             {
                 pointArray[i].X = (float)(nXWidth * pointArray0[i].X);
                 pointArray[i].Y = (float)(nYHeight * pointArray0[i].Y);
+                if (bRubber && (pointArray0[i].IsEmpty || pointArray0[i - 1].IsEmpty || (i > 1 && pointArray0[i - 2].IsEmpty)))
+                {
+                    arrPts[count] = pointArray0[i].IsEmpty ? PointF.Empty : pointArray[i];
+                    count++;
+                    continue;
+                }
 
                 double d = (pointArray[i].X - pointArray[i - 1].X) * (pointArray[i].X - pointArray[i - 1].X) +
                     (pointArray[i].Y - pointArray[i - 1].Y) * (pointArray[i].Y - pointArray[i - 1].Y);
@@ -539,8 +548,15 @@ namespace SVGLib
         {
             this.m_nXCenter *= scaleX;
             this.m_nYCenter *= scaleY;
+            this.m_nXRotateCenter *= scaleX;
+            this.m_nYRotateCenter *= scaleY;
             this.nWidth *= scaleX;
             this.nHeight *= scaleY;
+            for (int i = 0; i < this.pointArray.Length; i++)
+            {
+                this.pointArray[i].X *= scaleX;
+                this.pointArray[i].Y *= scaleY;
+            }
             this.SvgEnd();
             return true;
         }
@@ -653,8 +669,8 @@ namespace SVGLib
                 string sPoints = "";
                 for (int i = 0; i < this.pointArray.Length; i++)
                 {
-                    x = this.pointArray[i].X + this.m_nXCenter;
-                    y = this.pointArray[i].Y + this.m_nYCenter;
+                    x = this.pointArray[i].X;
+                    y = this.pointArray[i].Y;
 
                     sPoints += x.ToString("f2", SvgElement.localFormatProvider);
                     sPoints += ",";
