@@ -114,12 +114,15 @@ namespace SVGLib
 
                     if (Fill != Color.Transparent)
                     {
-                        g.DrawString(m_strElementValue, tspanFont, new SolidBrush(Fill), rectF, format);
+                        using (SolidBrush szBrush = new SolidBrush(Fill))
+                            g.DrawString(m_strElementValue, tspanFont, szBrush, rectF, format);
                     }
                     else
                     {
-                        g.DrawString(m_strElementValue, tspanFont, new SolidBrush(Color.Black), rectF, format);
+                        using (SolidBrush szBrush = new SolidBrush(Color.Black))
+                            g.DrawString(m_strElementValue, tspanFont, szBrush, rectF, format);
                     }
+                    format.Dispose();
                 }
             }
         }
