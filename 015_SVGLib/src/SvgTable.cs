@@ -266,7 +266,7 @@ namespace SVGLib
 				eleSvg1 = eleSvg1.getNext();
 				if (eleSvg1 != null && eleSvg1.getElementType() == SvgElementType.typePath)
 				{
-					eleSvg1 = eleSvg1.getNext();
+					continue;
 				}
 				else if (eleSvg1 != null)
 				{
@@ -383,6 +383,7 @@ namespace SVGLib
 			Graphics g = Graphics.FromImage(image);
 			SetRotateCenter(g, new PointF(m_nXCenter + nXrotCenter, m_nYCenter + nYrotCenter));
 			g.Dispose();
+			image.Dispose();
 			return true;
 		}
 		#endregion
@@ -418,7 +419,10 @@ namespace SVGLib
 			}
 
             PointF[] pts = new PointF[1] { new PointF(0, 0) };
-            g.Transform.TransformPoints(pts);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(pts);
+            }
             m_nXRealCenter = pts[0].X;
             m_nYRealCenter = pts[0].Y;
 
@@ -540,6 +544,7 @@ namespace SVGLib
 
                 svgEle.m_bSelected = false;
                 m_doc.DeleteElement((int)lstSelSvgID[i]);
+                elementsList.Remove(lstSelSvgID[i]);
             }
         }
 		#region SvgPan 平移
@@ -566,8 +571,8 @@ namespace SVGLib
 				eleSvg1 = eleSvg1.getNext();
 			}
 			
-			this.m_nXCenter = this.m_nXRotateCenter + nDx;
-			this.m_nYCenter = this.m_nYRotateCenter + nDy;
+			this.m_nXCenter += nDx;
+			this.m_nYCenter += nDy;
 			this.m_nXRotateCenter += nDx;
 			this.m_nYRotateCenter += nDy;
 
@@ -768,7 +773,7 @@ namespace SVGLib
                     eleSvg1.SvgPan0(nx2, ny2);
                 }
                 SvgElement child = eleSvg1.getChild();
-                if (child != null)
+                if (child != null && eleSvg1 is SvgCell && child is SvgText)
                 {
                     child.m_nXCenter = eleSvg1.m_nXCenter;
                     child.m_nYCenter = eleSvg1.m_nYCenter;
@@ -992,7 +997,7 @@ namespace SVGLib
 				eleSvg1.SvgStretch0(dXref, dYref);
 
                 SvgElement eleText = eleSvg1.getChild();
-                if (eleText != null)
+                if (eleText != null && eleSvg1 is SvgCell && eleText is SvgText)
                 {
                     eleText.m_nXCenter = eleSvg1.m_nXCenter;
                     eleText.m_nYCenter = eleSvg1.m_nYCenter;
