@@ -125,7 +125,10 @@ namespace SVGLib
 
             PointF[] points=new PointF[4];
             points[0].X = points[0].Y = 0;
-            g.Transform.TransformPoints(points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(points);
+            }
             m_nXRealCenter = points[0].X;
             m_nYRealCenter = points[0].Y;
 
@@ -248,6 +251,7 @@ namespace SVGLib
                 Fill = Color.FromArgb(m_nFillOpacity,Fill);
                 Brush hbr = new SolidBrush(Fill);
                 g.FillPolygon(hbr, points);
+                hbr.Dispose();
 
                 Stroke = Color.FromArgb(m_nStrokeOpacity,Stroke);
 
@@ -599,6 +603,8 @@ namespace SVGLib
         {
             m_nXCenter = m_nXCenter * scaleX;
             m_nYCenter = m_nYCenter * scaleY;
+            m_nXRotateCenter = m_nXRotateCenter * scaleX;
+            m_nYRotateCenter = m_nYRotateCenter * scaleY;
 
             nWidth = nWidth * scaleX;
             nHeight = nHeight * scaleY;
@@ -1067,6 +1073,8 @@ namespace SVGLib
                 case SvgOperation.OperationType.OperationType_Stretch:
                     SvgOperationStretch svgOperStretch = new SvgOperationStretch(type, this);
                     svgOperStretch.point = m_ptStretchCurrent;
+
+                    svgOper = svgOperStretch;
 
                     break;
                 case SvgOperation.OperationType.OperationType_Create:
