@@ -78,6 +78,10 @@ namespace TraceBook
 					// version.
 					strPathValue = "";
 				}
+				else
+				{
+					strPath = key.GetValue("Path", "").ToString();
+				}
 
 			}
 			catch(Exception e)
