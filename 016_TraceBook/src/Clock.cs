@@ -72,6 +72,16 @@ namespace TraceBook
 				{
 					components.Dispose();
 				}
+				if(m_FillBrush != null)
+				{
+					m_FillBrush.Dispose();
+					m_FillBrush = null;
+				}
+				if(m_RectBrush != null)
+				{
+					m_RectBrush.Dispose();
+					m_RectBrush = null;
+				}
 			}
 			base.Dispose(disposing);
 		}
