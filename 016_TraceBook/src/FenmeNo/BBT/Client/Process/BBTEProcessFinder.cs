@@ -39,6 +39,7 @@ namespace FenmeNo.BBT.Client.Process
 			string sProcessPath, sAppPath;
 			if(collectProcesses.Count > 0)
 			{
+				enumProcesses.Reset();
 				// loop through each object
 				while(enumProcesses.MoveNext())
 				{
@@ -76,6 +77,7 @@ namespace FenmeNo.BBT.Client.Process
 			string sProcessName, sAppName;
 			if(collectProcesses.Count > 0)
 			{
+				enumProcesses.Reset();
 				// loop through each object
 				while(enumProcesses.MoveNext())
 				{
