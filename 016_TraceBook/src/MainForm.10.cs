@@ -24,9 +24,9 @@ namespace TraceBook
             pts[2] = new PointF(e.Bounds.Left + e.Bounds.Width / 2 + 8, e.Bounds.Y + (float)25.33);
 
             if ((e.State & DrawItemState.Selected) != 0)
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, e.Bounds);
             else
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.Brushes.White, e.Bounds);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.DrawPolygon(pen, pts);
             pen.Dispose();
@@ -48,9 +48,9 @@ namespace TraceBook
             pts[3] = new Point(e.Bounds.Left + 9, e.Bounds.Top + e.Bounds.Height / 2);
 
             if ((e.State & DrawItemState.Selected) != 0)
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, e.Bounds);
             else
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.Brushes.White, e.Bounds);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.DrawPolygon(pen, pts);
             pen.Dispose();
@@ -80,9 +80,9 @@ namespace TraceBook
             pts[4].Y = top + (float)7.27 + 5;
     
             if ((e.State & DrawItemState.Selected) != 0)
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, e.Bounds);
             else
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.Brushes.White, e.Bounds);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.DrawPolygon(pen, pts);
             pen.Dispose();
@@ -114,9 +114,9 @@ namespace TraceBook
             pts[5].Y = top +(float) 5+(float)5;
 
             if ((e.State & DrawItemState.Selected) != 0)
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, e.Bounds);
             else
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(System.Drawing.Brushes.White, e.Bounds);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.DrawPolygon(pen, pts);
             pen.Dispose();
@@ -128,12 +128,12 @@ namespace TraceBook
         {
             if (e.Alt == true || e.Control == true || e.Shift == true)
             {
-                if (e.KeyCode == Keys.Z) // Undo
+                if (e.KeyCode == Keys.Z && (e.Alt || e.Control)) // Undo
                 {
                     traceBookDoc.CancelOper();
                     tracePanel.Refresh();
                 }
-                else if (e.KeyCode == Keys.S)
+                else if (e.KeyCode == Keys.S && (e.Alt || e.Control))
                 {
                     Save();
                 }
@@ -716,6 +716,7 @@ namespace TraceBook
                 cacheIds[p] = (int)tracePanel.m_lstSelSvgID[nSel][i];
             }
             g.Dispose();
+            image.Dispose();
             Ybase = cacheBases[0];
             Yb = cacheBases[cacheBases.Length - 1];
             Yt = (Yb - Ybase) / (cacheIds.Length - 1);
@@ -796,6 +797,7 @@ namespace TraceBook
                 cacheIds[p] = (int)tracePanel.m_lstSelSvgID[nSel][i];
             }
             g.Dispose();
+            image.Dispose();
             Xbase = cacheBases[0];
             Xr = cacheBases[cacheBases.Length - 1];
             Xl = (Xr - Xbase) / (cacheIds.Length - 1);
