@@ -52,13 +52,10 @@ namespace TraceBook
                                         + (pSvgElemTmp.m_bTranslated ? pSvgElemTmp.m_nYTranslateDist : 0);
                             }
                             strMyData += "@" + pSvgElemTmp.GetXML();
-                            if (i == nModCount - 1)
-                            {
-                                strMyData += "@" + fOrgX.ToString(localFormatProvider)
-                                             + "," + fOrgY.ToString(localFormatProvider);
-                            }
                         }
                     }
+                    strMyData += "@" + fOrgX.ToString(localFormatProvider)
+                                 + "," + fOrgY.ToString(localFormatProvider);
                 }
             }
            
@@ -71,12 +68,11 @@ namespace TraceBook
         {
             OpenClipboard(IntPtr.Zero);
 
-            IntPtr MetaFileHandle = (IntPtr)GetClipboardData(3);
+            IntPtr MetaFileHandle = (IntPtr)GetClipboardData(14);
             Metafile meta = null;
             if (MetaFileHandle != IntPtr.Zero)
             {
-                MessageBox.Show(MetaFileHandle.ToString());
-                meta = new Metafile(MetaFileHandle, true);
+                meta = new Metafile(MetaFileHandle, false);
             }
             CloseClipboard();
             return meta;
@@ -243,8 +239,12 @@ namespace TraceBook
         }
         private System.Drawing.Image getImage()
         {
-            Image bm = new System.Drawing.Imaging.Metafile(Graphics.FromHwnd(tracePanel.Handle).GetHdc(),
+            Graphics gRef = Graphics.FromHwnd(tracePanel.Handle);
+            IntPtr hdcRef = gRef.GetHdc();
+            Image bm = new System.Drawing.Imaging.Metafile(hdcRef,
                 System.Drawing.Imaging.EmfType.EmfOnly);
+            gRef.ReleaseHdc(hdcRef);
+            gRef.Dispose();
             Graphics g = Graphics.FromImage(bm);
             for (int j = 0; j < 4; j++)
             {
@@ -379,6 +379,8 @@ namespace TraceBook
             menuItem_Draw_Sort_SetBottomLevel.Enabled = false;
             menuItem_Draw_Sort_LevelUp.Enabled = false;
             menuItem_Draw_Sort_CancelSetBk.Enabled = false;
+            menuItem_Draw_Sort_SetBk.Enabled = false;
+            menuItem_Draw_Sort_LevelDown.Enabled = false;
             menuItemCntMerge.Enabled = false;
             menuItemCntCancelMerge.Enabled = false;
             menuItemCntBottomLevel.Enabled = false;
@@ -394,6 +396,7 @@ namespace TraceBook
             menuItemCntClearPage.Enabled = false;
             menuItemLockText.Enabled = false;
             menuItemCntSelPage.Enabled = false;
+            menuItemCntProperty.Enabled = false;
             if (tracePanel.m_lstSelSvgID[nTemp].Count > 0)
             {
                 menuItemLockText.Enabled = true;
@@ -475,7 +478,7 @@ namespace TraceBook
                 menuItemCntTopLevel.Enabled = true;
                 menuItemCntPrevLevel.Enabled = true;
                 menuItemCntMakeBK.Enabled = true;
-                menuItem_Edit_Paste.Enabled = true;
+                menuItem_Edit_Cut.Enabled = true;
                 menuItem_Edit_Copy.Enabled = true;
                 menuItem_Edit_Delete.Enabled = true;
                 menuItem_Draw_Sort_SetTopLevel.Enabled = true;
@@ -521,6 +524,7 @@ namespace TraceBook
             dlg.PrinterSettings.MinimumPage = 1;
             dlg.PrinterSettings.MaximumPage = traceBookDoc.m_SvgList.Count;
             dlg.ShowHelp = true;
+            docToPrint.PrinterSettings = dlg.PrinterSettings;
             dlg.Document = docToPrint;
             DialogResult result = dlg.ShowDialog();
             if (result == DialogResult.OK)
