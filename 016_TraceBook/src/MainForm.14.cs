@@ -159,6 +159,7 @@ namespace TraceBook
 
             Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
             object o = rk.GetValue("language");
+            rk.Close();
             int lcid = System.Globalization.CultureInfo.CurrentUICulture.LCID;
             if ((o != null && Convert.ToInt32(o) == 0) || (o == null && (lcid == 4 || lcid == 2052)))
             {
@@ -552,6 +553,7 @@ namespace TraceBook
                 }
             }
             g.Dispose();
+            image.Dispose();
             tracePanel.Refresh();
         }
 
@@ -633,7 +635,7 @@ namespace TraceBook
             DialogResult ret = dlg.ShowDialog();
             if(ret == DialogResult.OK)
             {
-                traceBookTemple.m_bTempleIsDirty = true;
+                if(traceBookTemple != null) traceBookTemple.m_bTempleIsDirty = true;
                 foreach(string path in dlg.FileNames)
                 {
                     if(traceBookTemple != null)
