@@ -717,6 +717,7 @@ namespace TraceBook
             e.Graphics.DrawLine(pen, p1, p2);
 
             pen.Dispose();
+            bigArrow.Dispose();
 
         }
 
@@ -742,6 +743,7 @@ namespace TraceBook
                 Color.FromArgb(255, 255, 0, 0), Color.FromArgb(255, 0, 0, 255));
             e.Graphics.FillPath(brush, path);
             path.Dispose();
+            brush.Dispose();
 
         }
 
