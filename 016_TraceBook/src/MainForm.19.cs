@@ -128,8 +128,8 @@ namespace TraceBook
                         for (int j = 0; j < m_nSort; j++)
                         {
                             #region
-                            float x = nLeft + i * nHeight;
-                            float y = nTop + j * nWidth;
+                            float x = nLeft + j * nWidth;
+                            float y = nTop + i * nHeight;
                             float height = nHeight;
                             float width = nWidth;
                             SVGLib.SvgCell cell = traceBookDoc.m_svg.AddCell(traceBookDoc.m_parentSvgEle);
@@ -167,6 +167,7 @@ namespace TraceBook
                 }
                 tbl.m_bTable = false;
             }
+            tbl.Dispose();
         }
 
 
