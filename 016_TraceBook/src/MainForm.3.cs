@@ -32,14 +32,15 @@ namespace TraceBook
                 //声明查询条件
                 System.Management.ObjectQuery _condition = new System.Management.ObjectQuery("select AddressWidth from Win32_Processor");
                 //声明查询语句
-                System.Management.ManagementObjectSearcher _search = new System.Management.ManagementObjectSearcher(_operateScope, _condition);
-                System.Management.ManagementObjectCollection _Hardinformation = _search.Get();
-
-                //生成查询
-                foreach (System.Management.ManagementObject _mInformation in _Hardinformation)
+                using (System.Management.ManagementObjectSearcher _search = new System.Management.ManagementObjectSearcher(_operateScope, _condition))
+                using (System.Management.ManagementObjectCollection _Hardinformation = _search.Get())
                 {
-                    //获取CPU所属的系统位数
-                    string_32 = _mInformation["AddressWidth"].ToString();
+                    //生成查询
+                    foreach (System.Management.ManagementObject _mInformation in _Hardinformation)
+                    {
+                        //获取CPU所属的系统位数
+                        string_32 = _mInformation["AddressWidth"].ToString();
+                    }
                 }
                 if (string_32 == "64")
                 {
@@ -368,8 +369,6 @@ namespace TraceBook
             {
 				m_bRamble = false;
 
-                if (tracePanel.m_bOperating[who])
-                    return;
 
                 bool second = false;
                 if (m.Msg == 1229)
@@ -400,6 +399,9 @@ namespace TraceBook
                         }
                     }
                 }
+                if (tracePanel.m_bOperating[round])
+                    return;
+
                 ToolBarDownSelect(round);
                 
                 if (tbUpMultiPen_new.Checked)
