@@ -552,7 +552,7 @@ namespace TraceBook
                                 for (int j = 0; j < arrSvg.Count; j++)
                                 {
                                     pSvg = (SVGLib.SvgElement)arrSvg[j];
-                                    fXAbs = pSvg.m_nXCenter0 + 1230f - (i * (30 + i * 5));
+                                    fXAbs = pSvg.m_nXCenter0 + 1235f - (i * (30 + i * 5));
                                     fYAbs = pSvg.m_nYCenter0 - 520f + i * 40;
                                     pSvg.SvgPanABS(fXAbs, fYAbs);
                                 }
