@@ -71,7 +71,7 @@ namespace TraceBook
 			
 			// checkVistaUAC
 			Version version = Environment.OSVersion.Version;
-			if( version.Major >= 5 && version.Minor >= 3 )
+			if( version.Major > 5 || ( version.Major == 5 && version.Minor >= 3 ) )
 			{
 				ShellExecute ( IntPtr.Zero,"runas", scFile, "", "" , 5);
 			}
@@ -727,7 +727,10 @@ namespace TraceBook
                     ((SvgImage)svgEle).Width = "600";
                     ((SvgImage)svgEle).Height = "300";
                     ((SvgElement)(SvgImage)svgEle).FinishEleAttr();
-                    svgEle.SetRotateCenter(Graphics.FromHwnd(this.Handle), new PointF(350, 400));
+                    using (Graphics g = Graphics.FromHwnd(this.Handle))
+                    {
+                        svgEle.SetRotateCenter(g, new PointF(350, 400));
+                    }
                     tracePanel.Refresh();
                 }
             }
@@ -815,7 +818,10 @@ namespace TraceBook
                     ((SvgImage)svgEle).Height = "200";
                     ((SvgImage)svgEle).bCompasses = true;
                     ((SvgElement)(SvgImage)svgEle).FinishEleAttr();
-                    svgEle.SetRotateCenter(Graphics.FromHwnd(this.Handle), new PointF(250, 300));
+                    using (Graphics g = Graphics.FromHwnd(this.Handle))
+                    {
+                        svgEle.SetRotateCenter(g, new PointF(250, 300));
+                    }
                     svgEle.SvgEnd();
                     tracePanel.Refresh();
                 }
@@ -865,7 +871,7 @@ namespace TraceBook
 				richTextBoxEx.Height						= 62;
 				richTextBoxEx.Width							= 300;
 				richTextBoxEx.Show();
-				richTextBoxEx.richTextBox1.SelectionFont = new Font (richTextBoxEx.richTextBox1.SelectionFont.FontFamily , 22);
+				richTextBoxEx.richTextBox1.SelectionFont = new Font ((richTextBoxEx.richTextBox1.SelectionFont ?? richTextBoxEx.richTextBox1.Font).FontFamily , 22);
 				richTextBoxEx.richTextBox1.AppendText (calc.m_strEquation);
 				richTextBoxEx.Focus ();
 			}
