@@ -191,11 +191,11 @@ namespace TraceBook
             pt1 = new System.Drawing.Point(e.Bounds.Right, e.Bounds.Top+(e.Bounds.Height/2));            
             if( e.State == (DrawItemState.NoAccelerator | DrawItemState.Selected) )
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
             }
             e.Graphics.DrawLine(penLine, pt0, pt1);        
             penLine.Dispose();
@@ -215,11 +215,11 @@ namespace TraceBook
             pt1 = new System.Drawing.Point( e.Bounds.Right,   e.Bounds.Top+(e.Bounds.Height/2) );  
             if( e.State == (DrawItemState.NoAccelerator | DrawItemState.Selected) )
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
             }
             e.Graphics.DrawLine(penLine, pt0, pt1);
             penLine.Dispose();
@@ -239,11 +239,11 @@ namespace TraceBook
             pt1 = new System.Drawing.Point( e.Bounds.Right,   e.Bounds.Top+(e.Bounds.Height/2) );
             if( e.State == (DrawItemState.NoAccelerator | DrawItemState.Selected) )
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
             }
             e.Graphics.DrawLine(penLine, pt0, pt1);
             penLine.Dispose();
@@ -263,11 +263,11 @@ namespace TraceBook
             pt1 = new System.Drawing.Point( e.Bounds.Right,   e.Bounds.Top+(e.Bounds.Height/2) );  
             if( e.State == (DrawItemState.NoAccelerator | DrawItemState.Selected) )
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
             }
             e.Graphics.DrawLine(penLine, pt0, pt1);
             penLine.Dispose();
@@ -287,11 +287,11 @@ namespace TraceBook
             pt1 = new System.Drawing.Point( e.Bounds.Right,   e.Bounds.Top+(e.Bounds.Height/2) );  
             if( e.State == (DrawItemState.NoAccelerator | DrawItemState.Selected) )
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
             }
             e.Graphics.DrawLine(penLine, pt0, pt1);
             penLine.Dispose();
@@ -607,9 +607,12 @@ namespace TraceBook
                                     traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
                                         m_nIndexSvg, lstAttrID);
                                     lstAttrID.Clear();
-                                    ((SvgText)eleSvg0).updateFontAttr(traceBookDoc.m_FontFamily.Name, -1,
-                                        -1, isBtnDown ? 1 : 0, -1, -1, Color.Transparent, -1,
-                                        System.Drawing.Graphics.FromHwnd(this.Handle));
+                                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+                                    {
+                                        ((SvgText)eleSvg0).updateFontAttr(traceBookDoc.m_FontFamily.Name, -1,
+                                            -1, isBtnDown ? 1 : 0, -1, -1, Color.Transparent, -1,
+                                            g);
+                                    }
                                 }
                             }
                         }
@@ -619,9 +622,12 @@ namespace TraceBook
                             traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
                                 m_nIndexSvg, lstAttrID);
                             lstAttrID.Clear();
-                            ((SvgText)eleSvg).updateFontAttr(traceBookDoc.m_FontFamily.Name, -1,
-                                -1, isBtnDown ? 1 : 0, -1, -1, Color.Transparent, -1,
-                                System.Drawing.Graphics.FromHwnd(this.Handle));
+                            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+                            {
+                                ((SvgText)eleSvg).updateFontAttr(traceBookDoc.m_FontFamily.Name, -1,
+                                    -1, isBtnDown ? 1 : 0, -1, -1, Color.Transparent, -1,
+                                    g);
+                            }
                         }
                     }
                 }
@@ -632,6 +638,10 @@ namespace TraceBook
     
         public void ToolBarDownItalic()
         {
+            if (traceBookDoc == null)
+            {
+                return;
+            }
             if (traceBookDoc.m_FontFamily.Name.StartsWith("Monotype Corsiva"))
             {
                 return;
@@ -686,9 +696,12 @@ namespace TraceBook
                                     traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
                                         m_nIndexSvg, lstAttrID);
                                     lstAttrID.Clear();
-                                    ((SvgText)eleSvg0).updateFontAttr(null, -1, isBtnDown ? 1 : 0, -1,
-                                        -1, -1, Color.Transparent, -1,
-                                        System.Drawing.Graphics.FromHwnd(this.Handle));
+                                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+                                    {
+                                        ((SvgText)eleSvg0).updateFontAttr(null, -1, isBtnDown ? 1 : 0, -1,
+                                            -1, -1, Color.Transparent, -1,
+                                            g);
+                                    }
                                 }
                             }
                         }
@@ -698,9 +711,12 @@ namespace TraceBook
                             traceBookDoc.AddCancelStruct(CancelOperStruct._CancelOperType._SvgEleTextModify,
                                 m_nIndexSvg, lstAttrID);
                             lstAttrID.Clear();
-                            ((SvgText)eleSvg).updateFontAttr(null, -1, isBtnDown ? 1 : 0, -1,
-                                -1, -1, Color.Transparent, -1,
-                                System.Drawing.Graphics.FromHwnd(this.Handle));
+                            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+                            {
+                                ((SvgText)eleSvg).updateFontAttr(null, -1, isBtnDown ? 1 : 0, -1,
+                                    -1, -1, Color.Transparent, -1,
+                                    g);
+                            }
                         }
                     }
                 }
