@@ -40,7 +40,7 @@ namespace TraceBook
                     {
                         string sTab = resource.GetString("book_toolbox_thumbnail");
                         AddItemToTB(sTab + (nIndexThumbnail + countDeleted + 1).ToString(localFormatProvider), nIndexThumbnail, 2);
-                        ((SvgDoc)traceBookDoc.m_SvgList[nIndexThumbnail]).GetSvgRoot().Id = sTab + (nIndexThumbnail + 1).ToString(localFormatProvider);
+                        ((SvgDoc)traceBookDoc.m_SvgList[nIndexThumbnail]).GetSvgRoot().Id = sTab + (nIndexThumbnail + countDeleted + 1).ToString(localFormatProvider);
                     }
                     else
                     {
@@ -83,8 +83,8 @@ namespace TraceBook
                     if (sInfoID == null || sInfoID.Length == 0)
                     {
                         string sTab = resource.GetString("book_toolbox_thumbnail");
-                        AddItemToTB(sTab + index.ToString(localFormatProvider), index, 2);
-                        ((SvgDoc)traceBookDoc.m_SvgList[index]).GetSvgRoot().Id = sTab + index.ToString(localFormatProvider);
+                        AddItemToTB(sTab + (index + 1).ToString(localFormatProvider), index, 2);
+                        ((SvgDoc)traceBookDoc.m_SvgList[index]).GetSvgRoot().Id = sTab + (index + 1).ToString(localFormatProvider);
                     }
                     else
                     {
@@ -241,6 +241,10 @@ namespace TraceBook
 					if (traceBookTemple.SaveDocument() == false)
 						return;
 			    }
+			    else if(result == DialogResult.Cancel)
+			    {	// cancel
+					return;
+				}
 			}
 
             ClearSvg();
@@ -465,6 +469,37 @@ namespace TraceBook
 							m_pptAnalyzer.AnalyzePresentations();
 
 							m_pptAnalyzer.ClosePowerPoint();
+						}
+						else if (dlg.FileName.EndsWith(".tmk", true, null))
+						{
+							int nPrevSvgListCount = traceBookDoc.m_SvgList.Count;
+							if ((traceBookDoc != null) && (traceBookDoc.OpenPageTempleDocument(dlg.FileName) == true))
+							{
+								int totalSvgCount = traceBookDoc.m_SvgList.Count;
+								for (int i=nPrevSvgListCount; i<totalSvgCount; i++)
+								{
+									if (traceBookDoc.m_svg != null)
+									{
+										traceBookDoc.m_svg.StopAnimatorImage();
+									}
+
+									traceBookDoc.m_svg = (SvgDoc)traceBookDoc.m_SvgList[i];
+									traceBookDoc.m_svg.StartAnimatorImage();
+									traceBookDoc.m_nSvgIndex = i;
+									traceBookDoc.m_parentSvgEle = traceBookDoc.m_svg.GetSvgTopGroup();
+									traceBookDoc.m_parentBackSvgEle = traceBookDoc.m_svg.GetSvgBottomGroup();
+
+									CreateThumbnailImage(i);
+								}
+
+								m_nTotalSvg = totalSvgCount;
+								if (m_nIndexSvg < 0)
+									m_nIndexSvg = 0;
+								traceBookDoc.SetCurSvg(m_nIndexSvg);
+
+								traceBookDoc.m_bIsDirty = true;
+								tracePanel.Refresh();
+							}
 						}
 						else
 						{
@@ -780,6 +815,7 @@ namespace TraceBook
                         toolBox.EnableButton(1, true);
                         menuItem_View_NextPage.Enabled = true;
                         traceBookDoc.m_bIsDirty = true;
+                        MakeThumbnailImage();
                     }
                 }
                 catch (Exception)
@@ -798,6 +834,7 @@ namespace TraceBook
                         toolBox.EnableButton(1, true);
                         menuItem_View_NextPage.Enabled = true;
                         traceBookDoc.m_bIsDirty = true;
+                        MakeThumbnailImage();
                     }
                 }
                 catch (Exception ex)
