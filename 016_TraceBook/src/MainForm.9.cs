@@ -62,7 +62,8 @@ namespace TraceBook
                     {
                         bitmap.Save(saveFileDialog.FileName, System.Drawing.Imaging.ImageFormat.Tiff);
                     }
-                    catch (Exception){
+                    catch (Exception ex){
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -122,7 +123,10 @@ namespace TraceBook
                 rLocalMachine = Registry.LocalMachine;
                 rAdobeAR = rLocalMachine.OpenSubKey(@"SOFTWARE\Adobe\Acrobat Reader", false);
                 if (rAdobeAR != null)
+                {
                     pdfInstalled = true;
+                    rAdobeAR.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -147,6 +151,7 @@ namespace TraceBook
             Object objPath, objPageCount;
             objPath = rkey.GetValue("TRACEPrintPath");
             objPageCount = rkey.GetValue("TRACEPrintPageCount");
+            rkey.Close();
             szPath = (string)objPath;
             PageCount = (int)objPageCount;
             return szPath;
@@ -178,10 +183,16 @@ namespace TraceBook
                 wordApp.ActivePrinter = "TRACEPrint";
 
                 IntPtr ExcelOk = CreateEvent(IntPtr.Zero, true, false, "Global\\TRACE_VIRTUALPRINT");
-                doc.Activate();
-                doc.PrintOut(ref falseObj, ref falseObj, ref range, ref bg, ref nullObj, ref nullObj, ref item, ref numberOfCopies, ref nullObj, ref pages, ref falseObj, ref nullObj, ref nullObj, ref falseObj, ref missVal, ref missVal, ref missVal, ref missVal);
-                WaitForSingleObject(ExcelOk, 800000);
-                CloseHandle(ExcelOk);
+                try
+                {
+                    doc.Activate();
+                    doc.PrintOut(ref falseObj, ref falseObj, ref range, ref bg, ref nullObj, ref nullObj, ref item, ref numberOfCopies, ref nullObj, ref pages, ref falseObj, ref nullObj, ref nullObj, ref falseObj, ref missVal, ref missVal, ref missVal, ref missVal);
+                    WaitForSingleObject(ExcelOk, 800000);
+                }
+                finally
+                {
+                    CloseHandle(ExcelOk);
+                }
                 m_szBmpSourcePath = this.GetPrintInfo(out m_nOfficePageCount);
 
                 wordApp.Quit(ref falseObj, ref nullObj, ref nullObj);
@@ -204,10 +215,10 @@ namespace TraceBook
             object Copy = (short)1;
             string Printer = "TRACEPrint";
             Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
+            System.Globalization.CultureInfo oldCI = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 excelApp.Visible = false;
-                System.Globalization.CultureInfo oldCI = System.Threading.Thread.CurrentThread.CurrentCulture;
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
                 Workbook book = excelApp.Workbooks.Open(fileName, falseVal, TrueVal,
                                      missing, missing, missing, missing,
@@ -216,9 +227,15 @@ namespace TraceBook
                 Worksheet sheet = ((Worksheet)book.Sheets[1]) as Worksheet;
 
                 IntPtr ExcelOk = CreateEvent(IntPtr.Zero, true, false, "Global\\TRACE_VIRTUALPRINT");
-                sheet.PrintOut(missing, missing, Copy, missing, Printer, falseVal, missing, missing);
-                WaitForSingleObject(ExcelOk, 800000);
-                CloseHandle(ExcelOk);
+                try
+                {
+                    sheet.PrintOut(missing, missing, Copy, missing, Printer, falseVal, missing, missing);
+                    WaitForSingleObject(ExcelOk, 800000);
+                }
+                finally
+                {
+                    CloseHandle(ExcelOk);
+                }
                 m_szBmpSourcePath = this.GetPrintInfo(out m_nOfficePageCount);
                 excelApp.Quit();
             }
@@ -227,6 +244,10 @@ namespace TraceBook
             {
                 excelApp.Quit();
                 System.Windows.Forms.MessageBox.Show(err.Message);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = oldCI;
             }
         }
 
@@ -257,7 +278,6 @@ namespace TraceBook
 
 		private void menuItem_Import_Click(object sender, System.EventArgs e)
 		{
-            New();
 			OpenFileDialog fileDialog = new OpenFileDialog();
 			fileDialog.Filter = "Word 2003(*.doc)|*.doc|Excel 2003(*.xls)|*.xls|PowerPoint 2003(*.ppt)|*.ppt|Word 2007-2010(*.docx)|*.docx|Excel 2007-2010(*.xlsx)|*.xlsx|PowerPoint 2007-2010(*.pptx)|*.pptx";
 			fileDialog.Title = "TRACEBook";
@@ -270,6 +290,7 @@ namespace TraceBook
 				return;
 			}
 			if (dr != DialogResult.OK) return;
+            New();
 			this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
 			string fileName = fileDialog.FileName.ToLower();
@@ -614,11 +635,14 @@ namespace TraceBook
                             SvgElement eleSvg = this.traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[nDoc][i]);
                             if (eleSvg.getElementType() == SvgElement.SvgElementType.typeText)
                             {
+                                using (Graphics g = Graphics.FromHwnd(this.Handle))
+                                {
                                 ((SvgText)eleSvg).updateFontAttr(fontDialog.Font.FontFamily.Name,
                                 (int)fontDialog.Font.Size, fontDialog.Font.Italic ? 1 : 0,
                                 fontDialog.Font.Bold ? 1 : 0, fontDialog.Font.Underline ? 1 : 0,
                                 fontDialog.Font.Strikeout ? 1 : 0, this.traceBookDoc.m_colorStroke[0], -1,
-                                Graphics.FromHwnd(this.Handle));
+                                g);
+                                }
                             }
                         }
                     }
