@@ -745,7 +745,7 @@ namespace TraceBook
 			// menuItemCntCancelMerge
 			// 
 			this.menuItemCntCancelMerge.Index = 7;
-			this.menuItemCntCancelMerge.Shortcut = System.Windows.Forms.Shortcut.CtrlR;
+			this.menuItemCntCancelMerge.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftN;
 			this.menuItemCntCancelMerge.Text = "取消组合(&N)";
 			this.menuItemCntCancelMerge.Click += new System.EventHandler(this.menuItemCntCancelMerge_Click);
 			// 
