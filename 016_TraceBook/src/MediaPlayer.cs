@@ -135,7 +135,7 @@ namespace TraceBook
 			if (nCmd == 0) {
 				if (m_graphBuilder != null) {
 					m_graphBuilder.Abort();
-					fPlaying = false;
+					Cleanup();
 				}
 				return;
 			}
@@ -232,7 +232,11 @@ namespace TraceBook
 					return false;
 				}
 				m_bCapture = false;
-				m_graphBuilder.RenderFile(filename, filename);
+				if (m_graphBuilder.RenderFile(filename, filename) < 0) {
+					fPlaying = true;
+					Cleanup();
+					return false;
+				}
 				AcquireGraphInterfaces();
 				m_objMediaEventEx.SetNotifyWindow(mainForm.Handle, WM_GRAPHNOTIFY, IntPtr.Zero);
 			}
@@ -243,6 +247,7 @@ namespace TraceBook
 					Marshal.ReleaseComObject(m_objMediaControl);
 					Marshal.ReleaseComObject(m_objMediaEventEx);
 					Marshal.ReleaseComObject(m_objMediaPosition);
+					m_graphBuilder = null;
 				}
 				m_objFilterGraph = null;
 				m_objBasicAudio = null;
@@ -313,7 +318,7 @@ namespace TraceBook
 			TrackBar trackBar = (TrackBar)sender;
 			double percent = trackBar.Value;
 			double volume = 10000d * percent / 100d;
-			m_objBasicAudio.put_Volume((int)(volume - 8000d));
+			m_objBasicAudio.put_Volume((int)(volume + MUTE_VOLUME));
 		}
 
 		public bool SetupVideoWithRect(SvgElement svgEle, string filename, int left, int top, int width, int height) {
@@ -334,6 +339,7 @@ namespace TraceBook
 					// 抓取器不支持时去掉后重试
 					m_graphBuilder.RemoveFilter((IBaseFilter)m_sampGrabber);
 					if (m_graphBuilder.RenderFile(filename, filename) < 0) {
+						fPlaying = true;
 						Cleanup();
 						MessageBox.Show("Unsupport video format!");
 						return false;
@@ -370,6 +376,7 @@ namespace TraceBook
 					Marshal.ReleaseComObject(m_objMediaControl);
 					Marshal.ReleaseComObject(m_objMediaEventEx);
 					Marshal.ReleaseComObject(m_objMediaPosition);
+					m_graphBuilder = null;
 				}
 				m_objFilterGraph = null;
 				m_objVideoWindow = null;
@@ -395,6 +402,7 @@ namespace TraceBook
 				Marshal.ReleaseComObject(m_objMediaControl);
 				Marshal.ReleaseComObject(m_objMediaEventEx);
 				Marshal.ReleaseComObject(m_objMediaPosition);
+				m_graphBuilder = null;
 				m_objFilterGraph = null;
 				m_objMediaControl = null;
 				m_objVideoWindow = null;
@@ -413,6 +421,8 @@ namespace TraceBook
 		public void Cleanup() {
 			if (fPlaying) {
 				fPlaying = false;
+				bLoop = false;
+				bStartPositon = false;
 				if (m_eleAttached != null) {
 					m_eleAttached.m_bEmbeddedPlaying = false;
 				}
@@ -445,12 +455,18 @@ namespace TraceBook
 
 		public bool SetStartTime(double time) {
 			StartTime = time;
+			if (m_objMediaPosition == null) {
+				return false;
+			}
 			m_objMediaPosition.put_CurrentPosition(time);
 			return true;
 		}
 
 		public bool SetStopTime(double time) {
 			StopTime = time;
+			if (m_objMediaPosition == null) {
+				return false;
+			}
 			m_objMediaPosition.put_StopTime(time);
 			return true;
 		}
@@ -707,6 +723,9 @@ namespace TraceBook
 		}
 
 		private void Stop_Click(object sender, EventArgs e) {
+			if (!fPlaying || m_objMediaPosition == null) {
+				return;
+			}
 			Progress.Value = 0;
 			m_objMediaPosition.put_CurrentPosition(0d);
 			m_objMediaControl.Pause();
@@ -753,7 +772,6 @@ namespace TraceBook
 				int windowWidth, windowHeight;
 				m_objVideoWindow.GetWindowPosition(out left, out top, out windowWidth, out windowHeight);
 				Point location = new Point(left, top);
-				location = panelVideoFrame.PointToClient(location);
 				panelMediaController.Left = location.X;
 				panelMediaController.Top = location.Y + windowHeight;
 				panelMediaController.Width = m_Width;
