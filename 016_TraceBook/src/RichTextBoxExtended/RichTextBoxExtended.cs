@@ -120,6 +120,13 @@ namespace RichTextBoxExtended
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                if (m_FillBrush != null)
+                    m_FillBrush.Dispose();
+                if (m_RectBrush != null)
+                    m_RectBrush.Dispose();
+            }
             base.Dispose(disposing);
         }
         /// <summary>
@@ -257,8 +264,7 @@ namespace RichTextBoxExtended
             // handle spans y 48 to 52.
             richTextBox1.Location = new Point( BORDER, BORDER );
 			 
-			richTextBox1.Width	= this.Width  - 2*BORDER;
-			richTextBox1.Height	= this.Height - 2*BORDER;
+			richTextBox1.Size	= new Size( this.Width  - 2*BORDER, this.Height - 2*BORDER );
 
 			m_rectTop			= Rectangle.FromLTRB(		    0,				0,	this.Width,				BORDER	);
 
