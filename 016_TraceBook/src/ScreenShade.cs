@@ -563,6 +563,7 @@ namespace TraceBook
 	
 				System.Drawing.Graphics myGraphicsleft = pictureBox_Left.CreateGraphics();  
 				myGraphicsleft.DrawImage(M_map_bufferpic_Left, new Rectangle(0, 0, pictureBox_Left.Width, pictureBox_Left.Height));
+				myGraphicsleft.Dispose();
 			}		
 		}
 
@@ -597,7 +598,7 @@ namespace TraceBook
 				}
 				M_map_bufferpic_Right = (System.Drawing.Bitmap)pictureBox_Right.Image;
 
-				System.Drawing.Graphics myGraphicsright = pictureBox_Right.CreateGraphics();
+				using (System.Drawing.Graphics myGraphicsright = pictureBox_Right.CreateGraphics())
 				myGraphicsright.DrawImage(M_map_bufferpic_Right, new Rectangle(0, 0, pictureBox_Right.Width, pictureBox_Right.Height));				
 
 			}
@@ -623,9 +624,11 @@ namespace TraceBook
 				rgn.Dispose();
 
 				pictureBox_SpotLight.Location = new Point(nLeftSpotLight+nLenSpotLight, nTopSpotLight + nLenSpotLight);
+				g.Dispose();
 			}
 
-			e.Graphics.DrawEllipse(new Pen(Color.FromArgb(0,0,153),6),
+			using (Pen pen = new Pen(Color.FromArgb(0,0,153),6))
+			e.Graphics.DrawEllipse(pen,
 				nLeftSpotLight-3, nTopSpotLight-3, nLenSpotLight + 6, nLenSpotLight + 6);	
 		}
 
@@ -722,6 +725,7 @@ namespace TraceBook
 				rgn.Exclude(pth);
 				
 				SetWindowRgn(this.Handle,rgn.GetHrgn(g),true);
+				g.Dispose();
 				this.Refresh();
 				this.Parent.Refresh();				
 				pth.Dispose();				
