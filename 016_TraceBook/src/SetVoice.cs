@@ -34,6 +34,11 @@ namespace TraceBook
 		/// and checked by OK against StopTime.
 		/// </summary>
 		private double Length;
+		/// <summary>
+		/// The path whose range the boxes hold (set by Load, browsing and validation); validating the
+		/// same path again keeps the range.
+		/// </summary>
+		private string m_strLoadedTarget = "";
 
 		private System.Windows.Forms.OpenFileDialog openDlg;
 		private System.Windows.Forms.Button button_OK;
@@ -247,6 +252,7 @@ namespace TraceBook
 		private void SetLinkTarget_Load(object sender, EventArgs e)
 		{
 			textBox_LinkTarget.Text = strTarget;
+			m_strLoadedTarget = textBox_LinkTarget.Text;
 			// Paths of five characters or fewer skip the player, so "a.mp3" is not opened here.
 			if (strTarget != null && strTarget.Length > 5)
 			{
@@ -257,7 +263,10 @@ namespace TraceBook
 				// A preset stop past the end is clamped, e.g. StopTime 120 with Length 95 becomes
 				// 95.
 				if (StopTime > Length)
+				{
 					StopTime = Length;
+					textBoxStopTime.Text = StopTime.ToString(System.Globalization.NumberFormatInfo.CurrentInfo);
+				}
 				m_MultiMediaPlayer.Command(1);
 			}
 		}
@@ -280,6 +289,7 @@ namespace TraceBook
 				if (!m_MultiMediaPlayer.Setup(openDlg.FileName))
 					return;
 				textBox_LinkTarget.Text = openDlg.FileName;
+				m_strLoadedTarget = textBox_LinkTarget.Text;
 				// Builds zero with the current culture's separator, e.g. "0,0" where the separator
 				// is a comma, so OK can parse it with CurrentInfo.
 				textBoxStartTime.Text = "0" + System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator +"0";
@@ -412,6 +422,8 @@ namespace TraceBook
 
 		private void textBox_LinkTarget_Validated(object sender, System.EventArgs e)
 		{
+			if (textBox_LinkTarget.Text == m_strLoadedTarget)
+				return;
 			// An empty box is left alone, so it later takes OK's short-path branch.
 			if (textBox_LinkTarget.Text.Length <= 0)
 				return;
@@ -439,6 +451,7 @@ namespace TraceBook
 			StartTime = 0;
 			StopTime = Length =m_MultiMediaPlayer.Length();
 			m_MultiMediaPlayer.Cleanup();
+			m_strLoadedTarget = textBox_LinkTarget.Text;
 		}
 
 
@@ -483,6 +496,7 @@ namespace TraceBook
 			// form; with Width 426 that is x from 397 to 415.
 			if (w - pt.X < 30 && w - pt.X > 10 && e.Y > 10 && e.Y < 34)
 			{
+				m_MultiMediaPlayer.Cleanup();
 				Close();
 			}
 		}
