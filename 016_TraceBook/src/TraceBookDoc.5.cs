@@ -594,6 +594,12 @@ namespace TraceBook
 
                     for (int i = 0; i < arrPointf.Length; i++)
                     {
+                        if (arrPointf[i].X > SvgModePolyline.NodeMark)
+                        {
+                            i++;
+                            continue;
+                        }
+
                         arrPointf[i].X += ele.m_nXCenter;
                         arrPointf[i].Y += ele.m_nYCenter;
 
@@ -738,6 +744,12 @@ namespace TraceBook
 
                             for (int i = 0; i < arrPointf.Length; i++)
                             {
+                                if (arrPointf[i].X > SvgModePolyline.NodeMark)
+                                {
+                                    i++;
+                                    continue;
+                                }
+
                                 arrPointf[i].X += pSt.m_nXCenter;
                                 arrPointf[i].Y += pSt.m_nYCenter;
 
