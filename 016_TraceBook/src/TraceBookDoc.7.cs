@@ -857,6 +857,7 @@ namespace TraceBook
 			}
 			SvgElement ele = topGroup.getChild();
 			lstSelSvgID.Clear();
+			m_mainForm.toolBox.traceProperty1.propertyGrid1.SelectedObject = null;
 			for (; ele != null; ele = ele.getNext())
 			{
 				RectangleF rectRange = rectSelRangle;
@@ -864,7 +865,6 @@ namespace TraceBook
 				{
 					rectRange.Offset(-ele.m_nXTranslateDist, -ele.m_nYTranslateDist);
 				}
-				m_mainForm.toolBox.traceProperty1.propertyGrid1.SelectedObject = null;
 				if (rectRange.Contains(ele.m_nXRealCenter + ele.m_rectBounding.Width / 4f, ele.m_nYRealCenter + ele.m_rectBounding.Height / 4f))
 				{
 					ele.m_bSelected = true;
@@ -891,8 +891,12 @@ namespace TraceBook
 			SvgGroup topGroup = m_svg.GetSvgTopGroup();
 			if (topGroup != null)
 			{
-				for (SvgElement ele = topGroup.getChild(); ele != null && !ele.m_bSelected; ele = ele.getNext())
+				for (SvgElement ele = topGroup.getChild(); ele != null; ele = ele.getNext())
 				{
+					if (ele.m_bSelected)
+					{
+						continue;
+					}
 					ele.m_bSelected = true;
 					lstSelSvgID.Add(ele.getInternalId());
 				}
