@@ -386,6 +386,11 @@ namespace TraceBook
 		catch(Exception e)
 		{
 			MessageBox.Show(e.Message);
+			if (sw != null)
+			{
+				sw.Close();
+			}
+			return false;
 		}
         
         if(m_mainForm.m_bHasPPTFile == true  && File.Exists(m_mainForm.m_sPPTFileName))
@@ -426,6 +431,7 @@ namespace TraceBook
 
             byte[] buffer = new byte[fStream.Length];
             fStream.Read(buffer ,0,(int)(fStream.Length));
+            fStream.Close();
 
             string strBase64 = Convert.ToBase64String(buffer,0,buffer.Length); 
             sXml += strBase64;
@@ -560,6 +566,11 @@ namespace TraceBook
 		catch(Exception e)
 		{
 			MessageBox.Show(e.Message);
+			if (sw != null)
+			{
+				sw.Close();
+			}
+			return false;
 		}
         
         if(m_mainForm.m_bHasPPTFile == true  && File.Exists(m_mainForm.m_sPPTFileName))
@@ -600,6 +611,7 @@ namespace TraceBook
 
             byte[] buffer = new byte[fStream.Length];
             fStream.Read(buffer ,0,(int)(fStream.Length));
+            fStream.Close();
 
             string strBase64 = Convert.ToBase64String(buffer,0,buffer.Length); 
             sXml += strBase64;
