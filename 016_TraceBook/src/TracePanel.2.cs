@@ -48,9 +48,11 @@ namespace TraceBook
                 dc = Graphics.FromImage(localBitmap);
                 SvgRect background = m_docTraceBook.m_svg.GetSvgBkColorRect();
                 if (background != null && background.Fill != Color.White)
-                    dc.FillRectangle(new SolidBrush(background.Fill), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(background.Fill))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 else
-                    dc.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(Color.White))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 m_docTraceBook.DrawSvgEles(dc, true);
                 m_docTraceBook.m_svg.DrawAnimatorImage(dc, 255);
             }
@@ -110,9 +112,11 @@ namespace TraceBook
                 }
                 SvgRect background = svg.GetSvgBkColorRect();
                 if (background != null && background.Fill != Color.White)
-                    dc.FillRectangle(new SolidBrush(background.Fill), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(background.Fill))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 else
-                    dc.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(Color.White))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 m_docTraceBook.DrawSvgEles(dc, nThumbnailIndex, fDrawSelectedMark);
                 svg.DrawAnimatorImage(dc, 255);
             }
@@ -155,9 +159,11 @@ namespace TraceBook
                 }
                 SvgRect background = svg.GetSvgBkColorRect();
                 if (background != null && background.Fill != Color.White)
-                    dc.FillRectangle(new SolidBrush(background.Fill), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(background.Fill))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 else
-                    dc.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(Color.White))
+                        dc.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 m_docTraceBook.DrawSvgEles(dc, nThumbnailIndex, true);
                 svg.DrawAnimatorImage(dc, 255);
             }
@@ -349,7 +355,8 @@ namespace TraceBook
                             this.m_bCanMoveRotateCenter = true;
                             element2.m_bShowRotateCenter = true;
                             if (element2.m_bVisible == true)
-                                element2.DrawSelectedMark(Graphics.FromHwnd(this.Handle), true);
+                                using (Graphics g = Graphics.FromHwnd(this.Handle))
+                                    element2.DrawSelectedMark(g, true);
                             this.m_svgMoveRotateCenter = element2;
                         }
                     }
