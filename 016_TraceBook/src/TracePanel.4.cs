@@ -215,9 +215,9 @@ namespace TraceBook
                                 ((SvgText)SvgEle).FontFamily = null;
                             if (oneFont.Size != elementFont.Size)
                                 ((SvgText)SvgEle).FontSize = null;
-                            if ((oneFont.Style == FontStyle.Italic) != (elementFont.Style == FontStyle.Italic))
+                            if (oneFont.Italic != elementFont.Italic)
                                 ((SvgText)SvgEle).FontStyle = SvgAttribute.SvgFontStyle.FontUnknown;
-                            if ((oneFont.Style == FontStyle.Bold) != (elementFont.Style == FontStyle.Bold))
+                            if (oneFont.Bold != elementFont.Bold)
                                 ((SvgText)SvgEle).FontWeight = SvgAttribute.SvgFontWeight.FontWeightUnknown;
                         }
                         if (!ElementColor.Equals(newColor))
