@@ -450,6 +450,7 @@ namespace TraceBook
                     {
                         MemoryStream m = new MemoryStream((1 << 20) / 2);
                         img.Save(m, ImageFormat.Jpeg);
+                        m.Position = 0;
                         img.Dispose();
                         SvgElement element = m_MultiMediaPlayer.GetAttachedElement();
                         // add svg image element
