@@ -223,7 +223,7 @@ namespace TraceBook
                     link.EndsWith(".mpg") || link.EndsWith(".MPG") ||
                     link.EndsWith(".asf") || link.EndsWith(".ASF") ||
                     link.EndsWith(".flv") || link.EndsWith(".FLV") ||
-                    link.EndsWith(".hlv") || link.EndsWith(".hlv") ||
+                    link.EndsWith(".hlv") || link.EndsWith(".HLV") ||
                     link.EndsWith(".mp4") || link.EndsWith(".MP4") ||
                     link.EndsWith(".rmvb") || link.EndsWith(".RMVB") ||
                     link.EndsWith(".rm") || link.EndsWith(".RM") ||
@@ -413,6 +413,10 @@ namespace TraceBook
                 {
                     bZoomIn = true;
                 }
+                else
+                {
+                    bZoomIn = false;
+                }
                 SVGLib.SvgElement eleSvg = null;
 				for(int i=0; i<m_lstSelSvgID[indexPen].Count; i++)
 				{
@@ -426,7 +430,7 @@ namespace TraceBook
 						continue;
 					}
                     eleSvg.TranslatePointToCenterRun(m_ptPrev[indexPen]);
-                    if (bZoomIn || m_mainForm.m_bRegionAdd)
+                    if (bZoomIn)
                     { 
                         eleSvg.SvgStretch0(1.20, 1.20);
                     }
