@@ -194,7 +194,7 @@ namespace TraceBook
 			}
 			m_bHaveNewHWROG = false;
 
-			if(System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\jHWRDic.dat"))
+			if(System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\jHWRDic.dat") && System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\WestWord.lyl"))
 			{
 				System.IO.FileStream stm = System.IO.File.OpenRead (System.Windows.Forms.Application.StartupPath + "\\jHWRDic.dat");
 				byte[] btbuffer = new byte[stm.Length] ;
