@@ -93,6 +93,7 @@ namespace SoltaZa.SmartClock
                     // captions stay. A saved value must be a DWORD for the (int) unboxing to
                     // succeed.
                     object o = hkcu.GetValue("language"); 
+                    hkcu.Close();
                     if (o != null)
                     {
                         SwitchLanguage((int)o);
@@ -113,6 +114,7 @@ namespace SoltaZa.SmartClock
             
 
             object o = hkcu.GetValue("language");
+            hkcu.Close();
             if (o != null)
             {
                 SwitchLanguage((int)o);
@@ -312,7 +314,10 @@ namespace SoltaZa.SmartClock
 			{
 				Image imgMem = new Bitmap(this.BackgroundImage,this.Width,this.Height);
 				if (!Image.IsCanonicalPixelFormat(imgMem.PixelFormat) || !Image.IsAlphaPixelFormat(imgMem.PixelFormat))
+				{
+					imgMem.Dispose();
 					return;
+				}
 
 				IntPtr oldBits = IntPtr.Zero;
 				IntPtr screenDC = Win32.GetDC(IntPtr.Zero);
@@ -354,6 +359,7 @@ namespace SoltaZa.SmartClock
 
 					Win32.ReleaseDC(IntPtr.Zero, screenDC);
 					Win32.DeleteDC(memDc);
+					imgMem.Dispose();
 				}
 			}
 		}
@@ -372,7 +378,10 @@ namespace SoltaZa.SmartClock
 
 			// A fresh, fully transparent ARGB bitmap is made on each tick, so nothing from the
 			// last frame remains.
+			Image oldImage = this.BackgroundImage;
 			this.BackgroundImage=new Bitmap(this.Width,this.Height);
+			if (oldImage != null)
+				oldImage.Dispose();
 
 			Graphics g=Graphics.FromImage(this.BackgroundImage);
 						
@@ -419,6 +428,7 @@ namespace SoltaZa.SmartClock
 
 			// Returns the origin to the top-left before the frame is handed to SetBits.
 			g.TranslateTransform(-this.Width/2f,-this.Height/2f);
+			g.Dispose();
 			
 			this.SetBits();
 
