@@ -510,6 +510,7 @@ namespace FloatTools
                     SetForegroundWindow(hExcelMainWnd);
                 else if (nOfficeOption == 1)
                 {	// Process ppt buttons
+                    try {
                     if (appPPT == null) {
                         appPPT = (Microsoft.Office.Interop.PowerPoint.Application )Marshal.GetActiveObject("PowerPoint.Application");
 
@@ -525,6 +526,9 @@ namespace FloatTools
                         appPPT.ActivePresentation.SlideShowWindow.Activate();
 
                         SetForegroundWindow((IntPtr)appPPT.ActivePresentation.SlideShowWindow.HWND);
+                    }
+                    }
+                    catch (System.Exception) {
                     }
                 }
                 else {
@@ -617,7 +621,7 @@ namespace FloatTools
             int nLang = System.Globalization.CultureInfo.CurrentUICulture.LCID;
             string strMipFile = @"C:\Program Files\Common Files\microsoft shared\ink\mip.exe";
 
-            if( ((nLang & 4) == 4) && (System.Environment.OSVersion.Version.Major == 6) && (System.Environment.OSVersion.Version.Minor == 1) && !File.Exists(strMipFile)) {
+            if( ((nLang & 0x3FF) == 4) && (System.Environment.OSVersion.Version.Major == 6) && (System.Environment.OSVersion.Version.Minor == 1) && !File.Exists(strMipFile)) {
                 // on windows 7 without the ink input panel, use the system on-screen keyboard
                 string strFile = System.Environment.SystemDirectory + "\\osk.exe";
 
