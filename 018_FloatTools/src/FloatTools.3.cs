@@ -162,6 +162,7 @@ namespace FloatTools
                 ShellExecute(IntPtr.Zero, "open", strPath, count.ToString() + "," + index.ToString(), Application.StartupPath + "\\", 1);
                 RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really\\" + "WhiteBoard\\SetPos");
                 object regResult = Key.GetValue("HWND");
+                Key.Close();
 
                 if (null != regResult)
                 {
@@ -183,6 +184,7 @@ namespace FloatTools
             RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really\\" + "WhiteBoard\\SetPos");
 
             object regResult = Key.GetValue("HWND");
+            Key.Close();
 
             if (null != regResult)
             {
@@ -204,6 +206,7 @@ namespace FloatTools
                 RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really\\" + "WhiteBoard\\SetPos");
 
                 object regResult = Key.GetValue("HWND");
+                Key.Close();
 
                 if (null != regResult)
                 {
@@ -230,7 +233,7 @@ namespace FloatTools
             CultureInfo ci = CultureInfo.CurrentUICulture;
             int lcid = ci.LCID;
             string fn="C:\\Program Files\\Common Files\\microsoft shared\\ink\\mip.exe";
-            if ((lcid&0x0004)==0x0004 && (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1) && !File.Exists(fn) )
+            if ((lcid&0x03FF)==0x0004 && (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1) && !File.Exists(fn) )
             {
                 String sk = Environment.SystemDirectory + "\\osk.exe";
                 ShellExecute(IntPtr.Zero, "open", sk, "", Environment.SystemDirectory + "\\", 1);
@@ -364,7 +367,7 @@ namespace FloatTools
                 int lcid = ci.LCID;
 
                 string fn = "C:\\Program Files\\Common Files\\microsoft shared\\ink\\mip.exe";
-                if ((lcid&0x04)==0x04 && (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1) && !File.Exists(fn))
+                if ((lcid&0x03FF)==0x0004 && (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1) && !File.Exists(fn))
                 {
                     String sk = Environment.SystemDirectory + "\\osk.exe";
                     ShellExecute(IntPtr.Zero, "open", sk, "", Environment.SystemDirectory + "\\", 1);
@@ -499,6 +502,8 @@ namespace FloatTools
                             gc.FillRectangle(b, rect.left + 2, rect.top + 2, (rect.right - rect.left - 4), (rect.bottom - rect.top - 4));
                         }
                     }
+                    b.Dispose();
+                    gc.Dispose();
                 }
                 Key.Close();
             }
@@ -596,6 +601,7 @@ namespace FloatTools
             {
                 RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
                 object regResult = Key.GetValue("Spotlight");
+                Key.Close();
                 if (null != regResult )
                 {
                     ret = true;
@@ -612,8 +618,9 @@ namespace FloatTools
             try
             {
                 RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\FenmeNo\\TRACEEDU");
-                hTraceEduWnd = (IntPtr)((int)(key.GetValue("HWND")));
+                object regResult = key.GetValue("HWND");
                 key.Close();
+                hTraceEduWnd = (IntPtr)((int)regResult);
             }
             catch (Exception) { ;}
             return hTraceEduWnd;
