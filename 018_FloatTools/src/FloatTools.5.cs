@@ -155,7 +155,7 @@ namespace FloatTools
                     {
                         int lcid = CultureInfo.CurrentUICulture.LCID;
                         String microsoftInputMethodEditor = @"C:\Program Files\Common Files\microsoft shared\ink\mip.exe";
-                        if ((lcid & 0b100) == 0b100
+                        if ((lcid & 0x3ff) == 0b100
                             && Environment.OSVersion.Version.Major == 6
                             && Environment.OSVersion.Version.Minor == 1
                             && !File.Exists(microsoftInputMethodEditor))
