@@ -132,6 +132,7 @@ namespace FloatTools
 					}
 					gImage.Dispose();
 					Clipboard.SetDataObject(imga, true);
+					imga.Dispose();
 					base.WndProc(ref m);
 				}
 				return;
@@ -244,8 +245,9 @@ namespace FloatTools
 				{
 					RegistryKey MyReg;
 					MyReg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really");
-					m_hWndOfficeTools = (IntPtr)(Int32)MyReg.GetValue("OfficeToolHWND");
+					object oOfficeToolHwnd = MyReg.GetValue("OfficeToolHWND");
 					MyReg.Close();
+					m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
 				}
 				catch
 				{
@@ -267,8 +269,9 @@ namespace FloatTools
 				{
 					RegistryKey MyReg;
 					MyReg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really");
-					m_hWndOfficeTools = (IntPtr)(Int32)MyReg.GetValue("OfficeToolHWND");
+					object oOfficeToolHwnd = MyReg.GetValue("OfficeToolHWND");
 					MyReg.Close();
+					m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
 				}
 				catch
 				{
@@ -290,8 +293,9 @@ namespace FloatTools
 				{
 					RegistryKey MyReg;
 					MyReg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really");
-					m_hWndOfficeTools = (IntPtr)(Int32)MyReg.GetValue("OfficeToolHWND");
+					object oOfficeToolHwnd = MyReg.GetValue("OfficeToolHWND");
 					MyReg.Close();
+					m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
 				}
 				catch
 				{
@@ -313,8 +317,9 @@ namespace FloatTools
 						// Open the desired key
 						RegistryKey MyReg;
 						MyReg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really");
-						m_hWndOfficeTools = (IntPtr)(Int32)MyReg.GetValue("OfficeToolHWND");
+						object oOfficeToolHwnd = MyReg.GetValue("OfficeToolHWND");
 						MyReg.Close();
+						m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
 					}
 					catch
 					{
@@ -339,8 +344,9 @@ namespace FloatTools
 				{
 					RegistryKey MyReg;
 					MyReg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really");
-					m_hWndOfficeTools = (IntPtr)(Int32)MyReg.GetValue("OfficeToolHWND");
+					object oOfficeToolHwnd = MyReg.GetValue("OfficeToolHWND");
 					MyReg.Close();
+					m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
 				}
 				catch
 				{
@@ -445,6 +451,7 @@ namespace FloatTools
 				timerExcelWord.Start();
 				if (!m_bDrawScreenStarted)
 				{
+					timerExcelWord.Tick -= new System.EventHandler(this.timerExcelWord_Tick);
 					timerExcelWord.Tick += new System.EventHandler(this.timerExcelWord_Tick);
 				}
 			}
@@ -498,6 +505,7 @@ namespace FloatTools
 				timerExcelWord.Start();
 				if (!m_bDrawScreenStarted)
 				{
+					timerExcelWord.Tick -= new System.EventHandler(this.timerExcelWord_Tick);
 					timerExcelWord.Tick += new System.EventHandler(this.timerExcelWord_Tick);
 				}
 			}
@@ -559,6 +567,7 @@ namespace FloatTools
 				timerExcelWord.Start();
 				if (!m_bDrawScreenStarted)
 				{
+					timerExcelWord.Tick -= new System.EventHandler(this.timerExcelWord_Tick);
 					timerExcelWord.Tick += new System.EventHandler(this.timerExcelWord_Tick);
 				}
 			}
@@ -591,6 +600,7 @@ namespace FloatTools
 				timerExcelWord.Start();
 				if (!m_bDrawScreenStarted)
 				{
+					timerExcelWord.Tick -= new System.EventHandler(this.timerExcelWord_Tick);
 					timerExcelWord.Tick += new System.EventHandler(this.timerExcelWord_Tick);
 				}
 				hExcelMainWnd = (IntPtr)m.WParam;
@@ -607,7 +617,7 @@ namespace FloatTools
 						int nCount;
 						nCount = hWndMediaPlayer.Count;
 						IntPtr tPlayer = (IntPtr)hWndMediaPlayer[nIndex];
-						if (tPlayer.Equals(m.WParam))
+						if (tPlayer.Equals(m.LParam))
 						{
 							int i;
 							for (i = nIndex; i < hWndMediaPlayer.Count - 1; i++)
