@@ -17,6 +17,8 @@ namespace FloatTools
             System.IO.MemoryStream msDes = new System.IO.MemoryStream();
             System.Drawing.Bitmap bmp_conv = new Bitmap(msSrc, false);
             bmp_conv.Save(msDes, System.Drawing.Imaging.ImageFormat.Jpeg);
+            bmp_conv.Dispose();
+            msSrc.Dispose();
             return msDes;
         }
 
@@ -28,12 +30,14 @@ namespace FloatTools
             if (m_hScreenBitmap != System.IntPtr.Zero)
             {
                 DeleteObject(m_hScreenBitmap);
+                m_hScreenBitmap = System.IntPtr.Zero;
             }
 
             if( nOfficeOption == 1 ) {       // for MS PowerPoint
 				try {
-					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("\\SoftWare\\Really\\ScreenCapture");
+					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SoftWare\\Really\\ScreenCapture");
 					objOldHWND = key.GetValue("HWND");
+					key.Close();
 				}
 				catch( System.Exception ) {
 				}
@@ -55,8 +59,9 @@ namespace FloatTools
 
 			if( m_bPptFlags ) {
 				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-				m_hWndOfficeTools = (IntPtr)(int)key.GetValue("OfficeToolHWND");
+				object oOfficeToolHwnd = key.GetValue("OfficeToolHWND");
 				key.Close();
+				m_hWndOfficeTools = (IntPtr)(int)oOfficeToolHwnd;
 				bOfficeToolsVisible = IsWindowVisible( m_hWndOfficeTools );
 			}
 			else
@@ -65,8 +70,9 @@ namespace FloatTools
 			if( bOfficeToolsVisible ) {
 				if( m_bPptFlags ) {
 					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-					m_hWndOfficeTools = (IntPtr)(int)key.GetValue("OfficeToolHWND");
+					object oOfficeToolHwnd = key.GetValue("OfficeToolHWND");
 					key.Close();
+					m_hWndOfficeTools = (IntPtr)(int)oOfficeToolHwnd;
 					PostMessage( m_hWndOfficeTools, 0x13c9, 0, 0 );
 					m_frmOfficeTools.Visible = false;
 				}
@@ -107,6 +113,7 @@ namespace FloatTools
 
                 bmTemp = Image.FromHbitmap(m_hScreenBitmap);
                 DeleteObject(m_hScreenBitmap);
+                m_hScreenBitmap = System.IntPtr.Zero;
             }
 
             if (bOldVisible)
