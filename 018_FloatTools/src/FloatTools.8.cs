@@ -194,6 +194,7 @@ namespace FloatTools
         {
             WDApp appWord = null;
             XLApp appExcel = null;
+            System.Drawing.Imaging.Metafile mf = null;
             try
             {
                 if (m_bDrawScreenStarted == false)
@@ -229,7 +230,7 @@ namespace FloatTools
                 SvgElement pCurElement = swapGroup.getChild();
                 if (pCurElement == null)
                     return;
-                System.Drawing.Imaging.Metafile mf = null;
+                mf = null;
                 Graphics g = null;
                 int nCount = 0;
                 string tmpFile = "temp.emf";
@@ -237,9 +238,19 @@ namespace FloatTools
                 {
                     try
                     {
-                        mf = new System.Drawing.Imaging.Metafile(Application.UserAppDataPath + "\\" + tmpFile,
-                            Graphics.FromHwnd(m_docFreeBoard.view.Handle).GetHdc(),
-                            System.Drawing.Imaging.EmfType.EmfOnly);
+                        Graphics gRef = Graphics.FromHwnd(m_docFreeBoard.view.Handle);
+                        IntPtr hdcRef = gRef.GetHdc();
+                        try
+                        {
+                            mf = new System.Drawing.Imaging.Metafile(Application.UserAppDataPath + "\\" + tmpFile,
+                                hdcRef,
+                                System.Drawing.Imaging.EmfType.EmfOnly);
+                        }
+                        finally
+                        {
+                            gRef.ReleaseHdc(hdcRef);
+                            gRef.Dispose();
+                        }
                         if (mf == null)
                         {
                             return;
@@ -616,6 +627,11 @@ namespace FloatTools
                 MessageBox.Show("Object: " + e.Source + ";Metheod: " + e.TargetSite.Name + ";Description:" +
                                 e.Message + " " + e.StackTrace);
             }
+            finally
+            {
+                if (mf != null)
+                    mf.Dispose();
+            }
         }
 
         private void timer_Func_Tick(object sender, EventArgs e)
@@ -708,6 +724,8 @@ namespace FloatTools
                         SetForegroundWindow(hExcelMainWnd);
                     else if (nOfficeOption == 1)
                     {
+                        try
+                        {
                         if (appPPT == null)
                         {
                             appPPT = (POApp)Marshal.GetActiveObject("PowerPoint.Application");
@@ -720,6 +738,10 @@ namespace FloatTools
                         {
                             appPPT.ActivePresentation.SlideShowWindow.Activate();
                             SetForegroundWindow(new IntPtr(appPPT.ActivePresentation.SlideShowWindow.HWND));
+                        }
+                        }
+                        catch (System.Exception)
+                        {
                         }
                     }
                     else
