@@ -269,8 +269,8 @@ namespace FloatTools
 		public static extern bool PostMessage(IntPtr hWnd, int Msg, uint wParam, uint lParam);
 		[DllImport("user32", CharSet=CharSet.Auto)]
 		public static extern uint SendMessage(IntPtr hWnd, int Msg, uint wParam, uint lParam);
-		[DllImport("user32.dll", ExactSpelling = true, SetLastError = true)]
-		internal static extern int GetClassName(IntPtr hWnd, string name, int len);
+		[DllImport("user32.dll", EntryPoint = "GetClassNameW", CharSet = CharSet.Unicode, ExactSpelling = true, SetLastError = true)]
+		internal static extern int GetClassName(IntPtr hWnd, StringBuilder name, int len);
 		[DllImport("user32.dll", SetLastError=true)]public static extern int
 			ShowWindow(IntPtr hWnd, int nCmdShow);
 		[DllImport("user32.dll", ExactSpelling=true, SetLastError=true)]
@@ -289,7 +289,7 @@ namespace FloatTools
 		public static extern bool QueryPerformanceCounter(ref long lpPerformanceCount);
 		[DllImport("kernel32.dll", EntryPoint="QueryPerformanceFrequency", CharSet=CharSet.Auto)]
 		public static extern bool QueryPerformanceFrequency(ref long lpFrequency);
-		[DllImport("kernel32.dll", CharSet=CharSet.Auto)]
+		[DllImport("kernel32.dll", EntryPoint="GetTickCount64", CharSet=CharSet.Auto)]
 		public static extern long GetTickCount();
 		[DllImport("shell32.dll", SetLastError=true)]
 		public static extern IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, 
