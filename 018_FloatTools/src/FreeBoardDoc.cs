@@ -568,7 +568,7 @@ namespace FloatTools {
     /// Splits each polyline flagged by ProcessRubber at its erased points. Every run of two or more
     /// remaining points becomes a new polyline in the same parent group, keeping the original's
     /// stroke, width and alpha. The original is then deleted and the group's bounds are recomputed,
-    /// and a group left with no children is deleted as well. Returns false when no polyline was
+    /// and a group other than the top group left with no children is deleted as well. Returns false when no polyline was
     /// flagged.
     /// </summary>
     public bool ProcessRubberEnd() {
@@ -665,7 +665,7 @@ namespace FloatTools {
               // Delete and 전역 list 점검.
               m_svgDoc.DeleteElement(pEle);
               ((SvgGroup)pGroup).GetBoundingRect();
-              if (((SvgGroup)pGroup).getChild() == null)
+              if (((SvgGroup)pGroup).getChild() == null && pGroup != m_svgDoc.GetSvgTopGroup())
                 m_svgDoc.DeleteElement(pGroup);
             }
           }
