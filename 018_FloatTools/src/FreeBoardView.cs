@@ -493,12 +493,11 @@ namespace FloatTools
                             for (int j = 0; j < 5; j++)
                             {
                                 Point pt1 = (Point)this.ptBrush[indexPen].ToArray()[i], pt2 = (Point)this.ptBrush[indexPen].ToArray()[cnt - 1 - j];
-                                // The score is (x1 - x2) + (y1 - y2), a signed sum that can go
-                                // negative. If no pair scores below 1000, id1 and id2 keep their
-                                // defaults 0 and cnt - 1.
-                                if (val > (pt1.X - pt2.X) + (pt1.Y - pt2.Y))
+                                // The score is |x1 - x2| + |y1 - y2|. If no pair scores below
+                                // 1000, id1 and id2 keep their defaults 0 and cnt - 1.
+                                if (val > Math.Abs(pt1.X - pt2.X) + Math.Abs(pt1.Y - pt2.Y))
                                 {
-                                    val = (pt1.X - pt2.X) + (pt1.Y - pt2.Y);
+                                    val = Math.Abs(pt1.X - pt2.X) + Math.Abs(pt1.Y - pt2.Y);
                                     id1 = i;
                                     id2 = cnt - j - 1;
                                 }
@@ -664,6 +663,8 @@ namespace FloatTools
                         localGraphics.DrawLines(m_arrayDrawingPen[indexPen], pts);
                     else
                     {
+                        if (this.m_penBrush[indexPen] != null)
+                            this.m_penBrush[indexPen].Dispose();
                         this.m_penBrush[indexPen] = new Pen(Color.FromArgb(123, m_docFreeBoard.m_colorStroke[indexPen]), m_docFreeBoard.m_widthStroke[indexPen]);
                         this.m_penBrush[indexPen].StartCap = this.m_penBrush[indexPen].EndCap = LineCap.Round;
                         this.m_penBrush[indexPen].LineJoin = LineJoin.Round;
@@ -700,6 +701,8 @@ namespace FloatTools
                         
 
                         gg.DrawLines(this.m_penBrush[indexPen], pts);
+                        gg.Dispose();
+                        p1.Dispose();
                     }
 
                     // Control points shift only after drawing, so the next move's curve uses this
@@ -774,9 +777,9 @@ namespace FloatTools
         {
             int x = e.X;
             int y = e.Y & 1023; //防止下方的切换条成为编辑区
-            // A pen that has never had a point list only clears the press flag and dispatches any
-            // queued key message.
-            if (m_docFreeBoard.m_polylinePointList[indexPen] == null)
+            // A polyline pen that has never had a point list only clears the press flag and
+            // dispatches any queued key message.
+            if (m_docFreeBoard.m_eDocState[indexPen] == FreeBoardDoc._eDocState.STATE_POLYLINE && m_docFreeBoard.m_polylinePointList[indexPen] == null)
             {
                 this.ProcessHikeyDelay(FloatTools.hiKeyStruct);
                 return;
