@@ -50,7 +50,10 @@ namespace SVGLib
             PointF[] points = new PointF[1];
 
             points[0].X = points[0].Y = 0;
-            g.Transform.TransformPoints(points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(points);
+            }
             m_nXRealCenter = points[0].X;
             m_nYRealCenter = points[0].Y;
 
@@ -198,7 +201,7 @@ namespace SVGLib
                 {
                     if (i % 10 == 0)
                     {
-                        g.DrawString((180 - i).ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 4, (getWidth() / 2 - 22) * (float)Math.Sin(-angle) - 12);
+                        g.DrawString((180 - i).ToString(), labelFont, labelBrush, (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 4, (getWidth() / 2 - 22) * (float)Math.Sin(-angle) - 12);
                     }
                 }
 
@@ -367,7 +370,10 @@ namespace SVGLib
                 points[4] = new PointF(0, -m_rectBounding.Height / 2);
                 points[5] = new PointF(0, -m_rectBounding.Height / 2 - m_nRotateCircleHeight);
 
-                g.Transform.TransformPoints(points);
+                using (Matrix mtx = g.Transform)
+                {
+                    mtx.TransformPoints(points);
+                }
                 for (int i = 0; i < 4; i++)
                 {
                     pointInt[i].X = (int)points[i].X;

@@ -1542,6 +1542,7 @@ namespace SVGLib
                 {
                     Pen scalePen = new Pen(Color.Black, 1f);
                     g.DrawEllipse(scalePen, m_rectRightbottom);
+                    scalePen.Dispose();
                 }
                 g.ResetTransform();
                 return;
@@ -1571,6 +1572,7 @@ namespace SVGLib
                 ptCenter = TranslatePointToCenter(ptCenter);
                 g.DrawLine(centerPen, ptCenter.X - 5f, ptCenter.Y, ptCenter.X + 5f, ptCenter.Y);
                 g.DrawLine(centerPen, ptCenter.X, ptCenter.Y - 5f, ptCenter.X, ptCenter.Y + 5f);
+                centerPen.Dispose();
             }
             Pen pen = new Pen(Color.Black, 1f);
             float[] dashPattern = new float[2];
@@ -1606,7 +1608,10 @@ namespace SVGLib
             ptfs[3].Y = m_rectBounding.Y + m_rectBounding.Height;
             ptfs[4] = new PointF(0f, -m_rectBounding.Height / 2f);
             ptfs[5] = new PointF(0f, -m_rectBounding.Height / 2f - m_nRotateCircleHeight);
-            g.Transform.TransformPoints(ptfs);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(ptfs);
+            }
             for (int i = 0; i < 4; i++)
             {
                 pts[i].X = (int)ptfs[i].X;
@@ -2308,7 +2313,10 @@ namespace SVGLib
 			{
 				g.TranslateTransform(m_nXTranslateDist, m_nYTranslateDist, MatrixOrder.Append);
 			}
-			g.Transform.TransformPoints(pts);
+			using (Matrix mtx = g.Transform)
+			{
+				mtx.TransformPoints(pts);
+			}
 
 			center = pts[0];
 			g.ResetTransform();
@@ -2455,7 +2463,10 @@ namespace SVGLib
 				g.TranslateTransform(m_nXTranslateDist, m_nYTranslateDist, MatrixOrder.Append);
 			}
 			pts[0].X = pts[0].Y = 0;
-			g.Transform.TransformPoints(pts);
+			using (Matrix mtx = g.Transform)
+			{
+				mtx.TransformPoints(pts);
+			}
 			g.ResetTransform();
 			g.Dispose();
 			m_nXCenter = pts[0].X;

@@ -94,7 +94,10 @@ namespace SVGLib
             DrawContent(g);
 
             PointF[] points = new PointF[1];
-            g.Transform.TransformPoints(points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(points);
+            }
             m_nXRealCenter = points[0].X;
             m_nYRealCenter = points[0].Y;
 

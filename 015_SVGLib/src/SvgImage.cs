@@ -204,6 +204,8 @@ namespace SVGLib
         {
             m_nXCenter *= scaleX;
             m_nYCenter *= scaleY;
+            m_nXRotateCenter *= scaleX;
+            m_nYRotateCenter *= scaleY;
             nWidth *= scaleX;
             nHeight *= scaleY;
             SvgEnd();

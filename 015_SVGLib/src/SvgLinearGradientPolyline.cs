@@ -849,8 +849,8 @@ namespace SVGLib
 				string sPoints = "";
 				for(int i = 0; i < pointArray.Length; i ++)
 				{
-					pointX = pointArray[i].X + m_nXCenter;
-					pointY = pointArray[i].Y + m_nYCenter;
+					pointX = pointArray[i].X;
+					pointY = pointArray[i].Y;
 					sPoints += (pointX.ToString("f2", localFormatProvider) + "," + pointY.ToString("f2", localFormatProvider) + " ");
 				}
 

@@ -707,8 +707,8 @@ namespace SVGLib
 				{
 					if (pointArray[i].X < NodeMark)
 					{
-						x = pointArray[i].X + m_nXCenter;
-						y = pointArray[i].Y + m_nYCenter;
+						x = pointArray[i].X;
+						y = pointArray[i].Y;
 					}
 					else
 					{

@@ -240,7 +240,10 @@ namespace SVGLib
 
 				PointF[] pointsConvert = new PointF[1];
 				pointsConvert[0] = pointsConvert[0] = new PointF(0, 0);
-				g.Transform.TransformPoints(pointsConvert);
+				using (System.Drawing.Drawing2D.Matrix mtx = g.Transform)
+				{
+					mtx.TransformPoints(pointsConvert);
+				}
 				m_nXRealCenter = pointsConvert[0].X;
 				m_nYRealCenter = pointsConvert[0].Y;
 
@@ -678,8 +681,15 @@ namespace SVGLib
 			{
 				m_nXCenter *= scaleX;
 				m_nYCenter *= scaleY;
+				m_nXRotateCenter *= scaleX;
+				m_nYRotateCenter *= scaleY;
 				nWidth *= scaleX;
 				nHeight *= scaleY;
+				for (int i = 0; i < pointArray.Length; i++)
+				{
+					pointArray[i].X *= scaleX;
+					pointArray[i].Y *= scaleY;
+				}
 				SvgEnd();
 				return true;
 			}
@@ -770,8 +780,8 @@ namespace SVGLib
 					string s = "";
 					for (int i = 0; i < pointArray.Length; i++)
 					{
-						x = pointArray[i].X + m_nXCenter;
-						y = pointArray[i].Y + m_nYCenter;
+						x = pointArray[i].X;
+						y = pointArray[i].Y;
 						s += (x.ToString("f2", localFormatProvider) + "," + y.ToString("f2", localFormatProvider) + " ");
 					}
 					s = s.Trim();
