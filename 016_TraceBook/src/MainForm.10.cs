@@ -682,7 +682,10 @@ namespace TraceBook
                 ptAlign[3].Y = -pEle.m_rectBounding.Height / 2;
                 ptAlign[4].X = -pEle.m_rectBounding.Width / 2;
                 ptAlign[4].Y = pEle.m_rectBounding.Height / 2;
-                g.Transform.TransformPoints(ptAlign);
+                using (Matrix mtx = g.Transform)
+                {
+                    mtx.TransformPoints(ptAlign);
+                }
                 g.ResetTransform();
                 float xMinT = Math.Min(ptAlign[1].X < ptAlign[2].X ? ptAlign[1].X : ptAlign[2].X,
                         ptAlign[3].X < ptAlign[4].X ? ptAlign[3].X : ptAlign[4].X);
@@ -770,7 +773,10 @@ namespace TraceBook
                 ptAlign[3].Y = -pEle.m_rectBounding.Height / 2;
                 ptAlign[4].X = -pEle.m_rectBounding.Width / 2;
                 ptAlign[4].Y = pEle.m_rectBounding.Height / 2;
-                g.Transform.TransformPoints(ptAlign);
+                using (Matrix mtx = g.Transform)
+                {
+                    mtx.TransformPoints(ptAlign);
+                }
                 g.ResetTransform();
                 float xMinT = Math.Min(ptAlign[1].X < ptAlign[2].X ? ptAlign[1].X : ptAlign[2].X,
                         ptAlign[3].X < ptAlign[4].X ? ptAlign[3].X : ptAlign[4].X);

@@ -821,6 +821,8 @@ namespace TraceBook
                         {
                             if (traceBookDoc.m_FontFamily.Name.StartsWith("Aharoni"))
                             {
+                                using (Graphics g = Graphics.FromHwnd(Handle))
+                                {
                                 ((SvgText)element).updateFontAttr(
                                     traceBookDoc.m_FontFamily.Name,
                                     -1,
@@ -830,10 +832,13 @@ namespace TraceBook
                                     -1,
                                     Color.Transparent,
                                     -1,
-                                    Graphics.FromHwnd(Handle));
+                                    g);
+                                }
                             }
                             else if (traceBookDoc.m_FontFamily.Name.StartsWith("Monotype Corsiva"))
                             {
+                                using (Graphics g = Graphics.FromHwnd(Handle))
+                                {
                                 ((SvgText)element).updateFontAttr(
                                     traceBookDoc.m_FontFamily.Name,
                                     -1,
@@ -843,10 +848,13 @@ namespace TraceBook
                                     -1,
                                     Color.Transparent,
                                     -1,
-                                    Graphics.FromHwnd(Handle));
+                                    g);
+                                }
                             }
                             else
                             {
+                                using (Graphics g = Graphics.FromHwnd(Handle))
+                                {
                                 ((SvgText)element).updateFontAttr(
                                     traceBookDoc.m_FontFamily.Name,
                                     -1,
@@ -856,7 +864,8 @@ namespace TraceBook
                                     -1,
                                     Color.Transparent,
                                     -1,
-                                    Graphics.FromHwnd(Handle));
+                                    g);
+                                }
                             }
                         }
                     }
@@ -929,6 +938,8 @@ namespace TraceBook
                         SvgElement element = traceBookDoc.m_svg.GetSvgElement((int)tracePanel.m_lstSelSvgID[i][index]);
                         if (element.getElementType() == SvgElement.SvgElementType.typeText)
                         {
+                            using (Graphics g = Graphics.FromHwnd(Handle))
+                            {
                             ((SvgText)element).updateFontAttr(
                                 null,
                                 traceBookDoc.m_nFontSize,
@@ -938,7 +949,8 @@ namespace TraceBook
                                 -1,
                                 Color.Transparent,
                                 -1,
-                                Graphics.FromHwnd(Handle));
+                                g);
+                            }
                             element.SvgEnd();
                         }
                     }

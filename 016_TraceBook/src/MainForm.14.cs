@@ -477,7 +477,10 @@ namespace TraceBook
             pt[3].Y = - svgElement.m_rectBounding.Height/2;
             pt[4].X = - svgElement.m_rectBounding.Width/2;
             pt[4].Y = svgElement.m_rectBounding.Height/2;
-            g.Transform.TransformPoints(pt);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(pt);
+            }
             g.ResetTransform();
             float fBottom = System.Math.Min((pt[1].X < pt[2].X ? pt[1].X : pt[2].X), (pt[3].X < pt[4].X ? pt[3].X : pt[4].X));
             float fRight = System.Math.Min((pt[1].Y < pt[2].Y ? pt[1].Y : pt[2].Y), (pt[3].Y < pt[4].Y ? pt[3].Y : pt[4].Y));
@@ -515,7 +518,10 @@ namespace TraceBook
                     pt[3].Y = - svgElement.m_rectBounding.Height/2;
                     pt[4].X = - svgElement.m_rectBounding.Width/2;
                     pt[4].Y = svgElement.m_rectBounding.Height/2;
-                    g.Transform.TransformPoints(pt);
+                    using (Matrix mtx = g.Transform)
+                    {
+                        mtx.TransformPoints(pt);
+                    }
                     g.ResetTransform();
                     float left = System.Math.Min((pt[1].X < pt[2].X ? pt[1].X : pt[2].X), (pt[3].X < pt[4].X ? pt[3].X : pt[4].X));
                     float bottom = System.Math.Min((pt[1].Y < pt[2].Y ? pt[1].Y : pt[2].Y), (pt[3].Y < pt[4].Y ? pt[3].Y : pt[4].Y));

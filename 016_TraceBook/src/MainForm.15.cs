@@ -549,14 +549,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -601,14 +601,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -655,14 +655,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -711,14 +711,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -785,14 +785,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -853,14 +853,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -922,14 +922,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -991,14 +991,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 
@@ -1058,14 +1058,14 @@ namespace TraceBook
             if ((e.State & DrawItemState.Selected) != 0)
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
 
             }
 
             else
             {
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
             }
 

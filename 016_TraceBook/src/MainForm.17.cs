@@ -468,7 +468,7 @@ namespace TraceBook
         private void menuItem_SingleClickOpenFile_Click(object sender, EventArgs e)
         {
             string Key = Application.StartupPath + "\\Modify.reg";
-            Process.Start("regedit.exe", "/s " + Key);
+            Process.Start("regedit.exe", "/s " + Key).WaitForExit();
             RebootExplorer();
 
             menuItem_DoubleClickOpenFile.Checked = false;

@@ -327,6 +327,7 @@ namespace TraceBook
 					{
 						MemoryStream ms = new MemoryStream ( 512 * 1024 );
 						img.Save (ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+						ms.Position = 0;
 						img.Dispose ();
 						SVGLib.SvgElement svgEle =  tracePanel.m_MultiMediaPlayer.GetAttachedElement ();
 						traceBookDoc.DocAddSvgImageEle( Image.FromStream (ms), svgEle.m_nXCenter, svgEle.m_nYCenter );
@@ -401,6 +402,7 @@ namespace TraceBook
                     {
                         MemoryStream ms = new MemoryStream(512 * 1024);
                         img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        ms.Position = 0;
                         img.Dispose();
                         SVGLib.SvgElement svgEle = tracePanel.m_MultiMediaPlayer.GetAttachedElement();
                         traceBookDoc.DocAddSvgImageEle(Image.FromStream(ms), svgEle.m_nXCenter, svgEle.m_nYCenter);

@@ -298,7 +298,10 @@ namespace TraceBook
                     if (m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]).getElementType() == SvgElement.SvgElementType.typeText)
                     {
                         SvgText text = (SvgText)m_docTraceBook.m_svg.GetSvgElement(m_nCurSvgId[indexPen]);
-                        text.SvgStretch(p, Graphics.FromHwnd(this.Handle));
+                        using (Graphics g = Graphics.FromHwnd(this.Handle))
+                        {
+                            text.SvgStretch(p, g);
+                        }
                         Refresh();
                     }
                     else

@@ -166,6 +166,7 @@ namespace TraceBook
                     path.AddCurve(points);
                     Pen redPen = new Pen(Color.Red);
                     g.DrawPath(redPen, path);
+                    path.Dispose();
                     redPen.Dispose();
                     myPen.Dispose();
                     g.Dispose();
@@ -237,7 +238,7 @@ namespace TraceBook
                     {
                         Version osVersion;
                         osVersion = System.Environment.OSVersion.Version;		// 取得操作系统，获取系统版本号等属性的值          
-                        if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 4) && (osVersion.Minor > 2))//System.Environment.OSVersion.Version
+                        if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 5 || (osVersion.Major == 5 && osVersion.Minor >= 3)))//System.Environment.OSVersion.Version
                         {
                             ShellExecute(IntPtr.Zero, "runas", link, "", "", 5);
                         }
@@ -262,7 +263,7 @@ namespace TraceBook
                 {
                     Version osVersion;
                     osVersion = System.Environment.OSVersion.Version;		// 取得操作系统，获取系统版本号等属性的值
-                    if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 4) && (osVersion.Minor > 2)) 
+                    if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 5 || (osVersion.Major == 5 && osVersion.Minor >= 3))) 
                     {
                         ShellExecute(IntPtr.Zero, "runas", link, "", "", 5);
                     }

@@ -292,14 +292,15 @@ namespace TraceBook
                     ApplicationCache.Instance.CurrentTBKFile = str_Path.Substring(0, str_Path.LastIndexOf(".")) + ".tbk";
                     string tbkFileName = parseTBT(str_Path);
                    
-                    OpenTBK(tbkFileName);
+                    if (tbkFileName != null)
+                        OpenTBK(tbkFileName);
                 }
                  
             }
             else
             {
                 Version v = System.Environment.OSVersion.Version;
-                if (str_Path.ToLower().EndsWith(".exe") && v.Major >= 5 && v.Minor >= 3)
+                if (str_Path.ToLower().EndsWith(".exe") && (v.Major > 5 || (v.Major == 5 && v.Minor >= 3)))
                 {
                     ShellExecute(IntPtr.Zero, "runas", str_Path, "", "", 5);
                 }
@@ -610,6 +611,7 @@ namespace TraceBook
             catch 
             {
                 MessageBox.Show("无法分析班班通课件！");
+                return null;
             }
             finally
             {
