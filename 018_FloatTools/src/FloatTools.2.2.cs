@@ -529,6 +529,10 @@ namespace FloatTools
                     }
                     }
                     catch (System.Exception) {
+                        if (appPPT != null) {
+                            Marshal.ReleaseComObject(appPPT);
+                            appPPT = null;
+                        }
                     }
                 }
                 else {
@@ -543,6 +547,10 @@ namespace FloatTools
                         }
                     }
                     catch (System.Exception) {
+                        if (appPPT != null) {
+                            Marshal.ReleaseComObject(appPPT);
+                            appPPT = null;
+                        }
                     }
                 }
 

@@ -80,8 +80,9 @@ namespace FloatTools
         protected override void Dispose(bool disposing)
         {
             Microsoft.Win32.RegistryKey software = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-            m_hWndOfficeTools = (IntPtr)(int)software.GetValue("OfficeToolHWND");
+            object oOfficeToolHwnd = software.GetValue("OfficeToolHWND");
             software.Close();
+            m_hWndOfficeTools = (IntPtr)(int)oOfficeToolHwnd;
             PostMessage(m_hWndOfficeTools, 16, 0, 0);
 
             if (appPPT != null)

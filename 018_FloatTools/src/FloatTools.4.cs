@@ -25,9 +25,10 @@ namespace FloatTools
             try
             {
                 regOfficeToolBaseKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-                m_hWndOfficeTools = (IntPtr)(Int32)regOfficeToolBaseKey.GetValue("OfficeToolHWND");
+                object oOfficeToolHwnd = regOfficeToolBaseKey.GetValue("OfficeToolHWND");
                 if (null != regOfficeToolBaseKey)
                     regOfficeToolBaseKey.Close();
+                m_hWndOfficeTools = (IntPtr)(Int32)oOfficeToolHwnd;
             }
             catch (Exception) { }
 
@@ -303,6 +304,8 @@ namespace FloatTools
 
                 if (nOfficeOption == 1)
                 {
+                    try
+                    {
                     appPPT = (Microsoft.Office.Interop.PowerPoint.Application)Marshal.GetActiveObject("PowerPoint.Application");
                     if (appPPT != null)
                     {
@@ -314,6 +317,8 @@ namespace FloatTools
                         }
                         catch (Exception){}
                     }
+                    }
+                    catch (Exception) { }
                 }
 
                 SetMultiPenMode(IntPtr.Zero);
@@ -325,10 +330,21 @@ namespace FloatTools
             {
                 if (m_bSupportPPTDraw && nOfficeOption == 1)
                 {
+                    try
+                    {
                     appPPT = (Microsoft.Office.Interop.PowerPoint.Application)Marshal.GetActiveObject("PowerPoint.Application");
                     appPPT.ActivePresentation.SlideShowWindow.View.PointerType = Microsoft.Office.Interop.PowerPoint.PpSlideShowPointerType.ppSlideShowPointerNone;
                     Marshal.ReleaseComObject(appPPT);
                     appPPT = null;
+                    }
+                    catch (Exception)
+                    {
+                        if (appPPT != null)
+                        {
+                            Marshal.ReleaseComObject(appPPT);
+                            appPPT = null;
+                        }
+                    }
                     return;
                 }
 
@@ -365,6 +381,8 @@ namespace FloatTools
                         unPenColor |= red;
                         unPenColor |= blue;
 
+                        try
+                        {
                         appPPT = (Microsoft.Office.Interop.PowerPoint.Application)Marshal.GetActiveObject("PowerPoint.Application");
                         appPPT.ActivePresentation.SlideShowWindow.View.PointerColor.RGB = (int)unPenColor;
                         Thread.Sleep(0);
@@ -374,6 +392,15 @@ namespace FloatTools
                         SetForegroundWindow((IntPtr)appPPT.ActivePresentation.SlideShowWindow.HWND);
                         Marshal.ReleaseComObject(appPPT);
                         appPPT = null;
+                        }
+                        catch (Exception)
+                        {
+                            if (appPPT != null)
+                            {
+                                Marshal.ReleaseComObject(appPPT);
+                                appPPT = null;
+                            }
+                        }
 
                         hWnd = IntPtr.Zero;
                         RegistryKey regScreenStillCaptureBaseKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really\\ScreenStillCapture");
