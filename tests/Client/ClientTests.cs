@@ -4,12 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Windows.Forms;
 using FenmeNo.BBT.API.Contract;
 using FenmeNo.BBT.API.Contract.Entity;
 using FenmeNo.BBT.Bll;
 using FenmeNo.BBT.Client.Application;
 using FenmeNo.BBT.Client.Communication;
 using FenmeNo.BBT.Client.TBTAgent;
+using FenmeNo.BBT.Client.UI;
 using Xunit;
 
 namespace Tests.Client
@@ -112,13 +114,45 @@ namespace Tests.Client
             list.List.Add(local);
             list.List.Add(service);
 
-            TBTFileFormatProvider.SaveToTBT(Path.Combine(dir, "a.tbt"), tbk, list);
-            TBTFileFormatProvider read = new TBTFileFormatProvider(Path.Combine(dir, "a.tbt"), Path.Combine(dir, "out", "b.tbk"));
+            // Each file is open for reading elsewhere (as by a viewer) while it is read here.
+            using (new FileStream(tbk, FileMode.Open, FileAccess.Read, FileShare.Read))
+                TBTFileFormatProvider.SaveToTBT(Path.Combine(dir, "a.tbt"), tbk, list);
+            TBTFileFormatProvider read;
+            using (new FileStream(Path.Combine(dir, "a.tbt"), FileMode.Open, FileAccess.Read, FileShare.Read))
+                read = new TBTFileFormatProvider(Path.Combine(dir, "a.tbt"), Path.Combine(dir, "out", "b.tbk"));
 
             Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "out", "b.tbk")));
             Assert.Equal("/tmp/x.png", Assert.IsType<LocalLinkedResource>(read.LinkedResourceList.List[0]).LocalPath);
             Assert.Equal(service.URL, Assert.IsType<ServiceLinkedResource>(read.LinkedResourceList.List[1]).URL);
             Directory.Delete(dir, true);
+        }
+
+        static ResourceNode[] ResourceNodes(TreeNode node)
+        {
+            return node.Nodes.Cast<TreeNode>().SelectMany(n => n is ResourceNode ? new[] { (ResourceNode)n } : ResourceNodes(n)).ToArray();
+        }
+
+        [Fact]
+        public void ResourceOfATypeWithoutAnIconShowsTheUnknownIconAlsoInTheFilterResult()
+        {
+            using (Explorer explorer = new Explorer())
+            {
+                explorer.SetResourcesToCurrentLesson(new[] {
+                    new Resource { ID = 1, Name = "春 课件", ResourceType = 151 },   // xap: no icon of its own
+                    new Resource { ID = 2, Name = "春 朗读", ResourceType = 55 },    // audio
+                    new Resource { ID = 3, Name = "春 资料", ResourceType = 0 } });  // unknown
+                ResourceNode[] shown = ResourceNodes(explorer.CurrentLessonNode);
+                ResourceNode xap = shown.Single(n => n.Resource.ID == 1), audio = shown.Single(n => n.Resource.ID == 2);
+                Assert.Equal(shown.Single(n => n.Resource.ID == 3).ImageIndex, xap.ImageIndex);
+                Assert.NotEqual(audio.ImageIndex, xap.ImageIndex);
+
+                // The filter result's copies keep the icons.
+                explorer.Filter("春");
+                ResourceNode[] found = ResourceNodes(explorer.Nodes[0]);
+                Assert.Equal(3, found.Length);
+                foreach (ResourceNode copy in found)
+                    Assert.Equal(shown.Single(n => n.Resource.ID == copy.Resource.ID).ImageIndex, copy.ImageIndex);
+            }
         }
 
         [Fact]

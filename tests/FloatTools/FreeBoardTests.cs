@@ -105,6 +105,39 @@ namespace Tests.FloatTools
         }
 
         [Fact]
+        public void StrokeAfterEveryStrokeIsErasedGoesToTheDocumentsTopGroup()
+        {
+            DrawLine();
+            board.SetDocState(FreeBoardDoc._eDocState.STATE_BRUSH, 0);
+            board.view.m_nEraserWidth[0] = 20;
+            Stroke(new Point(20, 100), new Point(100, 100), new Point(180, 100), new Point(260, 100), new Point(300, 100));
+            Assert.Empty(Polylines());
+
+            // The top group stays in the document, and the next stroke goes into it.
+            DrawLine();
+            SvgGroup top = board.m_svgDoc.GetSvgTopGroup();
+            Assert.Same(board.m_svgDoc.GetSvgRoot(), top.getParent());
+            Assert.Same(top, ((SvgPolyline)Assert.Single(Polylines())).getParent());
+        }
+
+        [Fact]
+        public void EraserLoopWipesWhatItEncircles()
+        {
+            board.SetDocState(FreeBoardDoc._eDocState.STATE_POLYLINE, 0);
+            Stroke(new Point(150, 150), new Point(165, 150), new Point(180, 151), new Point(200, 150));
+            board.SetDocState(FreeBoardDoc._eDocState.STATE_BRUSH, 0);
+            board.view.m_nEraserWidth[0] = 20;
+
+            // A rubber trail round the stroke, ending near where it began, then a click inside the loop.
+            Stroke(new Point(100, 100), new Point(150, 100), new Point(200, 100), new Point(250, 100), new Point(250, 150),
+                new Point(250, 200), new Point(200, 200), new Point(150, 200), new Point(100, 200), new Point(100, 150), new Point(100, 110));
+            Assert.Single(Polylines());
+            Stroke(new Point(175, 175));
+
+            Assert.Empty(Polylines());
+        }
+
+        [Fact]
         public void PenSetInTheDialogIsSavedToPensXmlAndLoadedBack()
         {
             string pens = Path.Combine(Application.StartupPath, "pens.xml");

@@ -114,6 +114,27 @@ namespace Tests.SVGLib
             Assert.Equal(200, image.nOpacity);
         }
 
+        [Fact]
+        public void PathDataPointListsAndStrokeCentres_LoadAsWritten()
+        {
+            // Pairs after a move are lines, curves are skipped, points may be split by spaces alone, and
+            // strokes that carry a centre keep their points as written.
+            SvgDoc doc = Load("<svg width=\"1280\" height=\"1024\"><g class=\"foreground\">" +
+                "<path d=\"M\u00F410\u00F410\u00F420\u00F430\"/>" +
+                "<path d=\"M\u00F40\u00F40\u00F4C\u00F41\u00F41\u00F42\u00F42\u00F43\u00F43\u00F4C\u00F44\u00F44\u00F45\u00F45\u00F46\u00F46\"/>" +
+                "<polygon points=\"100\u00F4400\u00F4150\u00F4450\u00F450\u00F4450\"/>" +
+                "<solidpolyline cx=\"20\" cy=\"605\" points=\"10,600\u00F420,610\u00F430,605\"/>" +
+                "<redyellowbluepolyline cx=\"320\" cy=\"605\" points=\"310,600\u00F4320,610\u00F4330,605\"/>" +
+                "</g></svg>");
+            var path = (SvgPath)doc.GetSvgTopGroup().getChild();
+            Assert.Equal(new[] { 5f, 10f }, new[] { path.m_nXCenter, path.m_nYCenter });
+            var polygon = (SvgPolygon)path.getNext().getNext();
+            Assert.Equal(3, polygon.pointArray.Length);
+            var saved = Elements(doc.GetXML());
+            Assert.Equal(Norm("10,600\u00F420,610\u00F430,605"), Norm(saved.Find(e => e.Key == "solidpolyline").Value["points"]));
+            Assert.Equal(Norm("310,600\u00F4320,610\u00F4330,605"), Norm(saved.Find(e => e.Key == "redyellowbluepolyline").Value["points"]));
+        }
+
         static SvgRect NewRect(SvgDoc doc)
         {
             doc.CreateNewDocument();
@@ -207,6 +228,17 @@ namespace Tests.SVGLib
         }
 
         [Fact]
+        public void TableHoldingAGroup_RotatesWithIt()
+        {
+            SvgDoc doc = Load("<svg width=\"1280\" height=\"1024\"><g class=\"foreground\"><Table cx=\"900\" cy=\"500\">" +
+                "<Cell x=\"850\" y=\"450\" width=\"100\" height=\"100\"/><g><rect x=\"800\" y=\"20\" width=\"10\" height=\"10\"/></g></Table></g></svg>");
+            var table = (SvgTable)doc.GetSvgTopGroup().getChild();
+            Assert.True(table.SvgAngleRotate(30));
+            table.SvgEnd();
+            Assert.Equal(30f, table.m_nRotateAngle);
+        }
+
+        [Fact]
         public void SearchPoint_FindsBodyBordersHandlesAndPivot()
         {
             SvgRect rect = NewRect(new SvgDoc());     // centre (60, 45), 100 x 50
@@ -223,6 +255,11 @@ namespace Tests.SVGLib
 
             rect.SvgAngleRotate(90);                    // the rotate handle turns to the right side
             Assert.Equal(SvgElement.PointPosition.ppRotate, rect.SearchPoint(new PointF(112.5f, 45)));
+
+            // A filled pie past half a turn: 200 to 290 degrees, hit at 245 degrees.
+            var pie = (SvgPie)Load("<svg width=\"1280\" height=\"1024\"><g class=\"foreground\">" +
+                "<pie cx=\"600\" cy=\"200\" width=\"80\" height=\"80\" startangle=\"200\" sweepangle=\"90\" fill=\"Red\"/></g></svg>").GetSvgTopGroup().getChild();
+            Assert.Equal(SvgElement.PointPosition.ppSelect, pie.SearchPoint(new PointF(591.5f, 181.9f)));
         }
 
         [Fact]

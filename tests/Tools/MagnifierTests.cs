@@ -75,6 +75,25 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void LensIsHalfTransparent()
+        {
+            Assert.Equal(0.5, lens.Opacity);
+        }
+
+        [Fact]
+        public void ClosedLensNoLongerCapturesTheScreen()
+        {
+            lens.Close();
+            Priv.Set(lens, "m_bIsUpdate", true);   // a capture would be due
+            using (var other = new Form())
+            {
+                other.Show();
+                Application.DoEvents();
+            }
+            Assert.True(Priv.Get<bool>(lens, "m_bIsUpdate"));   // the message hook has not run it
+        }
+
+        [Fact]
         public void StartsWithChineseCaptionsUnderChinese()
         {
             Priv.InChinese(() =>

@@ -33,6 +33,9 @@ namespace Tests.Tools
             user.Start();
             FenmeNo.BBT.Client.TBTAgent.TBTAgent.Main(new string[0]);
             user.Dispose();
+            // Main leaves its error handler (a message box, then Exit) on the thread that the later tests' windows share.
+            Type app = typeof(FenmeNo.BBT.Client.TBTAgent.TBTAgent).Assembly.GetType("FenmeNo.BBT.Client.Application.ClientApplication");
+            Application.ThreadException -= (System.Threading.ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(System.Threading.ThreadExceptionEventHandler), app, "Application_ThreadException");
 
             // The pen's picture is drawn centred on the pointer: its middle, the nib, gives the ink's colour.
             int nib = shot.GetPixel(300, 100).ToArgb();

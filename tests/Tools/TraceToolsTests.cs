@@ -11,11 +11,11 @@ namespace Tests.Tools
     [Collection("Tools")]
     public class TraceToolsTests
     {
-        static FenmeNo_SpotLight Start(bool screenShade)
+        static FenmeNo_SpotLight Start(bool screenShade, int boards = 1)
         {
             var tool = new FenmeNo_SpotLight(screenShade);
             if (screenShade)
-                tool.m_nCountBoard = 1;
+                tool.m_nCountBoard = boards;
             tool.Show();
             return tool;
         }
@@ -129,6 +129,17 @@ namespace Tests.Tools
                 {
                     RecorderFlags(saved);
                 }
+            }
+        }
+
+        // Started for six boards (the last argument of Main), the shade has a pair of edge knobs for each.
+        [Fact]
+        public void ScreenShadeOverSixBoardsHasKnobsForEach()
+        {
+            using (var shade = Start(true, 6))
+            {
+                Assert.Equal(6, Priv.Get<PictureBox[]>(shade, "pictureBoxTop").Length);
+                Assert.All(Priv.Get<PictureBox[]>(shade, "pictureBoxBottom"), knob => Assert.NotNull(knob.Image));
             }
         }
 

@@ -110,6 +110,15 @@ namespace Tests.TraceBook
             form.ToolBarUpInsertPage();
             Tool("tbDownRect_new");
             Drag(400, 400, 500, 450);
+            // A path whose folder is missing: neither save writes, and the book stays to be saved.
+            string missing = Path.Combine(dir, "missing", "two.tbk");
+            doc.m_sFileName = missing;
+            using (Answer(null))
+            {
+                Assert.False(doc.SaveDocument());
+                Assert.False(doc.SaveDocument(missing));
+            }
+            Assert.True(doc.m_bIsDirty);
             doc.m_sFileName = path;
             Assert.True(doc.SaveDocument());
             string[] saved = PagesXml(doc);
@@ -231,6 +240,28 @@ namespace Tests.TraceBook
             Assert.Equal(new PointF(552, 332), new PointF(copy.m_nXCenter, copy.m_nYCenter));
         }
 
+        // Select all takes the ruler too, last as it was put on the page last; copy leaves the tool out, and paste
+        // adds a copy of each shape, moved together to the menu point.
+        [Fact]
+        public void CopyWithARulerSelectedPastesTheShapes()
+        {
+            DrawTwo();
+            Tool("tbDownRuler_new");
+            Tool("tbDownSelect_new");
+            Click("menuItem_Edit_SelectAll");
+            ArrayList sel = form.tracePanel.m_lstSelSvgID[0];
+            Assert.Equal(3, sel.Count);
+            Assert.True(doc.m_svg.GetSvgElement((int)sel[2]).IsTool);
+            Click("menuItem_Edit_Copy");
+            doc.m_ptCntMenu = new Point(500, 300);
+            Click("menuItem_Edit_Paste");
+
+            ArrayList eles = Elements();
+            SvgRect copy = Assert.IsType<SvgRect>(eles[eles.Count - 2]);
+            Assert.IsType<SvgEllipse>(eles[eles.Count - 1]);
+            Assert.Equal(new PointF(552, 332), new PointF(copy.m_nXCenter, copy.m_nYCenter));
+        }
+
         // Format > Fill colour given to a selected shape of a saved book, and nothing else: File > Save writes it.
         [Fact]
         public void FillColourOfASelectedShapeIsSaved()
@@ -270,6 +301,23 @@ namespace Tests.TraceBook
             Drag(100, 100, 200, 150);
             Pump(3000, () => Elements().Count > 0);
             Assert.IsType<SvgModePolyline>(Assert.Single(Elements()));
+        }
+
+        // File > Open of a page template (.tmk, which the open dialog offers) adds its page after the book's pages.
+        [Fact]
+        public void OpenedPageTemplateAddsItsPage()
+        {
+            string tmk = Path.Combine(dir, "two.tmk");
+            DrawTwo();
+            File.WriteAllText(tmk, Shifted("<?xml version=\"1.0\"?>\n<TraceBookTemple>\n<templates>\n" + doc.m_svg.GetXML() + "</templates>\n</TraceBookTemple>\n"));
+            doc.m_sFileName = Path.Combine(dir, "two.tbk");
+            Assert.True(doc.SaveDocument());
+            using (Answer(tmk))
+                Click("menuItem_Open_File");
+
+            Assert.Equal(2, doc.m_SvgList.Count);
+            Assert.Equal(2, form.m_nTotalSvg);
+            Assert.IsType<SvgEllipse>(((SvgDoc)doc.m_SvgList[1]).GetSvgTopGroup().getChild().getNext());
         }
 
         // Insert > Picture loads the file the user chose, whatever the case of its path.

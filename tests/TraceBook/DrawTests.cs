@@ -174,6 +174,25 @@ namespace Tests.TraceBook
             Assert.Equal(new SizeF(100, 60), new SizeF(rect.nWidth, rect.nHeight));
         }
 
+        // With the region zoom button, a drag down-right enlarges the selected element by a fifth, one up-left
+        // shrinks it back.
+        [Fact]
+        public void RegionZoomDragUpLeftShrinksTheSelection()
+        {
+            Tool("tbDownRect_new");
+            Drag(300, 300, 400, 360);
+            Tool("tbDownSelect_new");
+            Mouse("OnMouseDown", 350, 330);
+            Mouse("OnMouseUp", 350, 330);
+            SvgRect rect = (SvgRect)Elements()[0];
+            Tool("tbUpRegionAdd_new");
+
+            Drag((int)rect.m_nXCenter, (int)rect.m_nYCenter, (int)rect.m_nXCenter + 20, (int)rect.m_nYCenter + 20);
+            Assert.Equal(new SizeF(120, 72), new SizeF((float)Math.Round(rect.nWidth), (float)Math.Round(rect.nHeight)));
+            Drag((int)rect.m_nXCenter, (int)rect.m_nYCenter, (int)rect.m_nXCenter - 20, (int)rect.m_nYCenter - 20);
+            Assert.Equal(new SizeF(100, 60), new SizeF((float)Math.Round(rect.nWidth), (float)Math.Round(rect.nHeight)));
+        }
+
         [Fact]
         public void EraserCutsTheStrokeInTwo()
         {

@@ -84,6 +84,29 @@ namespace Tests.TraceBook
                 Assert.Equal(0.5, MainForm.ParseFloat(rect.GetVoiceStart(), MainForm.localFormatProvider));
                 Assert.Equal(1.5, MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
 
+                // Opened again with the element's file and range: leaving the path box unchanged keeps the range.
+                ok = new Timer();
+                ok.Interval = 100;
+                ok.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (f is SetVoice)
+                        {
+                            ok.Stop();
+                            typeof(SetVoice).GetMethod("textBox_LinkTarget_Validated", All).Invoke(f, new object[] { f, EventArgs.Empty });
+                            typeof(SetVoice).GetMethod("button_OK_Click", All).Invoke(f, new object[] { f, EventArgs.Empty });
+                            return;
+                        }
+                    }
+                };
+                ok.Start();
+                ((MenuItem)typeof(MainForm).GetField("menuItemCntSetVoice", All).GetValue(form)).PerformClick();
+                ok.Dispose();
+                Assert.Equal(wav, rect.GetVoice());
+                Assert.Equal(0.5, MainForm.ParseFloat(rect.GetVoiceStart(), MainForm.localFormatProvider));
+                Assert.Equal(1.5, MainForm.ParseFloat(rect.GetVoiceStop(), MainForm.localFormatProvider));
+
                 string tbk = Path.Combine(dir, "voice.tbk");
                 Assert.True(doc.SaveDocument(tbk));
                 form.Dispose();

@@ -34,7 +34,8 @@ namespace Tests.TraceBook
             Assert.NotSame(page, doc.m_svg);
         }
 
-        // Insert > Table, answered 2 rows by 3 columns in the table dialog, puts one table of 6 cells on the page.
+        // Insert > Table, answered 2 rows by 3 columns in the table dialog, puts one table of 6 cells on the page,
+        // 3 across and 2 down.
         [Fact]
         public void InsertedTableHasACellPerRowAndColumn()
         {
@@ -62,10 +63,19 @@ namespace Tests.TraceBook
 
             SvgTable t = Assert.IsType<SvgTable>(Assert.Single(Elements()));
             int cells = 0;
+            var xs = new System.Collections.Generic.HashSet<float>();
+            var ys = new System.Collections.Generic.HashSet<float>();
             for (SvgElement e = t.getChild(); e != null; e = e.getNext())
                 if (e is SvgCell)
+                {
                     cells++;
+                    xs.Add(e.m_nXCenter);
+                    ys.Add(e.m_nYCenter);
+                }
             Assert.Equal(6, cells);
+            // 3 columns side by side, 2 rows one under the other
+            Assert.Equal(3, xs.Count);
+            Assert.Equal(2, ys.Count);
         }
 
         // The note button shows the note panel; a stroke written on it becomes a polyline of the note's own page.
