@@ -50,7 +50,10 @@ namespace SVGLib
             PointF[] points = new PointF[1];
 
             points[0].X = points[0].Y = 0;
-            g.Transform.TransformPoints(points);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(points);
+            }
             m_nXRealCenter = points[0].X;
             m_nYRealCenter = points[0].Y;
 
@@ -107,6 +110,8 @@ namespace SVGLib
                 Pen lPen = new Pen(b, 2);
 
                 g.DrawArc(lPen, getMinX() + 4 + i, getMinY() + 4 + i, Math.Abs(point[0].X - point[1].X) - (2 * i + 8), Math.Abs(point[0].X - point[1].X) - (2 * i + 8), 0 + 0, -180);
+                lPen.Dispose();
+                b.Dispose();
             }
 
             Stroke = Color.FromArgb(m_nStrokeOpacity, Stroke);
@@ -177,6 +182,8 @@ namespace SVGLib
             //依次计算角度
             float m_ratio = (float)(2 * Math.PI / 360);
             float angle = 0;
+            Font labelFont = new Font("Verdana", 8);
+            SolidBrush labelBrush = new SolidBrush(Color.BlueViolet);
 
             for (int i = 0; i <= 180; i++)
             {
@@ -186,20 +193,23 @@ namespace SVGLib
                     if (i % 10 == 0)
                     {
 
-                        g.DrawString((180 - i).ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - (13 + 5)) * (float)Math.Sin(-angle) - 6);
-                        g.DrawString(i.ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 54) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - 50) * (float)Math.Sin(-angle) - 6);
+                        g.DrawString((180 - i).ToString(), labelFont, labelBrush, (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - (13 + 5)) * (float)Math.Sin(-angle) - 6);
+                        g.DrawString(i.ToString(), labelFont, labelBrush, (getWidth() / 2 - 54) * (float)Math.Cos(-angle) - 5, (getWidth() / 2 - 50) * (float)Math.Sin(-angle) - 6);
                     }
                 }
                 else
                 {
                     if (i % 10 == 0)
                     {
-                        g.DrawString((180 - i).ToString(), new Font("Verdana", 8), new SolidBrush(Color.BlueViolet), (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 4, (getWidth() / 2 - 22) * (float)Math.Sin(-angle) - 12);
+                        g.DrawString((180 - i).ToString(), labelFont, labelBrush, (getWidth() / 2 - 22) * (float)Math.Cos(-angle) - 4, (getWidth() / 2 - 22) * (float)Math.Sin(-angle) - 12);
                     }
                 }
 
             }
             g.Transform = mat;
+            labelFont.Dispose();
+            labelBrush.Dispose();
+            pen.Dispose();
 
             if (m_bSelected)
             {
@@ -312,6 +322,7 @@ namespace SVGLib
                         ptCenter.X + 5, ptCenter.Y);
                     g.DrawLine(pen, ptCenter.X, ptCenter.Y - 5,
                         ptCenter.X, ptCenter.Y + 5);
+                    pen.Dispose();
                 }
 
 
@@ -359,7 +370,10 @@ namespace SVGLib
                 points[4] = new PointF(0, -m_rectBounding.Height / 2);
                 points[5] = new PointF(0, -m_rectBounding.Height / 2 - m_nRotateCircleHeight);
 
-                g.Transform.TransformPoints(points);
+                using (Matrix mtx = g.Transform)
+                {
+                    mtx.TransformPoints(points);
+                }
                 for (int i = 0; i < 4; i++)
                 {
                     pointInt[i].X = (int)points[i].X;
@@ -552,7 +566,7 @@ namespace SVGLib
             for (int i = 0; i < pointArray.Length; i++)
             {
                 nX = (float)(dXref * pointArray0[i].X);
-                nY = (float)(dYref * pointArray0[i].Y);
+                nY = (float)(dXref * pointArray0[i].Y);
 
                 pointArray[i] = new PointF(nX, (float)nY);
             }

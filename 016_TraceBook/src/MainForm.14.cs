@@ -159,6 +159,7 @@ namespace TraceBook
 
             Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
             object o = rk.GetValue("language");
+            rk.Close();
             int lcid = System.Globalization.CultureInfo.CurrentUICulture.LCID;
             if ((o != null && Convert.ToInt32(o) == 0) || (o == null && (lcid == 4 || lcid == 2052)))
             {
@@ -476,7 +477,10 @@ namespace TraceBook
             pt[3].Y = - svgElement.m_rectBounding.Height/2;
             pt[4].X = - svgElement.m_rectBounding.Width/2;
             pt[4].Y = svgElement.m_rectBounding.Height/2;
-            g.Transform.TransformPoints(pt);
+            using (Matrix mtx = g.Transform)
+            {
+                mtx.TransformPoints(pt);
+            }
             g.ResetTransform();
             float fBottom = System.Math.Min((pt[1].X < pt[2].X ? pt[1].X : pt[2].X), (pt[3].X < pt[4].X ? pt[3].X : pt[4].X));
             float fRight = System.Math.Min((pt[1].Y < pt[2].Y ? pt[1].Y : pt[2].Y), (pt[3].Y < pt[4].Y ? pt[3].Y : pt[4].Y));
@@ -514,7 +518,10 @@ namespace TraceBook
                     pt[3].Y = - svgElement.m_rectBounding.Height/2;
                     pt[4].X = - svgElement.m_rectBounding.Width/2;
                     pt[4].Y = svgElement.m_rectBounding.Height/2;
-                    g.Transform.TransformPoints(pt);
+                    using (Matrix mtx = g.Transform)
+                    {
+                        mtx.TransformPoints(pt);
+                    }
                     g.ResetTransform();
                     float left = System.Math.Min((pt[1].X < pt[2].X ? pt[1].X : pt[2].X), (pt[3].X < pt[4].X ? pt[3].X : pt[4].X));
                     float bottom = System.Math.Min((pt[1].Y < pt[2].Y ? pt[1].Y : pt[2].Y), (pt[3].Y < pt[4].Y ? pt[3].Y : pt[4].Y));
@@ -552,6 +559,7 @@ namespace TraceBook
                 }
             }
             g.Dispose();
+            image.Dispose();
             tracePanel.Refresh();
         }
 
@@ -633,7 +641,7 @@ namespace TraceBook
             DialogResult ret = dlg.ShowDialog();
             if(ret == DialogResult.OK)
             {
-                traceBookTemple.m_bTempleIsDirty = true;
+                if(traceBookTemple != null) traceBookTemple.m_bTempleIsDirty = true;
                 foreach(string path in dlg.FileNames)
                 {
                     if(traceBookTemple != null)

@@ -71,7 +71,7 @@ namespace TraceBook
 			
 			// checkVistaUAC
 			Version version = Environment.OSVersion.Version;
-			if( version.Major >= 5 && version.Minor >= 3 )
+			if( version.Major > 5 || ( version.Major == 5 && version.Minor >= 3 ) )
 			{
 				ShellExecute ( IntPtr.Zero,"runas", scFile, "", "" , 5);
 			}
@@ -327,6 +327,7 @@ namespace TraceBook
 					{
 						MemoryStream ms = new MemoryStream ( 512 * 1024 );
 						img.Save (ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+						ms.Position = 0;
 						img.Dispose ();
 						SVGLib.SvgElement svgEle =  tracePanel.m_MultiMediaPlayer.GetAttachedElement ();
 						traceBookDoc.DocAddSvgImageEle( Image.FromStream (ms), svgEle.m_nXCenter, svgEle.m_nYCenter );
@@ -401,6 +402,7 @@ namespace TraceBook
                     {
                         MemoryStream ms = new MemoryStream(512 * 1024);
                         img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        ms.Position = 0;
                         img.Dispose();
                         SVGLib.SvgElement svgEle = tracePanel.m_MultiMediaPlayer.GetAttachedElement();
                         traceBookDoc.DocAddSvgImageEle(Image.FromStream(ms), svgEle.m_nXCenter, svgEle.m_nYCenter);
@@ -727,7 +729,10 @@ namespace TraceBook
                     ((SvgImage)svgEle).Width = "600";
                     ((SvgImage)svgEle).Height = "300";
                     ((SvgElement)(SvgImage)svgEle).FinishEleAttr();
-                    svgEle.SetRotateCenter(Graphics.FromHwnd(this.Handle), new PointF(350, 400));
+                    using (Graphics g = Graphics.FromHwnd(this.Handle))
+                    {
+                        svgEle.SetRotateCenter(g, new PointF(350, 400));
+                    }
                     tracePanel.Refresh();
                 }
             }
@@ -815,7 +820,10 @@ namespace TraceBook
                     ((SvgImage)svgEle).Height = "200";
                     ((SvgImage)svgEle).bCompasses = true;
                     ((SvgElement)(SvgImage)svgEle).FinishEleAttr();
-                    svgEle.SetRotateCenter(Graphics.FromHwnd(this.Handle), new PointF(250, 300));
+                    using (Graphics g = Graphics.FromHwnd(this.Handle))
+                    {
+                        svgEle.SetRotateCenter(g, new PointF(250, 300));
+                    }
                     svgEle.SvgEnd();
                     tracePanel.Refresh();
                 }
@@ -865,7 +873,7 @@ namespace TraceBook
 				richTextBoxEx.Height						= 62;
 				richTextBoxEx.Width							= 300;
 				richTextBoxEx.Show();
-				richTextBoxEx.richTextBox1.SelectionFont = new Font (richTextBoxEx.richTextBox1.SelectionFont.FontFamily , 22);
+				richTextBoxEx.richTextBox1.SelectionFont = new Font ((richTextBoxEx.richTextBox1.SelectionFont ?? richTextBoxEx.richTextBox1.Font).FontFamily , 22);
 				richTextBoxEx.richTextBox1.AppendText (calc.m_strEquation);
 				richTextBoxEx.Focus ();
 			}

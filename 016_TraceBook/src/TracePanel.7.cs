@@ -166,6 +166,7 @@ namespace TraceBook
                     path.AddCurve(points);
                     Pen redPen = new Pen(Color.Red);
                     g.DrawPath(redPen, path);
+                    path.Dispose();
                     redPen.Dispose();
                     myPen.Dispose();
                     g.Dispose();
@@ -223,7 +224,7 @@ namespace TraceBook
                     link.EndsWith(".mpg") || link.EndsWith(".MPG") ||
                     link.EndsWith(".asf") || link.EndsWith(".ASF") ||
                     link.EndsWith(".flv") || link.EndsWith(".FLV") ||
-                    link.EndsWith(".hlv") || link.EndsWith(".hlv") ||
+                    link.EndsWith(".hlv") || link.EndsWith(".HLV") ||
                     link.EndsWith(".mp4") || link.EndsWith(".MP4") ||
                     link.EndsWith(".rmvb") || link.EndsWith(".RMVB") ||
                     link.EndsWith(".rm") || link.EndsWith(".RM") ||
@@ -237,7 +238,7 @@ namespace TraceBook
                     {
                         Version osVersion;
                         osVersion = System.Environment.OSVersion.Version;		// 取得操作系统，获取系统版本号等属性的值          
-                        if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 4) && (osVersion.Minor > 2))//System.Environment.OSVersion.Version
+                        if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 5 || (osVersion.Major == 5 && osVersion.Minor >= 3)))//System.Environment.OSVersion.Version
                         {
                             ShellExecute(IntPtr.Zero, "runas", link, "", "", 5);
                         }
@@ -262,7 +263,7 @@ namespace TraceBook
                 {
                     Version osVersion;
                     osVersion = System.Environment.OSVersion.Version;		// 取得操作系统，获取系统版本号等属性的值
-                    if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 4) && (osVersion.Minor > 2)) 
+                    if ((link.ToLower().EndsWith(".exe")) && (osVersion.Major > 5 || (osVersion.Major == 5 && osVersion.Minor >= 3))) 
                     {
                         ShellExecute(IntPtr.Zero, "runas", link, "", "", 5);
                     }
@@ -413,6 +414,10 @@ namespace TraceBook
                 {
                     bZoomIn = true;
                 }
+                else
+                {
+                    bZoomIn = false;
+                }
                 SVGLib.SvgElement eleSvg = null;
 				for(int i=0; i<m_lstSelSvgID[indexPen].Count; i++)
 				{
@@ -426,7 +431,7 @@ namespace TraceBook
 						continue;
 					}
                     eleSvg.TranslatePointToCenterRun(m_ptPrev[indexPen]);
-                    if (bZoomIn || m_mainForm.m_bRegionAdd)
+                    if (bZoomIn)
                     { 
                         eleSvg.SvgStretch0(1.20, 1.20);
                     }
