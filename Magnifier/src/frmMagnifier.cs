@@ -889,7 +889,7 @@ namespace Magnifier
                 // Must run on the UI thread, as Load does, because the hook is attached to the
                 // calling thread's ID. A module handle of 0 is accepted for a hook on a thread of
                 // the same process.
-                idHook = new HOOKPROC(this.MyKeyboardProc);
+                idHook = new HOOKPROC(this.GetMessageProc);
                 m_hHook = SetWindowsHookEx(HookType.WH_GETMESSAGE, idHook, 0, GetCurrentThreadId());
             }
 
@@ -905,7 +905,7 @@ namespace Magnifier
             /// <summary>
             /// 当前线程取出窗口消息时调用的钩子回调
             /// </summary>
-            public IntPtr MyKeyboardProc(int nCode, IntPtr wParam, IntPtr lParam)
+            public IntPtr GetMessageProc(int nCode, IntPtr wParam, IntPtr lParam)
             {
                 // For non-negative codes, every retrieved message raises the event with a null
                 // sender and null arguments before passing on to the next hook.
