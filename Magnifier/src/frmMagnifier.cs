@@ -355,8 +355,9 @@ namespace Magnifier
         private void frmMagnifier_Paint(object sender, PaintEventArgs e)
         {
               // A left press records its time and point, and a move during the press resets the
-              // time to 0. So a paint within 500 ms of a press that had no movement, for example a
-              // press at tick 10000 and a paint at 10300, opens the menu at the press point.
+              // time to 0. So the first paint after release within 500 ms of a press that had no
+              // movement, for example a press at tick 10000 and a paint at 10300, opens the menu
+              // at the press point.
               if (System.Environment.TickCount - m_nLButtonDownTime < 500 && Control.MouseButtons != MouseButtons.Left)
               {
                    m_nLButtonDownTime = 0;
