@@ -705,16 +705,8 @@ namespace SVGLib
 				string text = "";
 				for (int i=0; i<pointArray.Length; i++)
 				{
-					if (pointArray[i].X < NodeMark)
-					{
-						x = pointArray[i].X;
-						y = pointArray[i].Y;
-					}
-					else
-					{
-						x = pointArray[i].X;
-						y = pointArray[i].Y;
-					}
+					x = pointArray[i].X;
+					y = pointArray[i].Y;
 					
 					text += x.ToString("f2", localFormatProvider) +"," + y.ToString("f2", localFormatProvider) + " ";
 				}
