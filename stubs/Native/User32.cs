@@ -438,7 +438,6 @@ namespace NativeStandIn
                     return 0;
                 installedHooks.Remove(hhk.ToInt64());
             }
-            filter.Removed = true;
             Application.RemoveMessageFilter(filter);
             return 1;
         }
@@ -458,7 +457,6 @@ namespace NativeStandIn
         private class GetMessageHook : IMessageFilter
         {
             private readonly IntPtr proc;
-            public volatile bool Removed;
 
             public GetMessageHook(IntPtr proc)
             {
@@ -469,7 +467,7 @@ namespace NativeStandIn
             // WM_NCPAINT (0x85) is sent to the window, not queued, on Windows, so the hook never sees it there.
             public bool PreFilterMessage(ref Message m)
             {
-                if (m.Msg == 0x85 || Removed)
+                if (m.Msg == 0x85)
                     return false;
                 Point pt = Control.MousePosition;
                 MSG msg = new MSG { hwnd = m.HWnd, message = m.Msg, wParam = m.WParam, lParam = m.LParam, time = Environment.TickCount, x = pt.X, y = pt.Y };
