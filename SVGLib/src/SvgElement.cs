@@ -634,10 +634,10 @@ namespace SVGLib
             }
             set
             {
-                this.SetAttributeValue(SvgAttribute.SvgAttributeType.attrProperty_OrderOfShow, value);
-                // The attribute is written before int.Parse runs. Text such as "a" therefore
-                // throws FormatException and leaves the attribute and m_nOrderOfShow disagreeing.
+                // Parsed first, so text such as "a" throws FormatException and leaves the attribute
+                // and m_nOrderOfShow as they were.
                 m_nOrderOfShow = int.Parse(value);
+                this.SetAttributeValue(SvgAttribute.SvgAttributeType.attrProperty_OrderOfShow, value);
             }
 
         }
@@ -2483,14 +2483,18 @@ namespace SVGLib
 		/// </summary>
 		public virtual void ResetRotate()
 		{
-			// The flag is cleared before ResetRotateCenter so the center is computed unrotated.
-			// Only the live pivot is restored afterwards, so the baseline pivot stays equal to the
-			// center.
+			// The flag is cleared before ResetRotateCenter so the center is computed unrotated, and
+			// the translation is left out of it, as it stays switched on and is applied after the
+			// center. Only the live pivot is restored afterwards, so the baseline pivot stays equal
+			// to the center.
 			m_nRotateAngle = 0;
 			m_bRotated = false;
+			bool bTranslated = m_bTranslated;
+			m_bTranslated = false;
 			float xx = m_nXRotateCenter;
 			float yy = m_nYRotateCenter;
 			ResetRotateCenter();
+			m_bTranslated = bTranslated;
 			m_nXRotateCenter = xx;
 			m_nYRotateCenter = yy;
 		}
@@ -2584,8 +2588,7 @@ namespace SVGLib
 						}
 						else if (string.Compare(xrString, "translate", true) == 0)
 						{
-							// Only the live translation is set; the baseline m_nXTranslateDist0
-							// and m_nYTranslateDist0 keep their previous values.
+							// The live translation and its baseline, as rotate sets both.
 							bTranslateTag = true;
 							m_bTranslated = true;
 
@@ -2598,6 +2601,7 @@ namespace SVGLib
 								if (parv.Length > 0)
 								{
 									m_nXTranslateDist = SvgDoc.ParseFloat(parv, localFormatProvider);
+									m_nXTranslateDist0 = m_nXTranslateDist;
 								}
 								parString = parString.Substring(n + 1, parString.Length - n - 1);
 								n = parString.IndexOf(',');
@@ -2608,6 +2612,7 @@ namespace SVGLib
 									if (parv.Length > 0)
 									{
 										m_nYTranslateDist = SvgDoc.ParseFloat(parv, localFormatProvider);
+										m_nYTranslateDist0 = m_nYTranslateDist;
 									}
 								}
 							}

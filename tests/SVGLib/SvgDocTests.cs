@@ -238,6 +238,47 @@ namespace Tests.SVGLib
             Assert.Equal(30f, table.m_nRotateAngle);
         }
 
+        // The leftmost column of the bitmap in which the element paints red.
+        static int LeftmostRed(SvgElement element)
+        {
+            using (var bitmap = new Bitmap(300, 200))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    element.DrawShape(g);
+                for (int x = 0; x < bitmap.Width; x++)
+                    for (int y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).R > 200 && bitmap.GetPixel(x, y).G < 50)
+                            return x;
+            }
+            return -1;
+        }
+
+        [Fact]
+        public void TranslatedEllipse_DrawnShiftedOnceAndKeepsItsTranslationWhenSaved()
+        {
+            var ellipse = (SvgEllipse)Load("<svg width=\"1280\" height=\"1024\"><g class=\"foreground\">" +
+                "<ellipse cx=\"100\" cy=\"100\" width=\"40\" height=\"40\" fill=\"Red\" transform=\"translate(50$00,0$00)\"/></g></svg>").GetSvgTopGroup().getChild();
+            Assert.InRange(LeftmostRed(ellipse), 129, 131);
+
+            ellipse.SvgEnd();
+            Assert.Equal("translate(50$00,0$00)", ellipse.Transform);
+
+            ellipse.SvgAngleRotate(30);                // turned and back to upright
+            ellipse.SvgAngleRotate(-30);
+            ellipse.SvgEnd();
+            Assert.InRange(LeftmostRed(ellipse), 129, 131);
+        }
+
+        [Fact]
+        public void ShowOrderThatIsNoNumber_IsRefusedAndTheOldOrderStays()
+        {
+            SvgRect rect = NewRect(new SvgDoc());
+            rect.OrderOfShow = "2";
+            Assert.Throws<System.FormatException>(() => rect.OrderOfShow = "a");
+            Assert.Equal("2", rect.OrderOfShow);
+            rect.FinishEleAttr();
+        }
+
         [Fact]
         public void SearchPoint_FindsBodyBordersHandlesAndPivot()
         {
