@@ -372,7 +372,7 @@ namespace FloatTools
 
                     if (m_bSupportPPTDraw && nOfficeOption == 1)
                     {
-                        SortedList arrPen = m_arrayPen[cmd - 1];
+                        SortedList arrPen = m_arrayPen[cmd == 12 ? 4 : cmd - 1];
                         int nPenWidth = int.Parse((string)arrPen.GetByIndex(arrPen.IndexOfKey("width")), localFormatProvider);
                         uint unPenColor = (uint)int.Parse((string)arrPen.GetByIndex(arrPen.IndexOfKey("color")), localFormatProvider);
                         uint red = (unPenColor & 0x00FF0000) >> 16;
@@ -749,7 +749,7 @@ namespace FloatTools
             if (hWndSpotLight != IntPtr.Zero)
             {
                 regBaseKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-                regBaseKey.DeleteValue("Spotlight");
+                regBaseKey.DeleteValue("Spotlight", false);
                 regBaseKey.Close();
 
                 PostMessage(hWndSpotLight, 18, 0, 0);

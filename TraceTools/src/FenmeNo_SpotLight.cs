@@ -1939,7 +1939,7 @@ namespace TraceTools
 		private void pictureBox_Close_Click(object sender, System.EventArgs e)
 		{
 			RegistryKey reg = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Really");
-			reg.DeleteValue("Spotlight");
+			reg.DeleteValue("Spotlight", false);
 			reg.Close();
 			Application.Exit();
 		}

@@ -168,6 +168,33 @@ namespace Tests.FloatTools
             }
         }
 
+        [Fact]
+        public void HighlighterKeyInSlideShowPenModeLeavesTheScreenBoardClosed()
+        {
+            typeof(global::FloatTools.FloatTools).GetField("m_docFreeBoard", All).SetValue(tools, board);
+            LoadPens(tools, Path.Combine(Application.StartupPath, "pens.xml"));
+            typeof(global::FloatTools.FloatTools).GetField("m_bSupportPPTDraw", All).SetValue(tools, true);
+            tools.nOfficeOption = 1;
+
+            tools.OnDrawScreen(12, 0, false);   // the highlighter's pen goes to the slide show (none runs here)
+
+            Assert.False((bool)typeof(global::FloatTools.FloatTools).GetField("m_bDrawScreenStarted", All).GetValue(tools));
+        }
+
+        [Fact]
+        public void SpotlightClosedAfterItsRegistryValueIsGoneIsLetGo()
+        {
+            using (Form spotlight = new Form())
+            {
+                tools.hWndSpotLight = spotlight.Handle;   // as the spotlight announces its window
+                Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Really").DeleteValue("Spotlight", false);
+
+                tools.OnSpotLight();
+
+                Assert.Equal(IntPtr.Zero, tools.hWndSpotLight);
+            }
+        }
+
         static SortedList[] LoadPens(global::FloatTools.FloatTools tools, string file)
         {
             XmlDocument doc = new XmlDocument();
