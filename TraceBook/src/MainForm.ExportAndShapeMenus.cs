@@ -173,9 +173,11 @@ namespace TraceBook
 
         {
 
+            int nTempleTotal = m_nTempleTotalSvg;
             InsertTemplePic();
 
-            traceBookTemple.m_bTempleIsDirty = true;
+            if (m_nTempleTotalSvg != nTempleTotal)
+                traceBookTemple.m_bTempleIsDirty = true;
 
         }
 
@@ -1199,7 +1201,7 @@ namespace TraceBook
                 if (m_imgTRACEEdu != null)
                     m_imgTRACEEdu.Dispose();
                 m_imgTRACEEdu = Image.FromFile("C:\\tmptmptmp.jpg");
-                Bitmap m_bitmap = new Bitmap(tracePanel.Width, tracePanel.Width);
+                Bitmap m_bitmap = new Bitmap(tracePanel.Width, tracePanel.Height);
                 Graphics gWindows = Graphics.FromImage(m_bitmap);
                 gWindows.DrawImage(m_imgTRACEEdu, 0, 0, m_bitmap.Width, m_bitmap.Height);
                 m_imgTRACEEdu.Dispose();

@@ -94,6 +94,7 @@ namespace TraceBook
                         }
                         Refresh();
                     }
+                    return;
                 }
 
                 try

@@ -344,7 +344,8 @@ namespace TraceBook
             enumerator.Reset();
             for (int i = 0; i < count; i++)
             {
-                enumerator.MoveNext();
+                if (!enumerator.MoveNext())
+                    break;
                 res[i] = enumerator.Current.ToString();
             }
             ocrEnd();
@@ -412,12 +413,14 @@ namespace TraceBook
                 strokesEnum.Reset();
                 strokesEnum.MoveNext();
                 int strokesSizeInShort = 0;
-                short[] pBuf = new short[4096];
+                short[] pBuf = new short[1024 * 8];
                 int i;
                 for (i = 0; i < nStrokesCount; i++)
                 {
                     Stroke stroke_new = strokesEnum.Current;
                     Point[] pts = stroke_new.GetPoints();
+                    if (strokesSizeInShort + pts.Length * 2 + 4 > pBuf.Length)
+                        break;
                     for (int j = 0; j < pts.Length; j++)
                     {
                         pBuf[strokesSizeInShort++] = (short)(pts[j].X);
@@ -429,8 +432,10 @@ namespace TraceBook
                 }
                 pBuf[strokesSizeInShort++] = -1;
                 pBuf[strokesSizeInShort++] = -1;
-                Marshal.Copy(pBuf, 0, hMem, strokesSizeInShort * 2);
+                Marshal.Copy(pBuf, 0, hMem, strokesSizeInShort);
                 int resCount = HZCharacterRecognize2(hMem, hMemResult, hMemResultDistance);
+                if (resCount < count)
+                    return null;
                 char[] results = new char[resCount];
                 if (resCount >= count)
                 {
@@ -457,7 +462,8 @@ namespace TraceBook
                 enumerator.Reset();
                 for (int i = 0; i < count; i++)
                 {
-                    enumerator.MoveNext();
+                    if (!enumerator.MoveNext())
+                        return null;
                     res[i] = enumerator.Current.ToString();
                 }
             }

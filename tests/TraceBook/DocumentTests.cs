@@ -218,6 +218,42 @@ namespace Tests.TraceBook
             Assert.Equal(before, Shapes());
         }
 
+        // Edit > Properties of a selected circle (as a page read from a file holds one) opens its dialog once.
+        [Fact]
+        public void PropertiesOfASelectedCircleOpenOneDialog()
+        {
+            SvgCircle circle = doc.m_svg.AddCircle(doc.m_parentSvgEle);
+            circle.CX = "200";
+            circle.CY = "150";
+            circle.R = "40";
+            circle.FillOpacity = "255";
+            circle.StrokeOpacity = "255";
+            circle.FinishEleAttr();
+            Tool("tbDownSelect_new");
+            Mouse("OnMouseDown", 200, 150);
+            Mouse("OnMouseUp", 200, 150);
+            Assert.Single(form.tracePanel.m_lstSelSvgID[0]);
+
+            int shown = 0;
+            using (Timer close = new Timer())
+            {
+                close.Interval = 100;
+                close.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.Modal)
+                        {
+                            shown++;
+                            f.Close();
+                            return;
+                        }
+                };
+                close.Start();
+                Click("menuItem_Edit_Property");
+            }
+            Assert.Equal(1, shown);
+        }
+
         // Copy puts the selected element on the clipboard ("FenmeNo", its XML is followed by its later siblings' XML);
         // paste adds one copy of it alone, moved to the menu point.
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using SVGLib;
 using ToolBoxLib;
 using TraceBook;
@@ -56,6 +57,29 @@ namespace Tests.TraceBook
             SvgElement copy = ((SvgDoc)doc.m_SvgList[1]).GetSvgTopGroup().getChild();
             Assert.IsType<SvgRect>(copy);
             Assert.Null(copy.getNext());
+        }
+
+        // Insert in the gallery's menu, its file dialog cancelled, leaves the gallery unchanged: closing asks nothing.
+        [Fact]
+        public void CancelledGalleryInsertLeavesItUnchanged()
+        {
+            Assert.False(form.traceBookTemple.m_bTempleIsDirty);
+            using (Timer cancel = new Timer())
+            {
+                cancel.Interval = 100;
+                cancel.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.Modal)
+                        {
+                            f.Close();
+                            return;
+                        }
+                };
+                cancel.Start();
+                ((MenuItem)typeof(MainForm).GetField("menuItemCntCInsert", All).GetValue(form)).PerformClick();
+            }
+            Assert.False(form.traceBookTemple.m_bTempleIsDirty);
         }
 
         // A saved .tgk opens again with its templates and pictures, the pictures listed in their tab.
