@@ -95,9 +95,9 @@ namespace FenmeNo.BBT.Client.Process
                             apiBll.OnTransferProgress += new ApiBLL.ftp_TransferProgress(bll_OnTransferProgress);
                             Point p = new Point(SystemInformation.WorkingArea.Width / 2, SystemInformation.WorkingArea.Height / 2);
                             ApplicationCache.Instance.WaitingForm.SetLocation(p);
-                            ApplicationCache.Instance.WaitingForm.ShowForm();
+                            onUI(ApplicationCache.Instance.WaitingForm.ShowForm);
                             bool result = apiBll.UploadUserResource(ApplicationCache.Instance.User, resource, resDetail, lres.LocalPath, string.Empty, string.Empty, string.Empty, 0, out resId);
-                            ApplicationCache.Instance.WaitingForm.Hide();
+                            onUI(ApplicationCache.Instance.WaitingForm.Hide);
 
                             if (result)
                             {
@@ -159,7 +159,9 @@ namespace FenmeNo.BBT.Client.Process
                 ApplicationCache.Instance.UploadingConfirmForm.ResSize = resCw.Size.ToString();
                 ApplicationCache.Instance.UploadingConfirmForm.ResLocalPath = ApplicationCache.Instance.CurrentTBTFile;
 
-                if (ApplicationCache.Instance.UploadingConfirmForm.ShowDialog() == DialogResult.OK)
+                DialogResult confirmed = DialogResult.None;
+                onUI(delegate { confirmed = ApplicationCache.Instance.UploadingConfirmForm.ShowDialog(); });
+                if (confirmed == DialogResult.OK)
                 {
                     if (!string.IsNullOrEmpty(ApplicationCache.Instance.UploadingConfirmForm.ResName))
                     {
@@ -177,7 +179,7 @@ namespace FenmeNo.BBT.Client.Process
                 apiBllCw.OnTransferProgress += new ApiBLL.ftp_TransferProgress(bll_OnTransferProgress);
                 Point pCw = new Point(SystemInformation.WorkingArea.Width / 2, SystemInformation.WorkingArea.Height / 2);
                 ApplicationCache.Instance.WaitingForm.SetLocation(pCw);
-                ApplicationCache.Instance.WaitingForm.ShowForm();
+                onUI(ApplicationCache.Instance.WaitingForm.ShowForm);
 
                 bool resultCw = false;
                 if (ApplicationCache.Instance.UploadingConfirmForm.Cover)
@@ -193,7 +195,7 @@ namespace FenmeNo.BBT.Client.Process
                         ApplicationCache.Instance.StartupParameter.targetCoursewareID = lessonId;
                     }
                 }
-                ApplicationCache.Instance.WaitingForm.Hide();
+                onUI(ApplicationCache.Instance.WaitingForm.Hide);
 
                 if (resultCw)
                 {
@@ -212,9 +214,15 @@ namespace FenmeNo.BBT.Client.Process
             }
             finally
             {
-                ApplicationCache.Instance.WaitingForm.Hide();
+                onUI(ApplicationCache.Instance.WaitingForm.Hide);
                 ApplicationCache.Instance.ExplorerPanel.Explorer.TRACEPanel.MainFormRef.HideCircle();
             }
+        }
+
+        // The forms belong to the window's thread: the worker hands their showing and hiding to it.
+        private static void onUI(MethodInvoker action)
+        {
+            ApplicationCache.Instance.ExplorerPanel.Invoke(action);
         }
 
         static void InfoForm_CancelRequest(object sender, EventArgs e)

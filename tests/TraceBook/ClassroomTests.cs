@@ -117,6 +117,7 @@ namespace Tests.TraceBook
             Assert.Contains("是否上传当前课件？", program.Answer("Yes", null));
             Assert.Equal("上传课件", program.Answer("上传", "春 第二课时"));
             Assert.Contains("spring.tbt上传完成", program.Answer("OK", null));
+            Assert.True(program.UploadWindowsOnTheWindowsThread());
 
             Classroom next = Launch();
             next.Start("bbt", "3", "teacher", "pw", "1001", "春", "5005");
@@ -246,36 +247,46 @@ namespace Tests.TraceBook
         }
 
         // Answers the dialog a worker shows by its button, as a user does; a text typed first goes into the login
-        // dialog's password or the dialog's text box. Returns the dialog's message or title.
+        // dialog's password or the dialog's text box. Returns the dialog's message or title. A timer looks for it, so
+        // a dialog modal in the window's own thread is answered too.
         public string Answer(string button, string typed)
         {
-            Form dialog = null;
-            Button target = null;
-            Pump(() =>
+            string text = null;
+            Timer answer = new Timer();
+            answer.Interval = 50;
+            answer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    Button b = Controls(f).OfType<Button>().FirstOrDefault(c => c.Text.Replace("&", "") == button);
-                    if (f != form && f.Visible && b != null)
+                    Form dialog = f;
+                    Button target = Controls(f).OfType<Button>().FirstOrDefault(c => c.Text.Replace("&", "") == button);
+                    if (f == form || !f.Visible || target == null)
+                        continue;
+                    answer.Stop();
+                    FieldInfo message = dialog.GetType().GetField("msgbox_text", All);
+                    string title = message != null ? (string)message.GetValue(dialog) : dialog.Text;
+                    dialog.Invoke((MethodInvoker)delegate
                     {
-                        dialog = f;
-                        target = b;
-                        return true;
-                    }
+                        if (typed != null && dialog is LoginForm)
+                            ((LoginForm)dialog).Password = typed;
+                        else if (typed != null)
+                            Controls(dialog).OfType<TextBox>().Single().Text = typed;
+                        target.PerformClick();
+                    });
+                    text = title;
+                    return;
                 }
-                return false;
-            });
-            FieldInfo message = dialog.GetType().GetField("msgbox_text", All);
-            string text = message != null ? (string)message.GetValue(dialog) : dialog.Text;
-            dialog.Invoke((MethodInvoker)delegate
-            {
-                if (typed != null && dialog is LoginForm)
-                    ((LoginForm)dialog).Password = typed;
-                else if (typed != null)
-                    Controls(dialog).OfType<TextBox>().Single().Text = typed;
-                target.PerformClick();
-            });
+            };
+            answer.Start();
+            Pump(() => text != null);
+            answer.Dispose();
             return text;
+        }
+
+        // Whether the upload's dialog and progress window belong to the window's thread.
+        public bool UploadWindowsOnTheWindowsThread()
+        {
+            return !ApplicationCache.Instance.UploadingConfirmForm.InvokeRequired && !ApplicationCache.Instance.WaitingForm.InvokeRequired;
         }
 
         private static Control[] Controls(Control c)
