@@ -655,10 +655,10 @@ namespace SVGLib
             }
             set
             {
-                this.SetAttributeValue(SvgAttribute.SvgAttributeType.attrProperty_SpecialShowMode, value);
-                // The integer is cast with no range check: "2" gives FlyIn, while "9" is kept as
-                // an undefined enum value.
+                // Parsed first, as the show order is. The integer is cast with no range check: "2"
+                // gives FlyIn, while "9" is kept as an undefined enum value.
                 m_nSpecialShowMode = (SpecialShowMode)int.Parse(value);
+                this.SetAttributeValue(SvgAttribute.SvgAttributeType.attrProperty_SpecialShowMode, value);
             }
         }
 

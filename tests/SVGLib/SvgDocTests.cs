@@ -270,12 +270,15 @@ namespace Tests.SVGLib
         }
 
         [Fact]
-        public void ShowOrderThatIsNoNumber_IsRefusedAndTheOldOrderStays()
+        public void ShowOrderOrModeThatIsNoNumber_IsRefusedAndTheOldValueStays()
         {
             SvgRect rect = NewRect(new SvgDoc());
             rect.OrderOfShow = "2";
             Assert.Throws<System.FormatException>(() => rect.OrderOfShow = "a");
             Assert.Equal("2", rect.OrderOfShow);
+            rect.ShowMode = "1";
+            Assert.Throws<System.FormatException>(() => rect.ShowMode = "fly");
+            Assert.Equal("1", rect.ShowMode);
             rect.FinishEleAttr();
         }
 
