@@ -2477,6 +2477,8 @@ namespace SVGLib
 			m_nYRotateCenter = pts[0].Y;
 			m_nXRotateCenter0 = pts[0].X;
 			m_nYRotateCenter0 = pts[0].Y;
+			// The translation has been folded into the center, so it is switched off.
+			m_bTranslated = false;
 		}
 		/// <summary>
 		/// Reset rotate of the element change rotate angle to zero and reset rotation center.
@@ -2484,7 +2486,7 @@ namespace SVGLib
 		public virtual void ResetRotate()
 		{
 			// The flag is cleared before ResetRotateCenter so the center is computed unrotated, and
-			// the translation is left out of it, as it stays switched on and is applied after the
+			// the translation is left out of it and switched back on, as it stays applied after the
 			// center. Only the live pivot is restored afterwards, so the baseline pivot stays equal
 			// to the center.
 			m_nRotateAngle = 0;

@@ -267,6 +267,10 @@ namespace Tests.SVGLib
             ellipse.SvgAngleRotate(-30);
             ellipse.SvgEnd();
             Assert.InRange(LeftmostRed(ellipse), 129, 131);
+
+            ellipse.SvgStretch(new PointF(190, 140));  // scale handle dragged by (20, 20)
+            ellipse.SvgEnd();
+            Assert.InRange(LeftmostRed(ellipse), 129, 131);
         }
 
         [Fact]
