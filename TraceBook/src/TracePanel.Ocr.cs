@@ -437,16 +437,10 @@ namespace TraceBook
                 if (resCount < count)
                     return null;
                 char[] results = new char[resCount];
-                if (resCount >= count)
+                Marshal.Copy(hMemResult, results, 0, resCount);
+                for (i = 0; i < count; i++)
                 {
-                    Marshal.Copy(hMemResult, results, 0, resCount);
-                }
-                if (resCount >= count)
-                {
-                    for (i = 0; i < count; i++)
-                    {
-                        res[i] = new string(results, i, 1);
-                    }
+                    res[i] = new string(results, i, 1);
                 }
             }
             else
