@@ -65,6 +65,27 @@ namespace Tests.TraceBook
             }
         }
 
+        // Closes each modal window that opens, as a user cancelling it does, and counts them in `closedDialogs`.
+        protected int closedDialogs;
+
+        protected Timer CloseDialogs()
+        {
+            Timer close = new Timer();
+            close.Interval = 100;
+            close.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal)
+                    {
+                        closedDialogs++;
+                        f.Close();
+                        return;
+                    }
+            };
+            close.Start();
+            return close;
+        }
+
         protected void Tool(string button)
         {
             object item = typeof(MainForm).GetField(button, All).GetValue(form);

@@ -234,24 +234,9 @@ namespace Tests.TraceBook
             Mouse("OnMouseUp", 200, 150);
             Assert.Single(form.tracePanel.m_lstSelSvgID[0]);
 
-            int shown = 0;
-            using (Timer close = new Timer())
-            {
-                close.Interval = 100;
-                close.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.Modal)
-                        {
-                            shown++;
-                            f.Close();
-                            return;
-                        }
-                };
-                close.Start();
+            using (CloseDialogs())
                 Click("menuItem_Edit_Property");
-            }
-            Assert.Equal(1, shown);
+            Assert.Equal(1, closedDialogs);
         }
 
         // Copy puts the selected element on the clipboard ("FenmeNo", its XML is followed by its later siblings' XML);

@@ -64,21 +64,8 @@ namespace Tests.TraceBook
         public void CancelledGalleryInsertLeavesItUnchanged()
         {
             Assert.False(form.traceBookTemple.m_bTempleIsDirty);
-            using (Timer cancel = new Timer())
-            {
-                cancel.Interval = 100;
-                cancel.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.Modal)
-                        {
-                            f.Close();
-                            return;
-                        }
-                };
-                cancel.Start();
+            using (CloseDialogs())
                 ((MenuItem)typeof(MainForm).GetField("menuItemCntCInsert", All).GetValue(form)).PerformClick();
-            }
             Assert.False(form.traceBookTemple.m_bTempleIsDirty);
         }
 
